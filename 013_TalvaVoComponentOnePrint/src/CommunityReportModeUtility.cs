@@ -1,0 +1,73 @@
+namespace TalvaVo.ComponentOne.Print
+{
+    /// <summary>
+    /// Converts between the per-report checkboxes and the combined CommunityReportMode flags, and
+    /// counts the reports a selection yields.
+    /// </summary>
+    public sealed class CommunityReportModeUtility
+    {
+        /// <summary>
+        /// Counts one report per recognised flag, so the result is 0 to 5; None gives 0 and any
+        /// other bits in mode are ignored.
+        /// </summary>
+        public static int CalculateReportsCount(CommunityReportMode mode)
+        {
+            int num = 0;
+            // Each test checks only its own bit, so the order of the checks does not affect the
+            // count.
+            if ((mode & CommunityReportMode.TaxDescriptionReport) != CommunityReportMode.None)
+            {
+                num++;
+            }
+            if ((mode & CommunityReportMode.AreaVolumeGroupBySpeciesReport) != CommunityReportMode.None)
+            {
+                num++;
+            }
+            if ((mode & CommunityReportMode.AreaVolumeGroupByForestFuncReport) != CommunityReportMode.None)
+            {
+                num++;
+            }
+            if ((mode & CommunityReportMode.ForestLandRegisterReport) != CommunityReportMode.None)
+            {
+                num++;
+            }
+            if ((mode & CommunityReportMode.ExtractFromForestLandRegister) != CommunityReportMode.None)
+            {
+                num++;
+            }
+
+            return num;
+        }
+
+        /// <summary>
+        /// The order the flags are OR-ed in is irrelevant; all false gives None, and each true
+        /// argument adds exactly one flag.
+        /// </summary>
+        public static CommunityReportMode ToCommunityReportMode(bool taxDescriptionReport, bool areaVolumeBySpeciesReport, bool areaVolumeByTslReport, bool forestLandRegisterReport, bool extractFromForestLandRegister)
+        {
+            CommunityReportMode mode = CommunityReportMode.None;
+            // The "Tsl" argument maps to the forest-function grouping flag.
+            if (areaVolumeByTslReport)
+            {
+                mode |= CommunityReportMode.AreaVolumeGroupByForestFuncReport;
+            }
+            if (areaVolumeBySpeciesReport)
+            {
+                mode |= CommunityReportMode.AreaVolumeGroupBySpeciesReport;
+            }
+            if (forestLandRegisterReport)
+            {
+                mode |= CommunityReportMode.ForestLandRegisterReport;
+            }
+            if (taxDescriptionReport)
+            {
+                mode |= CommunityReportMode.TaxDescriptionReport;
+            }
+            if (extractFromForestLandRegister)
+            {
+                mode |= CommunityReportMode.ExtractFromForestLandRegister;
+            }
+            return mode;
+        }
+    }
+}
