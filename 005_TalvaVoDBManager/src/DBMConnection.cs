@@ -5,8 +5,6 @@ using System.Threading;
 
 namespace TalvaVo.DBManager
 {
-    public delegate void DataBaseConnectionFailedEventHandler(object sender, DataBaseConnectionFailedEventArgs e);
-
     /// <summary>
     /// Represents an open connection to a data base (OLE DB, OBDC, ADO.NET ...).
     /// </summary>

@@ -1,6 +1,4 @@
 using System;
-using TalvaVo.DBManager.Reader;
-using TalvaVo.DBManager.Writer;
 
 namespace TalvaVo.DBManager
 {

@@ -25,4 +25,22 @@ namespace TalvaVo.DBManager
 	{
 
 	}
+
+	// event args for data base connection failed event
+	public class DataBaseConnectionFailedEventArgs : EventArgs
+	{
+
+	}
+
+	// event args for operation started event
+	public class OperationStartedEventArgs : EventArgs
+	{
+
+	}
+
+	// event args for operation finished event
+	public class OperationFinishedEventArgs : EventArgs
+	{
+
+	}
 }

@@ -1,0 +1,88 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using TalvaVo.DBManager;
+using TalvaVo.Windows.Components;
+
+namespace TalvaVo.ForesTax
+{
+    /// <summary>
+    /// The program's main window: an MDI container whose main menu and toolbar are built with
+    /// <see cref="MenuToolBarCreator"/> from named buttons; <see cref="MenuToolBarCreator.ButtonClick"/>
+    /// dispatches the commands by button name.
+    /// </summary>
+    public partial class MainForm : Form
+    {
+        private readonly MenuToolBarCreator menuToolBarCreator;
+        private readonly MessageBoxDialog messageBoxDialog;
+        private readonly StatusBar statusBar;
+        private IDBMBaseManager baseManager;
+
+        public MainForm(IDBMBaseManager baseManager)
+        {
+            this.Text = "TalvaVo ForesTax";
+            this.IsMdiContainer = true;
+            this.Size = new Size(1024, 768);
+            this.StartPosition = FormStartPosition.CenterScreen;
+
+            messageBoxDialog = new MessageBoxDialog();
+            messageBoxDialog.OwnerForm = this;
+            messageBoxDialog.Title = this.Text;
+
+            statusBar = new StatusBar();
+            this.Controls.Add(statusBar);
+
+            menuToolBarCreator = new MenuToolBarCreator(this);
+            menuToolBarCreator.ButtonClick += new MenuToolBarEventHandler(menuToolBarCreator_ButtonClick);
+            CreateMenuToolBar();
+
+            BaseManager = baseManager;
+        }
+
+        /// <summary>
+        /// The program's database; the status bar shows which one it is.
+        /// </summary>
+        public IDBMBaseManager BaseManager
+        {
+            get { return baseManager; }
+            set
+            {
+                baseManager = value;
+                statusBar.Text = baseManager == null
+                    ? "Brak połączenia z bazą danych"
+                    : string.Format("Baza danych: {0} ({1})", baseManager.Connection.Database, baseManager.Connection.DataSource);
+            }
+        }
+
+        public MenuToolBarCreator MenuToolBarCreator
+        {
+            get { return menuToolBarCreator; }
+        }
+
+        private void CreateMenuToolBar()
+        {
+            menuToolBarCreator.AddButton("closeProgram", "Zakończ");
+            menuToolBarCreator.AddButton("programMenu", "Program", "closeProgram");
+            menuToolBarCreator.AddMainMenu("mainMenu", "programMenu");
+            menuToolBarCreator.AddToolBar("mainToolBar", "Pasek główny", new ImageList(), "closeProgram");
+            menuToolBarCreator.SetMainMenu("mainMenu");
+        }
+
+        private void menuToolBarCreator_ButtonClick(object sender, MenuToolBarEventArgs ea)
+        {
+            try
+            {
+                switch (ea.Button.Name)
+                {
+                    case "closeProgram":
+                        Close();
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                messageBoxDialog.ShowException(ex);
+            }
+        }
+    }
+}

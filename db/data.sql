@@ -1,0 +1,1 @@
+-- Dictionary rows: filled by the schema issue.

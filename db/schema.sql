@@ -1,0 +1,1 @@
+-- The program's PostgreSQL schema: filled by the schema issue.
