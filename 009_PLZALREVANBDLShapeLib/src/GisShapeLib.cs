@@ -853,7 +853,7 @@ namespace PL.ZALREVAN.BDL.ShapeLib {
                     char[] unicodeStr = unicode.GetChars(converted);
                     StringBuilder sb = new StringBuilder();
                     sb.Append(unicodeStr);
-                    pszFieldNameStr = sb.ToString().Trim();
+                    pszFieldNameStr = sb.ToString().Trim('\0', ' ');
                     sb = null;
                 }
                 #region Typy pól

@@ -401,7 +401,7 @@ namespace PL.ZALREVAN.BDL.SwdlExport
                         returnValue = new FArodPhenomenaInfo(retList);
                         break;
                     case "F_AROD_PROT_SITE":
-                        returnValue = new FArodProtSiteInfo(retList);
+                        returnValue = new FArodProtSiteInfo(retList, dbManager);
                         break;
                     case "F_AROD_SOIL_SPEC":
                         returnValue = new FArodSoilSpecInfo(retList);
@@ -425,10 +425,10 @@ namespace PL.ZALREVAN.BDL.SwdlExport
                         returnValue = new FArodStoreyInfo(retList);
                         break;
                     case "F_STOREY_SPECIES":
-                        returnValue = new FStoreySpeciesInfo(retList, taksatorPU);
+                        returnValue = new FStoreySpeciesInfo(retList, taksatorPU, dbManager);
                         break;
                     case "F_AROD_LAND_USE":
-                        returnValue = new FArodLandUseInfo(retList);
+                        returnValue = new FArodLandUseInfo(retList, dbManager);
                         break;
                     case "F_PARCEL_LAND_USE":
                         returnValue = new FParcelLandUseInfo(retList);
@@ -2035,7 +2035,7 @@ namespace PL.ZALREVAN.BDL.SwdlExport
                             {
                                 // With a single polygon no containment test is needed, and all
                                 // holes belong to it.
-                                returnValue.ListOfPolygonMember[0].GmlPolygon.ListOfGmlInterior = interiorColl;
+                                returnValue.ListOfPolygonMember[0].GmlPolygon.ListOfGmlInterior = new List<GmlInterior>(interiorColl);
                             }
                         }
                     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
-using PL.ZALREVAN.BDL.SwdlSchema.Common;
 using PL.ZALREVAN.BDL.SwdlSchema.XmlTypes;
 
 namespace PL.ZALREVAN.BDL.SwdlSchema.ForestDataSet

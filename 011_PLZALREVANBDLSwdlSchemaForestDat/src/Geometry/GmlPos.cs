@@ -45,17 +45,15 @@ namespace PL.ZALREVAN.BDL.SwdlSchema.ForestDataSet.Geometry
             // Expects exactly "x y" separated by a single space. Extra spaces or a missing second
             // value cause an exception.
             string[] pos = reader.ReadElementContentAsString().Split(' ');
-            // Uses the current culture, so a comma decimal separator culture changes how "12.5"
-            // parses.
-            _x = Double.Parse(pos[0]);
-            _y = Double.Parse(pos[1]);
+            // Uses the invariant culture ('.' decimal point), as written by WriteXml.
+            _x = Double.Parse(pos[0], System.Globalization.CultureInfo.InvariantCulture);
+            _y = Double.Parse(pos[1], System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public void WriteXml(System.Xml.XmlWriter writer)
         {
-            // Formats with the current culture as well, so write and read must run under the same
-            // culture.
-            writer.WriteValue(string.Format("{0} {1}", _x, _y));
+            // Formats with the invariant culture, so gml:pos keeps '.' as the decimal point.
+            writer.WriteValue(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1}", _x, _y));
         }
 
         #endregion

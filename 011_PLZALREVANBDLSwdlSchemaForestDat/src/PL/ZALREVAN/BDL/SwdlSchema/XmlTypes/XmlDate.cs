@@ -29,9 +29,9 @@ namespace PL.ZALREVAN.BDL.SwdlSchema.XmlTypes
         {
             get
             {
-                // The date is reparsed and formatted as a short date in the current culture. The
-                // time part is dropped on read.
-                return _value == null || _value == DBNull.Value ? _isNullable ? null : string.Empty : DateTime.Parse(_value.ToString()).ToShortDateString();
+                // The date is reparsed and written as xsd:date (yyyy-MM-dd). The time part is
+                // dropped on read.
+                return _value == null || _value == DBNull.Value ? _isNullable ? null : string.Empty : DateTime.Parse(_value.ToString()).ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
             }
             set
             {
