@@ -232,7 +232,9 @@ namespace SwdeLib
                 SwdeDataRecord jdr = jdrTable.findRecord(rdze, 0);
                 if (jdr != null)
                 {
-                    List<SwdeDataRecord> records = jdrRecordToUd[jdr];
+                    List<SwdeDataRecord> records;
+                    if (!jdrRecordToUd.TryGetValue(jdr, out records))
+                        records = new List<SwdeDataRecord>();
                     for (int j = 0; j < records.Count; j++)
                     {
                         SwdeDataRecord ud = records[j];
@@ -921,11 +923,7 @@ namespace SwdeLib
         {
             {
                 SwdeDataTable udzTable = dataSection.getTable("G5UDZ");
-                if (udzTable == null)
-                {
-                    return;
-                }
-                int cnt = udzTable.getRecordsCount();
+                int cnt = udzTable == null ? 0 : udzTable.getRecordsCount();
 
                 if (cnt > 0)
                 {

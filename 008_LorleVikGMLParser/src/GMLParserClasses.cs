@@ -160,13 +160,14 @@ namespace LorleVik.GMLParser
                     baseManager.StringToSql(communityCd)
                 );
 
-            // The insert runs while the existence reader is still open, so the connection must
-            // allow a command to execute with an open reader on it.
+            // The existence reader is closed before the insert runs.
+            bool exists;
             using (IDataReader rdr = baseManager.Connection.ExecuteReader(sql))
+                exists = rdr.Read();
             {
                 // No matching row means the community is new; when a row exists nothing is written
                 // and the stored name is left unchanged.
-                if (!rdr.Read())
+                if (!exists)
                 {
                     // The name is written only here, on first insert.
                     string sqlInsertCommunity = GMLParserSqls.INSERT_INTO_F_COMMUNITY;

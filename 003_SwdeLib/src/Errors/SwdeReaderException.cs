@@ -8,6 +8,11 @@ namespace SwdeLib.Errors {
 public class SwdeReaderException : Exception {	
 	private int lineNumber;
 	
+	public SwdeReaderException(String message, int lineNumber)
+		:this(message, lineNumber, null)
+	{
+	}
+
 	public SwdeReaderException(String message,
 		int lineNumber, Exception innerEx)
 		:base(message, innerEx)
