@@ -113,17 +113,18 @@ CREATE TABLE f_parcel_land_use (
   area_use_cd varchar(10),
   soil_quality_cd varchar(10),
   land_use_area double precision,
-  afforestation boolean NOT NULL DEFAULT false,
+  afforestation boolean DEFAULT false,
   PRIMARY KEY (parcel_int_num, shape_nr)
 );
 
--- Stand (subarea) <-> parcel land use, with the part of the land use the stand takes.
+-- Stand (subarea) <-> parcel land use, with the part of the land use the stand takes. LARGE_TIMBER_VALUE (and the
+-- same column of F_AROD_CUE) is an integer volume: the reports read it with (int) and DataTableReader.GetInt32.
 CREATE TABLE f_arod_land_use (
   arodes_int_num integer NOT NULL,
   parcel_int_num integer NOT NULL,
   shape_nr integer NOT NULL,
   arod_land_use_area double precision,
-  large_timber_value double precision,
+  large_timber_value integer,
   PRIMARY KEY (arodes_int_num, parcel_int_num, shape_nr)
 );
 CREATE INDEX f_arod_land_use_parcel_ix ON f_arod_land_use (parcel_int_num, shape_nr);
@@ -208,6 +209,7 @@ CREATE TABLE fx_swde_error (
 
 -- One row per level of the forest address: OBRĘB, L-CTWO, ODDZ, WYDZIEL, PODODDZ (and N-CTWO from the XML
 -- exchange). ARODES_INT_NUM is taken as MAX+1. ADRESS_FOREST is the 25-character address, ORDER_KEY its sort key.
+-- ADRESS_VALID 'T' keeps the row in the stand lists (ForesTaxFilteredArodesDS), so new rows get it by default.
 -- TEMP_RAPORT (0/1) marks the stands of the "9999" report scope; the reports compare it with 1.
 CREATE TABLE f_arodes (
   arodes_int_num integer NOT NULL PRIMARY KEY,
@@ -215,7 +217,7 @@ CREATE TABLE f_arodes (
   arodes_typ_cd varchar(9),
   order_key varchar(23),
   ins_dat timestamp,
-  adress_valid varchar(1),
+  adress_valid varchar(1) DEFAULT 'T',
   temp_raport integer NOT NULL DEFAULT 0,
   temp_act_adress boolean,
   temp_avb_arod varchar(1),
@@ -363,8 +365,8 @@ CREATE TABLE f_arod_cue (
   cutting_area double precision,
   large_timber_perc integer,
   proc_area integer,
-  large_timber_value double precision,
-  large_timber_value_net double precision,
+  large_timber_value integer,
+  large_timber_value_net integer,
   site_nr integer,
   cutting_nr integer,
   const_area varchar(1)
@@ -447,7 +449,7 @@ CREATE TABLE f_etat (
   community_name varchar(100),
   etat_okw double precision,
   etat_pokw double precision,
-  etat_wsk double precision,
+  etat_wsk integer,
   etat_p integer,
   etat_poz integer,
   etat_max integer,
@@ -476,7 +478,7 @@ CREATE TABLE f_env_protect_dic (
 );
 -- Stand-type rules (FormTD): site type / moisture / degradation -> goal species.
 CREATE TABLE f_env_condition (
-  condition_nr integer NOT NULL PRIMARY KEY,
+  condition_nr integer NOT NULL,
   site_type_cd varchar(7),
   moisture_cd varchar(3),
   degradation_cd varchar(4)
@@ -500,8 +502,8 @@ CREATE TABLE temp_arodes_cue (
   parcel_int_num integer,
   shape_nr integer,
   cue_area_div double precision,
-  large_timber_value double precision,
-  large_timber_value_net double precision
+  large_timber_value integer,
+  large_timber_value_net integer
 );
 
 -----------------------------------------------------------------------------------------------------------------
@@ -718,8 +720,7 @@ ALTER TABLE v_parcel_participation ADD COLUMN status_owner_cd varchar(20), ADD C
 -- UpdateFSet) reads and writes, taken from its XML<->column maps (XmlImportExport.2.cs): T -> varchar, N -> integer
 -- for *_ID/_NR/_NUM/_ORDER/AGE/_CD, else double precision, L -> boolean, G -> geometry (SRID 2180). Its work tables
 -- (TEMP_*) are made by the code itself. F_AROD_SPECIALAREA and F_PROTECT_CATEGORY are the XML's names of
--- F_AROD_SPEC_AREA and F_PROT_CATEG_DIC (views over them). F_MOISTENING_DIC stays as the screens have it
--- (MOISTURE_*), so the XML's slownikUwilgotnien (MOISTURY_*) is not taken in.
+-- F_AROD_SPEC_AREA and F_PROT_CATEG_DIC (views over them).
 -----------------------------------------------------------------------------------------------------------------
 ALTER TABLE f_area_type_dic ADD COLUMN IF NOT EXISTS valid_code varchar(1);
 ALTER TABLE f_degradation_dic ADD COLUMN IF NOT EXISTS valid_code varchar(1);
@@ -744,6 +745,10 @@ ALTER TABLE f_forest_objective ADD COLUMN IF NOT EXISTS obje_species_perc double
 ALTER TABLE f_forest_pec_dic ADD COLUMN IF NOT EXISTS valid_code varchar(1);
 ALTER TABLE f_location_dic ADD COLUMN IF NOT EXISTS valid_code varchar(1);
 ALTER TABLE f_mixture_dic ADD COLUMN IF NOT EXISTS valid_code varchar(1);
+ALTER TABLE f_moistening_dic ADD COLUMN IF NOT EXISTS moistury_cd varchar(20);
+ALTER TABLE f_moistening_dic ADD COLUMN IF NOT EXISTS moistury_name varchar(100);
+ALTER TABLE f_moistening_dic ADD COLUMN IF NOT EXISTS moistury_nr integer;
+ALTER TABLE f_moistening_dic ADD COLUMN IF NOT EXISTS valid_code varchar(1);
 ALTER TABLE f_part_dic ADD COLUMN IF NOT EXISTS valid_code varchar(1);
 ALTER TABLE f_phenomena_dic ADD COLUMN IF NOT EXISTS valid_code varchar(1);
 ALTER TABLE f_plant_comm_dic ADD COLUMN IF NOT EXISTS valid_code varchar(1);
@@ -1414,6 +1419,23 @@ CREATE TABLE IF NOT EXISTS i_inv (
 );
 CREATE OR REPLACE VIEW f_arod_specialarea AS SELECT * FROM f_arod_spec_area;
 CREATE OR REPLACE VIEW f_protect_category AS SELECT * FROM f_prot_categ_dic;
+-- F_MOISTENING_DIC: the screens read MOISTURE_*, the XML exchange MOISTURY_*; each write keeps both alike.
+CREATE OR REPLACE FUNCTION f_moistening_dic_sync() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF TG_OP = 'UPDATE' AND NEW.moistury_cd IS DISTINCT FROM OLD.moistury_cd THEN NEW.moisture_cd := NEW.moistury_cd; END IF;
+  IF TG_OP = 'UPDATE' AND NEW.moistury_name IS DISTINCT FROM OLD.moistury_name THEN NEW.moisture_name := NEW.moistury_name; END IF;
+  IF TG_OP = 'UPDATE' AND NEW.moistury_nr IS DISTINCT FROM OLD.moistury_nr THEN NEW.moisture_nr := NEW.moistury_nr; END IF;
+  NEW.moisture_cd := coalesce(NEW.moisture_cd, NEW.moistury_cd); NEW.moistury_cd := NEW.moisture_cd;
+  NEW.moisture_name := coalesce(NEW.moisture_name, NEW.moistury_name); NEW.moistury_name := NEW.moisture_name;
+  NEW.moisture_nr := coalesce(NEW.moisture_nr, NEW.moistury_nr); NEW.moistury_nr := NEW.moisture_nr;
+  RETURN NEW;
+END $$;
+CREATE TRIGGER f_moistening_dic_sync BEFORE INSERT OR UPDATE ON f_moistening_dic FOR EACH ROW EXECUTE FUNCTION f_moistening_dic_sync();
+-- F_LAND_PROTECT: UpdateFSet fills it from G_LAND_PROTECT by PROTECT_INT_NUM only; the row's INT_NUM (the number the
+-- screens and F_SET use) is then that same number.
+CREATE OR REPLACE FUNCTION f_land_protect_int_num() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN NEW.int_num := coalesce(NEW.int_num, NEW.protect_int_num); RETURN NEW; END $$;
+CREATE TRIGGER f_land_protect_int_num BEFORE INSERT ON f_land_protect FOR EACH ROW EXECUTE FUNCTION f_land_protect_int_num();
 
 -----------------------------------------------------------------------------------------------------------------
 -- Relation metadata read by 018's copy between databases (ArodesParcelRelationDBCopy through
