@@ -49,6 +49,12 @@ namespace TalvaVo.ForesTax.Data
             /// Konwersja z kodu na literê
             /// </summary>
             CD2LTR = 1,
+
+            // Names the 019 callers use: a code (number) turned into the letter, or the letter into the code.
+            Code = CD2LTR,
+            Nr = CD2LTR,
+            County = LTR2CD,
+            CountyCode = LTR2CD,
         }
 
         /// <summary>

@@ -24,6 +24,7 @@ namespace TalvaVo.ForesTax.Data
         /// </summary>
         Ready,                // Prvobitno stanje
         Working,              // Podaci se prenose
-        Finished              // Podaci su preneti
+        Finished,             // Podaci su preneti
+        Ending = Finished     // name 004 reads for the end of the copy
     }
 }

@@ -13,9 +13,8 @@ namespace TalvaVo.ForesTax.Data
 	/// Informacje o patternie XmlImportExportManager.
 	/// </summary>
 	
-	public class XmlImportExport
+	public partial class XmlImportExport
     {
-        private IDBMBaseManager baseManager;
         #region importExport
 
         /// <summary>
@@ -73,6 +72,8 @@ namespace TalvaVo.ForesTax.Data
         /// </summary>
         private string covertAdresForestToNumbers(string adresForest)
         {
+            // An address that starts with a digit is already in numbers (as the XML import stores it).
+            if (adresForest.Length > 0 && char.IsDigit(adresForest[0])) return adresForest;
             string zarzadRDLP = adresForest.Substring(0, 1);
             string nadlesnictwo = adresForest.Substring(1, 2);
             string plesnictwo = adresForest.Substring(3,3);

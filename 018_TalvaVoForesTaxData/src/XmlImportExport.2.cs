@@ -180,7 +180,6 @@ namespace TalvaVo.ForesTax.Data
             colArodesInspectorate.Clear();
             colArodesInspectorate.Add("identyfikatorNadlesnictwa,ARODES_INT_NUM,N");
             colArodesInspectorate.Add("adresLesny,ADRESS_FOREST,T");
-            colArodesInspectorate.Add("adresLesny,ADRESS_FOREST,T");
 
             // numerNadlesnictwa is mapped twice: once as a number to INSPECTORATE_NR and once as
             // text to INSPECTORATE_CD. One XML value therefore fills two columns with different
@@ -201,7 +200,6 @@ namespace TalvaVo.ForesTax.Data
             colArodesForestDistrict.Clear();
             colArodesForestDistrict.Add("identyfikatorObrebu,ARODES_INT_NUM,N");
             colArodesForestDistrict.Add("adresLesny,ADRESS_FOREST,T");
-            colArodesForestDistrict.Add("adresLesny,ADRESS_FOREST,T");
             
             // The forest district number is mapped as text (T). The number of the inspectorate
             // above it is also mapped as a number.
@@ -217,7 +215,6 @@ namespace TalvaVo.ForesTax.Data
             colArodesForestRange.Clear();
             colArodesForestRange.Add("identyfikatorLesnictwa,ARODES_INT_NUM,N");
             colArodesForestRange.Add("adresLesny,ADRESS_FOREST,T");
-            colArodesForestRange.Add("adresLesny,ADRESS_FOREST,T");
 
             colForestRange.Clear();
             colForestRange.Add("identyfikatorLesnictwa,ARODES_INT_NUM,N");
@@ -231,7 +228,6 @@ namespace TalvaVo.ForesTax.Data
             // range lists: an address, a description and a geometry, each keyed by ARODES_INT_NUM.
             colArodesCompartment.Clear();
             colArodesCompartment.Add("identyfikatorOddzialu,ARODES_INT_NUM,N");
-            colArodesCompartment.Add("adresLesny,ADRESS_FOREST,T");
             colArodesCompartment.Add("adresLesny,ADRESS_FOREST,T");
             
             colCompartment.Clear();

@@ -1,9 +1,6 @@
 using System;
 using System.Xml;
 using System.Data;
-using TalvaVo.ForesTax.Gis;
-using TalvaVo.ForesTax.Exception;
-using TalvaVo.ForesTax.Core;
 using TalvaVo.DBManager;
 using TalvaVo.Logging;
 
@@ -52,10 +49,10 @@ namespace TalvaVo.ForesTax.Data
             IDBMConnection connection = baseManager.Connection;
 
             connection.ExecuteNonQuery("INSERT INTO F_ARODES (ARODES_INT_NUM, ARODES_TYP_CD, ADRESS_FOREST, INS_DAT, ORDER_KEY, " +
-                "ADRESS_FOREST, TEMP_ACT_ADRESS, TEMP_AVB_AROD, TEMP_AVB_SAMPLE, CONT_AREA_INT_NUM) " +
+                "TEMP_ACT_ADRESS, TEMP_AVB_AROD, TEMP_AVB_SAMPLE, CONT_AREA_INT_NUM) " +
                 "VALUES( " + nARODES_INT_NUM.ToString() + ",'WYDZIEL'," + sADDRESS_FOREST 
-                + "," + baseManager.DateToSql(DateTime.Today) + ",'" + buildOrderKey(sADDRESS_FOREST.Replace("'","")) + "'," +
-                 sADDRESS_FOREST + ", " + sInactive + ", 'v', 'v',0)");
+                + "," + baseManager.DateToSql(DateTime.Today) + ",'" + buildOrderKey(sADDRESS_FOREST.Replace("'","")) + "', " +
+                 sInactive + ", 'v', 'v',0)");
 
             // Runs right after the insert so that the new F_ARODES row receives the GUID given in
             // the file.
@@ -263,7 +260,7 @@ namespace TalvaVo.ForesTax.Data
                                 XmlNode usun5nn = usun5n.SelectSingleNode("cechyDrzewostanu");
                                 if (usun5nn != null)
                                 {
-                                    XmlNodeList usun6n = usun5nn.SelectNodes("cechaDrzewstanu");
+                                    XmlNodeList usun6n = usun5nn.SelectNodes("cechaDrzewostanu");
                                     for (Int32 i5 = 0; i5 < usun6n.Count; i5++)
                                     {
                                         XmlNode usun6nn = usun6n[i5];

@@ -101,7 +101,7 @@ namespace TalvaVo.ForesTax.Data
               keyValue = nameId.ToString();
             }
           }
-          readXMLTable("G_INFRA_POLY", node, colPoligony, keyName, keyValue);
+          readXMLTable("G_INFRA_POLY", node, this.colPoligony, keyName, keyValue);
         }
       }
 
@@ -132,7 +132,7 @@ namespace TalvaVo.ForesTax.Data
             }
           }
 
-          readXMLTable("G_INFRA_PNT", node, colPunkty, keyName, keyValue);
+          readXMLTable("G_INFRA_PNT", node, this.colPunkty, keyName, keyValue);
         }
       }
 

@@ -425,6 +425,11 @@ namespace TalvaVo.ForesTax.Data
 			}
 		}
 
+		private void readXMLTable(string tabName, XmlNode xmlHeadElement, List<string> colFields, string extraFields = "", string extraValues = "")
+		{
+			readXMLTable(tabName, xmlHeadElement, colFields, extraFields, extraValues, false, "", "", false);
+		}
+
 		private void readXMLTable(string tabName, XmlNode xmlHeadElement, List<string> colFields, string extraFields, string extraValues, bool bUpdate, string keyField, string KeyValue, bool isKeyNumeric)
 		{
             string[] fields;

@@ -5,9 +5,7 @@ using System.Windows.Forms;
 using Ionic.Zip;
 using MSXML2;
 using System.Data;
-using TalvaVo.Utils;
 using TalvaVo.ForesTax;
-using TalvaVo.Properties;
 
 namespace TalvaVo.ForesTax.Data
 {

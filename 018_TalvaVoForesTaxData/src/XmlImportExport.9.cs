@@ -19,15 +19,15 @@ namespace TalvaVo.ForesTax.Data
 		//*****************************************
 		public event ImportXMLInfoEventHandler ImportXMLInfo
 		{
-			// Explicit accessors keep the handlers in field i, which importExportXMLMessageText
+			// Explicit accessors keep the handlers in field importXMLInfoHandler, which importExportXMLMessageText
 			// invokes.
 			add
 			{
-				i = (ImportXMLInfoEventHandler) System.Delegate.Combine (i, value);
+				importXMLInfoHandler = (ImportXMLInfoEventHandler) System.Delegate.Combine (importXMLInfoHandler, value);
 			}
 			remove
 			{
-				i = (ImportXMLInfoEventHandler) System.Delegate.Remove (i, value);
+				importXMLInfoHandler = (ImportXMLInfoEventHandler) System.Delegate.Remove (importXMLInfoHandler, value);
 			}
 		}
 
@@ -35,27 +35,27 @@ namespace TalvaVo.ForesTax.Data
 		{
 			add
 			{
-				j = (ImportXMLReloadArodesEventHandler) System.Delegate.Combine (j, value);
+				importXMLReloadArodesHandler = (ImportXMLReloadArodesEventHandler) System.Delegate.Combine (importXMLReloadArodesHandler, value);
 			}
 			remove
 			{
-				j = (ImportXMLReloadArodesEventHandler) System.Delegate.Remove (j, value);
+				importXMLReloadArodesHandler = (ImportXMLReloadArodesEventHandler) System.Delegate.Remove (importXMLReloadArodesHandler, value);
 			}
 		}
 
 		private void reloadArodes ()
 		{
-			if (j != null)
+			if (importXMLReloadArodesHandler != null)
 			{
-				j(this);
+				importXMLReloadArodesHandler(this);
 			}
 		}
 
 		private void importExportXMLMessageText(string msg)
 		{
-			if (i != null)
+			if (importXMLInfoHandler != null)
 			{
-				i(this, new ImportXMLInfoEventsArgs(msg));
+				importXMLInfoHandler(this, new ImportXMLInfoEventsArgs(msg));
 			}
 		}
 
