@@ -512,10 +512,17 @@ namespace TalvaVo.ComponentOne.ReportsEngine
 
                     if (columnIndex >= 0)
                     {   decimal s = 0;
-                        int ns = 1;
+                        int ns = 0;
 
+                        // Sums the non-null values of the rows visible in the view; the average
+                        // divides by their number.
+                        foreach (DataRowView drv in m_dataView)
+                            if (drv[columnIndex] != DBNull.Value)
+                            {   s += Convert.ToDecimal(drv[columnIndex]);
+                                ns++;
+                            }
 
-                        if (m_reportSummaryMode == DataViewReportSummaryMode.AverageOfColumn)
+                        if ((m_reportSummaryMode == DataViewReportSummaryMode.AverageOfColumn) && (ns > 0))
                             s /= ns;
 
                         // A label is written only if there is at least one column before the
