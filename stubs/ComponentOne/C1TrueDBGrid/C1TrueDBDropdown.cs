@@ -67,7 +67,7 @@ namespace C1.Win.C1TrueDBGrid
 
 		internal object SelectedValue
 		{
-			get { C1DataColumn key = KeyColumn; return key == null || CurrentCell == null ? DBNull.Value : key.CellValue(CurrentCell.RowIndex); }
+			get { C1DataColumn key = KeyColumn; return key == null || Row < 0 ? DBNull.Value : key.CellValue(Row); }
 		}
 
 		/// <summary>The text shown for a cell value: the ListField text of the row holding that value.</summary>
@@ -93,14 +93,21 @@ namespace C1.Win.C1TrueDBGrid
 		internal void SelectRow(int r)
 		{
 			if (r < 0 || r >= RowCount) return;
-			DataGridViewColumn first = GridColumns.GetFirstColumn(DataGridViewElementStates.Visible);
-			if (first != null) CurrentCell = this[first.Index, r];
+			// The chosen row is kept here: a list without the focus does not always move its current cell.
+			ChosenRow = r;
+			ClearSelection();
+			Rows[r].Selected = true;
+			if (IsHandleCreated && DisplayedRowCount(false) > 0 && (r < FirstDisplayedScrollingRowIndex || r >= FirstDisplayedScrollingRowIndex + DisplayedRowCount(false)))
+				FirstDisplayedScrollingRowIndex = r;
+			Invalidate();
 		}
 
 		protected override void OnCellClick(DataGridViewCellEventArgs e)
 		{
 			base.OnCellClick(e);
-			if (e.RowIndex >= 0 && OwnerGrid != null) OwnerGrid.DropDownChosen(this);
+			if (e.RowIndex < 0) return;
+			SelectRow(e.RowIndex);
+			if (OwnerGrid != null) OwnerGrid.DropDownChosen(this);
 		}
 	}
 }

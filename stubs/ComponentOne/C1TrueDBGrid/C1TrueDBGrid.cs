@@ -21,12 +21,26 @@ namespace C1.Win.C1TrueDBGrid
 		private bool cellUpdated;
 		private bool committing;
 		private bool ownEndEdit;
+		private bool leaving;
+		private bool moving;
+		private bool colEditPending;
+		private char refusedKey;
+		private int refusedAt;
 		private C1TrueDBDropdown openDropDown;
 		private Control editor;
 		private bool filterBar;
 		private readonly List<TextBox> filterBoxes = new List<TextBox>();
 		private string baseFilter;
 		private const int ButtonWidth = 16;
+		private bool allowAddNew;
+		private string editStartText;
+		private DataGridViewCell clickedCurrent;
+
+		public C1TrueDBGrid()
+		{
+			// Edits start here (key, F2, click on the current cell), so BeforeColEdit knows the key typed.
+			EditMode = DataGridViewEditMode.EditProgrammatically;
+		}
 
 		public event ColEventHandler AfterColEdit;
 		public event ColEventHandler AfterColUpdate;
@@ -46,9 +60,10 @@ namespace C1.Win.C1TrueDBGrid
 		public event FetchRowStyleEventHandler FetchRowStyle;
 		public event FormatTextEventHandler FormatText;
 		public event RowColChangeEventHandler RowColChange;
-		public new event ErrorEventHandler Error;
+		public event ErrorEventHandler Error;
 
-		public bool AllowAddNew { get { return AllowUserToAddRows; } set { AllowUserToAddRows = value; } }
+		/// <summary>Moving down from the last row starts a new row (BeforeInsert; saved as the other rows are).</summary>
+		public bool AllowAddNew { get { return allowAddNew; } set { allowAddNew = value; } }
 		public bool AllowDelete { get { return AllowUserToDeleteRows; } set { AllowUserToDeleteRows = value; } }
 		public bool AllowUpdate { get { return !ReadOnly; } set { ReadOnly = !value; } }
 		public bool AllowUpdateOnBlur { get; set; }
@@ -56,11 +71,11 @@ namespace C1.Win.C1TrueDBGrid
 		/// <summary>The current row has changes not yet saved (setting false drops them).</summary>
 		public bool DataChanged
 		{
-			get { return RowDirty || (IsCurrentCellInEditMode && IsCurrentCellDirty); }
+			get { return RowDirty || EditDirty; }
 			set
 			{
 				if (value) { RowDirty = true; return; }
-				if (IsCurrentCellInEditMode) CancelEdit();
+				if (IsCurrentCellInEditMode) CancelCellEdit();
 				if (Manager != null && Manager.Position >= 0) Manager.CancelCurrentEdit();
 				RowDirty = false;
 				Invalidate();
@@ -71,7 +86,7 @@ namespace C1.Win.C1TrueDBGrid
 		public bool EditActive
 		{
 			get { return IsCurrentCellInEditMode; }
-			set { if (value) BeginEdit(true); else CommitCellEdit(); }
+			set { if (value) BeginOwnEdit(); else CommitCellEdit(); }
 		}
 
 		public AddNewModeEnum AddNewMode
@@ -80,10 +95,15 @@ namespace C1.Win.C1TrueDBGrid
 			{
 				int r = CurrentCell == null ? -1 : CurrentCell.RowIndex;
 				if (r < 0 || r >= Rows.Count) return AddNewModeEnum.NoAddNew;
-				if (Rows[r].IsNewRow) return AddNewModeEnum.AddNewCurrent;
 				DataRowView drv = Rows[r].DataBoundItem as DataRowView;
 				return drv != null && drv.IsNew ? AddNewModeEnum.AddNewPending : AddNewModeEnum.NoAddNew;
 			}
+		}
+
+		/// <summary>The cell being edited holds text other than it started with.</summary>
+		private bool EditDirty
+		{
+			get { return IsCurrentCellInEditMode && (IsCurrentCellDirty || (EditingControl != null && EditingControl.Text != editStartText)); }
 		}
 
 		private C1DataColumn CurrentDataColumn { get { return CurrentCell == null ? null : Columns.ForGridColumn(CurrentCell.ColumnIndex); } }
@@ -122,7 +142,7 @@ namespace C1.Win.C1TrueDBGrid
 			CancelEventArgs a = new CancelEventArgs();
 			Raise(() => { if (BeforeDelete != null) BeforeDelete(this, a); });
 			if (a.Cancel) return;
-			if (IsCurrentCellInEditMode) CancelEdit();
+			if (IsCurrentCellInEditMode) CancelCellEdit();
 			Raise(() =>
 			{
 				if (Manager != null && r < Manager.Count) Manager.RemoveAt(r);
@@ -141,15 +161,24 @@ namespace C1.Win.C1TrueDBGrid
 		/// <summary>Raises BeforeColUpdate once per edit; a refusal puts the old value back.</summary>
 		private bool CheckColUpdate()
 		{
-			if (!IsCurrentCellInEditMode || !IsCurrentCellDirty || colUpdateChecked) return true;
+			if (colEditPending)
+			{
+				// An edit the DataGridView began on a key that typed nothing is dropped.
+				colEditPending = false;
+				if (IsCurrentCellInEditMode) CancelCellEdit();
+				return true;
+			}
+			if (!EditDirty || colUpdateChecked) return true;
 			BeforeColUpdateEventArgs a = new BeforeColUpdateEventArgs(Col, DisplayColumnOf(CurrentDataColumn));
 			Raise(() => { if (BeforeColUpdate != null) BeforeColUpdate(this, a); });
 			if (a.Cancel)
 			{
-				CancelEdit();
+				// The old value goes back into the cell, which stays in edit.
+				if (EditingControl != null) EditingControl.Text = editStartText;
 				return false;
 			}
 			colUpdateChecked = true;
+			cellUpdated = true;
 			return true;
 		}
 
@@ -182,15 +211,19 @@ namespace C1.Win.C1TrueDBGrid
 
 		protected override bool StartNewRow()
 		{
+			return StartNewRow(CurrentGridColumn(0));
+		}
+
+		private bool StartNewRow(int col)
+		{
 			if (!AllowAddNew || Manager == null) return false;
 			CancelEventArgs a = new CancelEventArgs();
 			Raise(() => { if (BeforeInsert != null) BeforeInsert(this, a); });
 			if (a.Cancel) return false;
-			int col = CurrentGridColumn(0);
 			Raise(() => Manager.AddNew());
-			int r = Manager.Position;
-			if (r >= 0 && r < Rows.Count) MoveTo(r, col);
+			int r = Manager.Count - 1;
 			RowDirty = true;
+			if (r >= 0 && r < Rows.Count) MoveTo(r, col);
 			return true;
 		}
 		#endregion
@@ -198,9 +231,72 @@ namespace C1.Win.C1TrueDBGrid
 		#region DataGridView events turned into grid events
 		protected override void OnKeyPress(KeyPressEventArgs e)
 		{
+			base.OnKeyPress(e);
+			if (e.Handled || IsCurrentCellInEditMode || CurrentCell == null || char.IsControl(e.KeyChar)) return;
+			// The DataGridView may pass on a key whose edit was just refused.
+			if (e.KeyChar == refusedKey && Environment.TickCount - refusedAt < 200) { e.Handled = true; return; }
 			pendingKey = e.KeyChar;
-			try { base.OnKeyPress(e); }
+			try
+			{
+				if (StartEdit() && EditingControl != null)
+				{
+					EditingControl.Text = e.KeyChar.ToString();
+					TextBoxBase tb = EditingControl as TextBoxBase;
+					if (tb != null) tb.SelectionStart = tb.Text.Length;
+					NotifyCurrentCellDirty(true);
+				}
+			}
 			finally { pendingKey = '\0'; }
+			e.Handled = true;
+		}
+
+		private bool ownBegin;
+
+		/// <summary>Edits begun here raise BeforeColEdit at once; those the DataGridView begins on a key wait for its character.</summary>
+		private bool BeginOwnEdit()
+		{
+			ownBegin = true;
+			try { return BeginEdit(false) && IsCurrentCellInEditMode; }
+			finally { ownBegin = false; }
+		}
+
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			base.OnKeyDown(e);
+			if (e.Handled) return;
+			if (e.KeyCode == Keys.F2 && !IsCurrentCellInEditMode) { StartEdit(); e.Handled = true; }
+			else if (e.KeyCode == Keys.Down && e.Modifiers == Keys.None && allowAddNew && !ReadOnly && Manager != null && Row == RowCount - 1)
+			{
+				// Below the last row: the row is saved first, then a new one starts.
+				int col = CurrentGridColumn(0);
+				if (CommitCellEdit() && CommitRow()) StartNewRow(col);
+				e.Handled = true;
+			}
+			else if (e.KeyCode == Keys.Escape && !IsCurrentCellInEditMode && AddNewMode == AddNewModeEnum.AddNewPending)
+			{
+				DataChanged = false;
+				e.Handled = true;
+			}
+		}
+
+		/// <summary>Starts editing the current cell (a check box cell toggles instead).</summary>
+		private bool StartEdit()
+		{
+			if (ReadOnly || CurrentCell == null || CurrentCell.ReadOnly) return false;
+			if (CurrentCell is DataGridViewCheckBoxCell)
+			{
+				C1DataColumn c = CurrentDataColumn;
+				object v = c.Value;
+				c.Value = !(v is bool && (bool)v);
+				return false;
+			}
+			return BeginOwnEdit();
+		}
+
+		protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)
+		{
+			clickedCurrent = CurrentCell != null && e.RowIndex == CurrentCell.RowIndex && e.ColumnIndex == CurrentCell.ColumnIndex ? CurrentCell : null;
+			base.OnCellMouseDown(e);
 		}
 
 		protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
@@ -208,25 +304,80 @@ namespace C1.Win.C1TrueDBGrid
 			base.OnCellBeginEdit(e);
 			colUpdateChecked = false;
 			cellUpdated = false;
-			if (Rows[e.RowIndex].IsNewRow)
+			C1DataColumn c = CurrentDataColumn;
+			// A translated cell is edited as its value.
+			if (c != null && c.DropDown != null && c.DropDown.ValueTranslate && EditingControl != null)
 			{
-				CancelEventArgs ia = new CancelEventArgs();
-				Raise(() => { if (BeforeInsert != null) BeforeInsert(this, ia); });
-				if (ia.Cancel) { e.Cancel = true; return; }
+				object v = GetCellValue(c, e.RowIndex);
+				EditingControl.Text = v == DBNull.Value ? "" : Convert.ToString(v);
 			}
-			BeforeColEditEventArgs a = new BeforeColEditEventArgs(Col, DisplayColumnOf(CurrentDataColumn), pendingKey);
+			editStartText = EditingControl != null ? EditingControl.Text : null;
+			if (!ownBegin)
+			{
+				// Started by a key press: BeforeColEdit is raised with the character it types.
+				colEditPending = true;
+				return;
+			}
+			if (!RaiseBeforeColEdit(pendingKey)) e.Cancel = true;
+		}
+
+		/// <summary>Drops the cell edit; the grid keeps the focus its editor had.</summary>
+		private void CancelCellEdit()
+		{
+			bool focused = EditingControl != null && EditingControl.ContainsFocus;
+			CancelEdit();
+			if (focused || (ContainsFocus && !Focused)) Focus();
+		}
+
+		/// <summary>Raises BeforeColEdit; a refusal ends the edit.</summary>
+		private bool RaiseBeforeColEdit(char key)
+		{
+			colEditPending = false;
+			BeforeColEditEventArgs a = new BeforeColEditEventArgs(Col, DisplayColumnOf(CurrentDataColumn), key);
 			Raise(() => { if (BeforeColEdit != null) BeforeColEdit(this, a); });
-			if (a.Cancel) e.Cancel = true;
+			if (a.Cancel)
+			{
+				refusedKey = key;
+				refusedAt = Environment.TickCount;
+				if (IsCurrentCellInEditMode) CancelCellEdit();
+			}
+			return !a.Cancel;
 		}
 
 		protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
 		{
 			base.OnCellValidating(e);
-			if (!CheckColUpdate()) { e.Cancel = true; return; }
-			if (ownEndEdit || committing) return;
-			CancelEventArgs a = new CancelEventArgs();
-			Raise(() => { if (BeforeRowColChange != null) BeforeRowColChange(this, a); });
-			if (a.Cancel) e.Cancel = true;
+			if (!CheckColUpdate()) e.Cancel = true;
+		}
+
+		/// <summary>Leaving a cell: the edit is committed (BeforeColUpdate), BeforeRowColChange may keep the cell,
+		/// and leaving a changed row saves it (BeforeUpdate may keep the row).</summary>
+		protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
+		{
+			Point cur = CurrentCellAddress;
+			bool outer = !moving;
+			moving = true;
+			try
+			{
+				if (!committing && !leaving && cur.X >= 0 && cur.Y >= 0 && columnIndex >= 0 && rowIndex >= 0 && (columnIndex != cur.X || rowIndex != cur.Y))
+				{
+					leaving = true;
+					try
+					{
+						if (!CommitCellEdit()) return false;
+						CancelEventArgs a = new CancelEventArgs();
+						Raise(() => { if (BeforeRowColChange != null) BeforeRowColChange(this, a); });
+						if (a.Cancel) return false;
+						if (rowIndex != cur.Y && !CommitRow()) return false;
+					}
+					finally { leaving = false; }
+				}
+				return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+			}
+			finally
+			{
+				if (outer) { moving = false; ReportRowColChange(); }
+			}
 		}
 
 		protected override void OnCellParsing(DataGridViewCellParsingEventArgs e)
@@ -245,7 +396,6 @@ namespace C1.Win.C1TrueDBGrid
 			base.OnCellValueChanged(e);
 			if (e.RowIndex < 0 || CurrentCell == null || e.RowIndex != CurrentCell.RowIndex) return;
 			RowDirty = true;
-			if (IsCurrentCellInEditMode && e.ColumnIndex == CurrentCell.ColumnIndex) cellUpdated = true;
 		}
 
 		protected override void OnCellEndEdit(DataGridViewCellEventArgs e)
@@ -255,18 +405,6 @@ namespace C1.Win.C1TrueDBGrid
 			if (cellUpdated) Raise(() => { if (AfterColUpdate != null) AfterColUpdate(this, a); });
 			cellUpdated = false;
 			Raise(() => { if (AfterColEdit != null) AfterColEdit(this, a); });
-		}
-
-		protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
-		{
-			base.OnUserAddedRow(e);
-			RowDirty = true;
-		}
-
-		protected override void OnRowValidating(DataGridViewCellCancelEventArgs e)
-		{
-			base.OnRowValidating(e);
-			if (!committing && RowDirty && CurrentCell != null && e.RowIndex == CurrentCell.RowIndex && !CommitRow()) e.Cancel = true;
 		}
 
 		protected override void OnUserDeletingRow(DataGridViewRowCancelEventArgs e)
@@ -300,6 +438,13 @@ namespace C1.Win.C1TrueDBGrid
 					Raise(() => { if (SplitChange != null) SplitChange(this, EventArgs.Empty); });
 				}
 			}
+			ReportRowColChange();
+		}
+
+		/// <summary>RowColChange once the move is complete (steps the DataGridView makes on the way are not reported).</summary>
+		private void ReportRowColChange()
+		{
+			if (committing || moving || CurrentCell == null) return;
 			int row = Row, col = Col;
 			if (row == lastRow && col == lastCol) return;
 			RowColChangeEventArgs a = new RowColChangeEventArgs(lastRow, lastCol);
@@ -392,10 +537,13 @@ namespace C1.Win.C1TrueDBGrid
 			base.OnCellMouseClick(e);
 			C1DataColumn c;
 			C1DisplayColumn dc;
-			if (e.RowIndex < 0 || CurrentCell == null || e.RowIndex != CurrentCell.RowIndex || e.ColumnIndex != CurrentCell.ColumnIndex
-				|| !HasButton(e.ColumnIndex, out c, out dc)) return;
-			Rectangle cell = GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
-			if (e.X < cell.Width - ButtonWidth - 2) return;
+			if (e.RowIndex < 0 || CurrentCell == null || e.RowIndex != CurrentCell.RowIndex || e.ColumnIndex != CurrentCell.ColumnIndex) return;
+			bool onButton = HasButton(e.ColumnIndex, out c, out dc) && e.X >= GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false).Width - ButtonWidth - 2;
+			if (!onButton)
+			{
+				if (e.Button == MouseButtons.Left && (clickedCurrent == CurrentCell || CurrentCell is DataGridViewCheckBoxCell) && !IsCurrentCellInEditMode) StartEdit();
+				return;
+			}
 			if (c.DropDown != null) OpenDropDown();
 			else
 			{
@@ -430,6 +578,7 @@ namespace C1.Win.C1TrueDBGrid
 			openDropDown = dd;
 			dd.Visible = true;
 			dd.BringToFront();
+			dd.ChosenRow = -1;
 			dd.SelectRow(dd.FindValue(c.Value));
 			dd.RaiseOpen();
 		}
@@ -450,7 +599,9 @@ namespace C1.Win.C1TrueDBGrid
 		{
 			if (dd != openDropDown) return;
 			object v = dd.SelectedValue;
-			if (!IsCurrentCellInEditMode && !BeginEdit(false)) { CloseDropDown(); return; }
+			if (IsCurrentCellInEditMode && colEditPending) { if (!RaiseBeforeColEdit('\0')) { CloseDropDown(); return; } }
+			else if (!IsCurrentCellInEditMode) BeginOwnEdit();
+			if (!IsCurrentCellInEditMode) { CloseDropDown(); return; }
 			if (EditingControl != null) EditingControl.Text = v == null || v == DBNull.Value ? "" : Convert.ToString(v);
 			NotifyCurrentCellDirty(true);
 			CommitCellEdit();
@@ -464,6 +615,13 @@ namespace C1.Win.C1TrueDBGrid
 			if (editor != null) editor.TextChanged -= EditorTextChanged;
 			editor = e.Control;
 			editor.TextChanged += EditorTextChanged;
+			editor.KeyPress -= EditorKeyPress;
+			editor.KeyPress += EditorKeyPress;
+		}
+
+		private void EditorKeyPress(object sender, KeyPressEventArgs e)
+		{
+			if (colEditPending && !RaiseBeforeColEdit(e.KeyChar)) e.Handled = true;
 		}
 
 		/// <summary>Typing opens an AutoDropDown list and moves to the first row starting with the text.</summary>
@@ -480,6 +638,7 @@ namespace C1.Win.C1TrueDBGrid
 		protected override void OnLeave(EventArgs e)
 		{
 			CloseDropDown();
+			if (CommitCellEdit() && AllowUpdateOnBlur) CommitRow();
 			base.OnLeave(e);
 		}
 
@@ -487,7 +646,7 @@ namespace C1.Win.C1TrueDBGrid
 		{
 			if (openDropDown != null)
 			{
-				int r = openDropDown.CurrentCell == null ? -1 : openDropDown.CurrentCell.RowIndex;
+				int r = openDropDown.Row;
 				switch (keyData)
 				{
 					case Keys.Down: openDropDown.SelectRow(Math.Min(r + 1, openDropDown.RowCount - 1)); return true;

@@ -77,6 +77,8 @@ namespace C1.Win.C1TrueDBGrid
 			}
 		}
 		public int IndexOf(C1DataColumn column) { return list.IndexOf(column); }
+		/// <summary>Empties the layout (designer code that replaces the toolbox columns). [added by the 019 helper]</summary>
+		public void Clear() { list.Clear(); owner.ColumnsChanged(); }
 		/// <summary>Adds a column to the layout (designer code that replaces a saved layout).</summary>
 		public int Add(C1DataColumn column)
 		{
@@ -136,6 +138,9 @@ namespace C1.Win.C1TrueDBGrid
 			}
 		}
 		internal int IndexOfData(C1DataColumn column) { return List.FindIndex(x => x.DataColumn == column); }
+		/// <summary>RemoveAt and Insert reorder a split's display columns (Col counts them in this order). [added by the 019 helper]</summary>
+		public void RemoveAt(int index) { List.RemoveAt(index); }
+		public void Insert(int index, C1DisplayColumn column) { List.Insert(index, column); }
 	}
 
 	/// <summary>A view of all the grid's columns with its own visibility, widths and styles.</summary>

@@ -27,6 +27,8 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 		/// <summary>Set while the DataGridView is inside one of its own events (moving the cell then is deferred).</summary>
 		internal int EventDepth;
 		internal int SplitIndexValue;
+		/// <summary>The row a drop-down list has chosen (-1 = follow the current cell).</summary>
+		internal int ChosenRow = -1;
 		private int wantedCol;
 
 		public Frame()
@@ -153,6 +155,7 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 		{
 			if (IsCurrentCellInEditMode) CancelEdit();
 			RowDirty = false;
+			ChosenRow = -1;
 			if (manager != null) manager.MetaDataChanged -= OnSourceSchemaChanged;
 			base.DataSource = null;
 			manager = dataSource == null ? null : BindingContext[dataSource, dataMember] as CurrencyManager;
@@ -325,6 +328,7 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 		{
 			get
 			{
+				if (ChosenRow >= 0 && ChosenRow < Rows.Count) return ChosenRow;
 				if (CurrentCell != null) return CurrentCell.RowIndex;
 				return manager != null ? manager.Position : -1;
 			}
