@@ -63,7 +63,10 @@ namespace TalvaVo.ForesTax
         {
             menuToolBarCreator.AddButton("closeProgram", "Zakończ");
             menuToolBarCreator.AddButton("programMenu", "Program", "closeProgram");
-            menuToolBarCreator.AddMainMenu("mainMenu", "programMenu");
+            menuToolBarCreator.AddButton("addressBook", "Dane osobowo-adresowe");
+            menuToolBarCreator.AddButton("communityExportImport", "Eksport/import danych obrębów");
+            menuToolBarCreator.AddButton("dataMenu", "Dane", "addressBook", "communityExportImport");
+            menuToolBarCreator.AddMainMenu("mainMenu", "programMenu", "dataMenu");
             menuToolBarCreator.AddToolBar("mainToolBar", "Pasek główny", new ImageList(), "closeProgram");
             menuToolBarCreator.SetMainMenu("mainMenu");
         }
@@ -76,6 +79,23 @@ namespace TalvaVo.ForesTax
                 {
                     case "closeProgram":
                         Close();
+                        break;
+                    case "addressBook":
+                        using (var picker = new TalvaVo.ForesTax.Windows.Components.VAddressPicker())
+                        {
+                            picker.BaseManager = baseManager;
+                            picker.AllowAddNew = picker.AllowUpdate = picker.AllowDelete = true;
+                            picker.SelectionMode = false;
+                            picker.HideOkButton = picker.SizableDialog = true;
+                            picker.ShowDialog(this);
+                        }
+                        break;
+                    case "communityExportImport":
+                        using (var form = new TalvaVo.ForesTax.Windows.Forms.FormCommunityDataExportImport())
+                        {
+                            form.SetParams(baseManager);
+                            form.ShowDialog(this);
+                        }
                         break;
                 }
             }

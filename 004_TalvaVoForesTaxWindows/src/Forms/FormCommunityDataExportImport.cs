@@ -937,9 +937,9 @@ namespace TalvaVo.ForesTax.Windows.Forms
                 // assigning Value throws ArgumentOutOfRangeException.
                 mainProgressBar.Value = m_arodParcRelCopy.ProgressPercent;
                 //sprawdź czy zakończono wykonanie
-                if (m_arodParcRelCopy.Status == DataCopyStatus.Ending)
+                if (m_arodParcRelCopy.Status == DataCopyStatus.Finished)
                 { //zwolnij obiekt
-                    // When the copy reports Ending, the thread is joined and cleared, so OnClosing
+                    // When the copy reports Finished, the thread is joined and cleared, so OnClosing
                     // lets the form close again.
                     m_arodParcRelCopy = null;
                     //zatrzymaj wątek
