@@ -66,7 +66,8 @@ namespace TalvaVo.ForesTax
             menuToolBarCreator.AddButton("addressBook", "Dane osobowo-adresowe");
             menuToolBarCreator.AddButton("communityExportImport", "Eksport/import danych obrębów");
             menuToolBarCreator.AddButton("dataMenu", "Dane", "addressBook", "communityExportImport");
-            menuToolBarCreator.AddMainMenu("mainMenu", "programMenu", "dataMenu");
+            menuToolBarCreator.AddButton("reportsMenu", "Raporty", AddCommunityReportButtons());
+            menuToolBarCreator.AddMainMenu("mainMenu", "programMenu", "dataMenu", "reportsMenu");
             menuToolBarCreator.AddToolBar("mainToolBar", "Pasek główny", new ImageList(), "closeProgram");
             menuToolBarCreator.SetMainMenu("mainMenu");
         }
@@ -77,6 +78,12 @@ namespace TalvaVo.ForesTax
             {
                 switch (ea.Button.Name)
                 {
+                    case CommunityGroupReportsButton:
+                        OpenCommunityGroupReports();
+                        break;
+                    case string name when name.StartsWith(CommunityReportButtonPrefix):
+                        OpenCommunityReports(name);
+                        break;
                     case "closeProgram":
                         Close();
                         break;

@@ -55,6 +55,8 @@ namespace TalvaVo.ForesTax
             ApplicationConfiguration config = ApplicationConfiguration.InitConfig(
                 new IniConfigurationIO(Path.Combine(directory, "ForesTax.ini")));
             config.Read();
+            // Part 013: the reports' output format (xls or xlsx).
+            config.InitSection("RAPORTY", "RAPORTY").InitString("raportFormat", "xls");
             return config;
         }
 

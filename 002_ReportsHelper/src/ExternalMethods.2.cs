@@ -66,44 +66,44 @@ namespace ReportsHelper
             switch (report)
             {
 
-                case CommunityReportMode.MODE_AFF_GROUND_TAX_DESCRIPTION:
+                case CommunityReportMode.TaxDescriptionReport:
                     return "Opis taksacyjny lasów i gruntów przeznaczonych do zalesienia";
-                case CommunityReportMode.MODE_CM_LFP_OWNERS:
+                case CommunityReportMode.ForestLandRegisterReport:
                     return "Rejestr działek leśnych i gruntów przeznaczonych do zalesienia oraz ich właścicieli";
-                case CommunityReportMode.MODE_CM_OFM_OWNERS:
+                case CommunityReportMode.ExtractFromForestLandRegister:
                     return "Zadania w zakresie gospodarki leśnej dla właścicieli";
-                case CommunityReportMode.MODE_DOMINANT_SPECIES_SA_AGE_OBJECT:
+                case CommunityReportMode.AreaVolumeGroupBySpeciesReport:
                     return "Zestawienie powierzchni i miąższości gatunków panujących w TSL wg klas i podklas wieku";
-                case CommunityReportMode.MODE_DOMINANT_SPECIES_SA_KIND_AGE_OBJECT:
+                case CommunityReportMode.AreaVolumeGroupByForestFuncReport:
                     return "Zestawienie powierzchni i miąższości gatunków panujących w klasach i podklasach wieku wg głównej funkcji lasu";
-                case CommunityReportMode.MODE_FOREST_ECONOMIC_TASK_PROJECT_SA:
+                case CommunityReportMode.EconomicTasksDesignedToPerform:
                     return "Zestawienie zadań gospodarczych projektowanych do wykonania";
-                case CommunityReportMode.MODE_LAND_PARCELS_INVENTORY:
+                case CommunityReportMode.ParcelList:
                     return "Wykaz działek";
-                case CommunityReportMode.MODE_OWNERS_INVENTORY:
+                case CommunityReportMode.OwnersList:
                     return "Wykaz właścicieli";
-                case CommunityReportMode.MODE_LFP_OM_CHANGES:
+                case CommunityReportMode.ListOfChangesInForestArea:
                     return "Wykaz zmian powierzchni leśnej w stosunku do rejestru gruntów (wzór)";
-                case CommunityReportMode.MODE_ABBREVIATIONS_INVENTORY:
+                case CommunityReportMode.ListOfSymbols:
                     return "Wykaz skrótów i symboli";
-                case CommunityReportMode.MODE_FOREST_NOT_AFFORESTATION_INVENTORY_OP:
+                case CommunityReportMode.ListOfForestAreaWithoutForests:
                     return "Wykaz powierzchni leśnych niezalesionych";
-                case CommunityReportMode.MODE_FOREST_AFFORESTATION_INVENTORY:
+                case CommunityReportMode.ListOfLandForAfforestation:
                     return "Wykaz gruntów do zalesienia";
-                case CommunityReportMode.MODE_NO_FOREST_AREA_SA_KIND_OBJECT:
+                case CommunityReportMode.SummaryOfForestAreaOnNonForestLandArable:
                     return "Zestawienie powierzchni lasu na nieleśnych użytkach gruntowych";
-                case CommunityReportMode.MODE_ENVIROMENTAL_VALUES_SA:
+                case CommunityReportMode.EnviroProtect:
                     return "Zestawienie walorów przyrodniczych";
-                case CommunityReportMode.MODE_WORK_SCHEDULE_SA:
+                case CommunityReportMode.EtatReport:
                     return "Etaty";
-                case CommunityReportMode.MODE_FORESTRY_ACTIONS_SA:
+                case CommunityReportMode.HODReport:
                     return "Zestawienie zabiegów hodowli lasu";
-                case CommunityReportMode.MODE_DESIGNED_FELLING_SA:
+                case CommunityReportMode.PRebReport:
                     return "Miąższość drzewostanów zaprojektowanych do użytkowania przedrębnego";
-                case CommunityReportMode.MODE_COMPARISON_LAND_USAGE_TREE_SPECIES_COVER_SITE_INDEX:
+                case CommunityReportMode.ZwiazZGospLes:
                     return "Zestawienie gruntów związanych z gospodarką leśną";
 
-                case CommunityReportMode.NoReport:
+                case CommunityReportMode.None:
                     return "NONE";
                 default:
                     return report.ToString();

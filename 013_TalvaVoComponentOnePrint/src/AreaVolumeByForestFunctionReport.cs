@@ -1403,7 +1403,7 @@ namespace TalvaVo.ComponentOne.Print
 					break;
 			}
 			selectCommand +=
-					"GROUP BY F_SUBAREA.ARODES_INT_NUM, F_SUBAREA.SUB_AREA)";
+					" GROUP BY F_SUBAREA.ARODES_INT_NUM, F_SUBAREA.SUB_AREA) AS T";
 			object result = baseManager.Connection.ExecuteScalar(selectCommand);
 			// SUM over no rows returns NULL, which is reported here as 0 ha.
 			if (result == DBNull.Value) { return 0; }
@@ -1445,7 +1445,7 @@ namespace TalvaVo.ComponentOne.Print
 					break;
 			}
 			selectCommand +=
-					"GROUP BY F_SUBAREA.ARODES_INT_NUM, F_SUBAREA.SUB_AREA) ";
+					" GROUP BY F_SUBAREA.ARODES_INT_NUM, F_SUBAREA.SUB_AREA) AS T";
 			object result = baseManager.Connection.ExecuteScalar(selectCommand);
 			// SUM over no rows returns NULL, which is reported here as 0 ha.
 			if (result == DBNull.Value) { return 0; }

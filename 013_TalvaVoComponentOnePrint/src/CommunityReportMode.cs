@@ -26,6 +26,10 @@ namespace TalvaVo.ComponentOne.Print
         EtatReport,
         HODReport,
         PRebReport,
-        ZwiazZGospLes
+        ZwiazZGospLes,
+        /// <summary>
+        /// Every report in one workbook.
+        /// </summary>
+        All
     }
 }

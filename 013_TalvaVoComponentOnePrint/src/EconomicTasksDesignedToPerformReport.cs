@@ -11,9 +11,7 @@ using System.Resources;
 using C1.C1PrintDocument;
 
 using TalvaVo.DBManager;
-using TalvaVo.Exceptions;
 using TalvaVo.Logging;
-using TalvaVo.Localization;
 
 using TalvaVo.ComponentOne.ReportsEngine;
 
@@ -72,7 +70,7 @@ namespace TalvaVo.ComponentOne.Print
          m_otherArea = otherArea;
          m_forAfforestation = forAfforestation;
 
-         pdoc.DefaultUnit = C1.C1Preview.UnitTypeEnum.Millimeter;
+         pdoc.DefaultUnit = C1.C1Preview.UnitTypeEnum.Mm;
          C1.C1Preview.PageLayout pageLayout = pdoc.PageLayouts.Default;
          // The default layout is created if missing so that the landscape and margin settings
          // below have a target.

@@ -10,11 +10,9 @@ using System.Text;
 using System.Threading;
 using TalvaVo.ComponentOne.ReportsEngine;
 using TalvaVo.Configuration;
-using TalvaVo.Common;
 using TalvaVo.DBManager;
 using TalvaVo.Logging;
 using TalvaVo.MathematicUtils;
-using TalvaVo.SearchForms;
 using C1.C1Preview;
 
 namespace TalvaVo.ComponentOne.Print

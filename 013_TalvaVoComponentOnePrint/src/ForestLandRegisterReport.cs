@@ -420,7 +420,7 @@ namespace TalvaVo.ComponentOne.Print {
                 case 1:
                     switch(communityCd) {
                         case "0000":
-                            returnSql = "SELECT DISTINCT VPP.addr_nr, VA.name_1, VA.name_2, VA.street, VA.place, VA.post_cd, VA.add_info"
+                            returnSql = "SELECT DISTINCT VPP.addr_nr, VA.name_1, VA.name_2, VA.street, VA.place, VA.post_cd, VA.add_info, FP.LAND_REGISTER_NR"
                                  + " FROM F_PARCEL FP , F_PARCEL_LAND_USE FPLU , F_AROD_LAND_USE FALU, V_PARCEL_PARTICIPATION VPP, "
                                  + "V_ADDRESS VA WHERE FP.PARCEL_INT_NUM = FPLU.PARCEL_INT_NUM AND "
                                  + "FPLU.PARCEL_INT_NUM = FALU.PARCEL_INT_NUM AND "
@@ -433,7 +433,7 @@ namespace TalvaVo.ComponentOne.Print {
                             returnSql += parcelTypeForest + " ORDER BY VA.name_1, VA.name_2, VA.street, VA.place";
                             break;
                         case "9999":
-                            returnSql = "SELECT DISTINCT VPP.addr_nr, VA.name_1, VA.name_2, VA.street, VA.place, VA.post_cd, VA.add_info"
+                            returnSql = "SELECT DISTINCT VPP.addr_nr, VA.name_1, VA.name_2, VA.street, VA.place, VA.post_cd, VA.add_info, FP.LAND_REGISTER_NR"
                                  + " FROM ( ( ( ( (F_PARCEL FP "
                                  + "INNER JOIN F_PARCEL_LAND_USE FPLU ON FP.PARCEL_INT_NUM=FPLU.PARCEL_INT_NUM) "
                                  + " INNER JOIN F_AROD_LAND_USE FALU ON FPLU.PARCEL_INT_NUM=FALU.PARCEL_INT_NUM AND FPLU.SHAPE_NR=FALU.SHAPE_NR) "
@@ -447,7 +447,7 @@ namespace TalvaVo.ComponentOne.Print {
                             returnSql += parcelTypeForest + " ORDER BY VA.name_1, VA.name_2, VA.street, VA.place";
                             break;
                         default:
-                            returnSql = "SELECT DISTINCT VPP.addr_nr, VA.name_1, VA.name_2, VA.street, VA.place, VA.post_cd, VA.add_info"
+                            returnSql = "SELECT DISTINCT VPP.addr_nr, VA.name_1, VA.name_2, VA.street, VA.place, VA.post_cd, VA.add_info, FP.LAND_REGISTER_NR"
                                 + " FROM F_PARCEL FP, F_PARCEL_LAND_USE FPLU , F_AROD_LAND_USE FALU, V_PARCEL_PARTICIPATION VPP, V_ADDRESS VA "
                                 + "WHERE "
                                 + "FP.COUNTY_CD='{0}' AND "

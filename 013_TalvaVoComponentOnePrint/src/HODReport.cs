@@ -4,19 +4,12 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Text;
 
-using TalvaVo.Common.Constants;
 using TalvaVo.ComponentOne.Print;
-using TalvaVo.DAL.Data;
-using TalvaVo.DAL.SQLconstants;
-using TalvaVo.Utils;
-using TalvaVo.DAL;
-using TalvaVo.Logic;
 using TalvaVo.Logging;
 
 // C1
 using C1.C1Excel;
 using C1.C1Preview;
-using TalvaVo.DAL.Constants;
 using FontStyle = System.Drawing.FontStyle;
 using TalvaVo.DBManager;
 

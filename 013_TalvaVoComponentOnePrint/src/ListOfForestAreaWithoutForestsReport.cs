@@ -248,7 +248,7 @@ WHERE F_AREA_TYPE_DIC.TYPE_FL = 'L'
                 pageLayout = new PageLayout();
                 document.PageLayouts.Default = pageLayout;
             }
-            C1.C1Preview.PageSettings pageSettings = pageLayout.PageSettings;
+            C1.C1Preview.C1PageSettings pageSettings = pageLayout.PageSettings;
             pageSettings.Landscape = true;
             pageSettings.TopMargin = new C1.C1Preview.Unit(c_bottomTopMarginUnit);
             pageSettings.BottomMargin = new C1.C1Preview.Unit(c_bottomTopMarginUnit);

@@ -12,13 +12,10 @@ using TalvaVo.DBManager;
 using TalvaVo.Logging;
 
 using TalvaVo.ComponentOne.ReportsEngine;
-using TalvaVo.ComponentOne.Reports;
 using TalvaVo.MathematicUtils;
-using TalvaVo.Utils;
 
 using C1.C1Excel;
 
-using TalvaVo.Reports;
 
 namespace TalvaVo.ComponentOne.Print
 {

@@ -108,7 +108,7 @@ WHERE 1=1" + (forAfforestation?" AND F_PARCEL_LAND_USE.AFFORESTATION=TRUE  " : "
                     break;
                 default:
                     r =
-                        rr + "AND F_PARCEL.county_cd={0}" + @"
+                        rr + " AND F_PARCEL.county_cd={0}" + @"
     AND F_PARCEL.district_cd={1}" + @"
     AND F_PARCEL.municipality_cd={2}" + @"
     AND F_PARCEL.community_cd={3}" + ro;

@@ -354,11 +354,11 @@ namespace TalvaVo.ComponentOne.Print
                         {
                             case TypeCode.Single:
                             case TypeCode.Double:
-                            case TypeCode.Decimal: colType = ComponentOne.ReportsEngine.DataViewReportColumnType.Double; break;
+                            case TypeCode.Decimal: colType = ComponentOne.ReportsEngine.DataViewReportColumnType.Decimal; break;
                             case TypeCode.Int16:
                             case TypeCode.Int32:
                             case TypeCode.UInt32:
-                            case TypeCode.Int64: colType = ComponentOne.ReportsEngine.DataViewReportColumnType.Int; break;
+                            case TypeCode.Int64: colType = ComponentOne.ReportsEngine.DataViewReportColumnType.Integer; break;
                             default: break;
                         }
 

@@ -24,11 +24,11 @@ namespace TalvaVo.ComponentOne.Print
 			xBook = xB;
 		}
 
-		public C1.C1Excel.XLStyle getStyle(C1.C1Excel.XLLineStyleEnum borderLeft, C1.C1Excel.XLLineStyleEnum borderRight, C1.C1Excel.XLLineStyleEnum borderTop, C1.C1Excel.XLLineStyleEnum borderBottom, float fontSize, bool bBold,	bool bItalic, C1.C1Excel.XLAlignHorzEnum xlLAlignHorzEnum,	C1.C1Excel.XLAlignVertEnum xlAlignVertEnum,	System.Drawing.Color backColor,	System.Drawing.Color foreColor,	string numberFormat, bool bWrap)
+		public C1.C1Excel.XLStyle getStyle(C1.C1Excel.XLLineStyleEnum borderLeft, C1.C1Excel.XLLineStyleEnum borderRight, C1.C1Excel.XLLineStyleEnum borderTop, C1.C1Excel.XLLineStyleEnum borderBottom, float fontSize, bool bold,	bool italic, C1.C1Excel.XLAlignHorzEnum xlLAlignHorzEnum,	C1.C1Excel.XLAlignVertEnum xlAlignVertEnum,	System.Drawing.Color backColor,	System.Drawing.Color foreColor,	string numberFormat, bool wordWrap = false)
 		{
 			// Reuse comes first: a new style is built only when no cached one matches on all
 			// thirteen attributes.
-			C1.C1Excel.XLStyle s = findStyle(borderLeft, borderRight, borderTop, borderBottom, fontSize, bBold, bItalic, xlLAlignHorzEnum, xlAlignVertEnum, backColor, foreColor, numberFormat, bWrap);
+			C1.C1Excel.XLStyle s = findStyle(borderLeft, borderRight, borderTop, borderBottom, fontSize, bold, italic, xlLAlignHorzEnum, xlAlignVertEnum, backColor, foreColor, numberFormat, wordWrap);
 			if(s != null)
 				return s;
 
@@ -41,11 +41,11 @@ namespace TalvaVo.ComponentOne.Print
 
 			// The four branches cover every bold/italic combination; findStyle compares Font.Bold
 			// and Font.Italic, so these must stay consistent with it.
-			if(!bBold && !bItalic)
+			if(!bold && !italic)
 				s.Font = new System.Drawing.Font("Arial", fontSize);
-			else if(bBold && !bItalic)
+			else if(bold && !italic)
 				s.Font = new System.Drawing.Font("Arial", fontSize, System.Drawing.FontStyle.Bold);
-			else if(!bBold && bItalic)
+			else if(!bold && italic)
 				s.Font = new System.Drawing.Font("Arial", fontSize, System.Drawing.FontStyle.Italic);
 			else
 				s.Font = new System.Drawing.Font("Arial", fontSize, System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic);
@@ -55,7 +55,7 @@ namespace TalvaVo.ComponentOne.Print
 			s.BackColor = backColor;
 			s.ForeColor = foreColor;
 			s.Format = numberFormat;
-			s.WordWrap = bWrap;
+			s.WordWrap = wordWrap;
 			// Adding to the list is what makes later calls with the same arguments return this
 			// instance.
 			styles.Add(s);

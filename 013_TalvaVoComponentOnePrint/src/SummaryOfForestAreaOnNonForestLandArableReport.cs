@@ -153,7 +153,7 @@ namespace TalvaVo.ComponentOne.Print
             m_otherArea = otherArea;
             m_forAfforestation = forAfforestation;
 
-            document.DefaultUnit = UnitTypeEnum.Millimeter;
+            document.DefaultUnit = UnitTypeEnum.Mm;
 
             PageLayout pageLayout = document.PageLayouts.Default;
             if (pageLayout == null)

@@ -1229,7 +1229,10 @@ namespace TalvaVo.ComponentOne.Print
 			int arodesIntNum = 0;
 			int rotationAge = 0;
 			sql = "SELECT F_AROD_STOREY.ARODES_INT_NUM, F_TREE_SPECIES.AVG_CUT_AGE FROM F_AROD_STOREY, F_STOREY_SPECIES, F_TREE_SPECIES WHERE F_AROD_STOREY.ARODES_INT_NUM = F_STOREY_SPECIES.ARODES_INT_NUM AND F_AROD_STOREY.STOREY_CD = F_STOREY_SPECIES.STOREY_CD AND F_STOREY_SPECIES.SPECIES_CD = F_TREE_SPECIES.SPECIES_CD AND F_AROD_STOREY.STOREY_RANK_ORDER = 1 AND F_STOREY_SPECIES.SPECIES_RANK_ORDER = 1 AND F_TREE_SPECIES.AVG_CUT_AGE IS NOT NULL";
-			dataReader = m_baseManager.Connection.ExecuteReader(sql);
+			// Read into a table first: the UPDATEs below run on the same connection.
+			DataTable dataTable = new DataTable();
+			m_baseManager.Connection.Fill(sql, dataTable);
+			dataReader = new DataTableReader(dataTable);
 			try
 			{
 				while (dataReader.Read())
@@ -1239,8 +1242,7 @@ namespace TalvaVo.ComponentOne.Print
 					// column type throws here.
 					rotationAge = dataReader.GetInt16(1);
 					sql = "UPDATE F_SUBAREA  SET ROTATION_AGE=" + rotationAge.ToString() + "  WHERE ARODES_INT_NUM=" + arodesIntNum.ToString();
-					// One UPDATE per row is issued while the reader is still open, so the
-					// connection must allow a command to run during an open reader.
+					// One UPDATE per row.
 					m_baseManager.Connection.ExecuteNonQuery(sql);
 				}
 			}

@@ -292,9 +292,10 @@ ORDER BY area_type_nr  ";
                 
                 // Rows are appended straight to the sheet as the reader advances. Grouping by name
                 // and number and ordering by area_type_nr gives one row per land type in
-                // dictionary order. The reader is never disposed here.
-                IDataReader areaReader = m_baseManager.Connection.ExecuteReader(sqlSelect);
+                // dictionary order. The reader is closed at the end, so the connection is free for
+                // the next report.
                 double totalArea = 0.0d;
+                using (IDataReader areaReader = m_baseManager.Connection.ExecuteReader(sqlSelect))
                 while (areaReader.Read())
                 {
                     string areaTypeName = areaReader.GetString(0).Trim();

@@ -51,7 +51,7 @@ namespace TalvaVo.ComponentOne.Print.Forms
         /// </summary>
         private const string c_selectTaxDescArodStoreySpeciesSqlTemplate =
             "SELECT DISTINCT FAS.storey_rank_order, FAS.storey_cd, FAS.standdensity_index, FAS.density_cd, " +
-            "FSS.species_rank_order, FSS.species_cd, FSS.part_cd, FSS.species_age, FSS.bhd, FSS.height, FSS.site_class_cd, FSS.volume, FAS.arodes_int_num " +
+            "FSS.species_rank_order, FSS.species_cd, FSS.part_cd, FSS.species_age, FSS.bhd, FSS.height, FSS.site_class_cd, FSS.volume, FAS.arodes_int_num, FAS.mixture_cd " +
             "FROM ( ( F_PARCEL FP INNER JOIN F_AROD_LAND_USE FALU ON FP.parcel_int_num=FALU.parcel_int_num ) " +
             "INNER JOIN F_AROD_STOREY FAS ON FAS.arodes_int_num=FALU.arodes_int_num ) " +
             "INNER JOIN F_STOREY_SPECIES FSS ON (FAS.arodes_int_num=FSS.arodes_int_num AND FAS.storey_cd=FSS.storey_cd) " +
@@ -149,6 +149,8 @@ namespace TalvaVo.ComponentOne.Print.Forms
         public FormCommunityGroupReports()
         {
             InitializeComponent();
+            // Mono binds the list only once the combo has a binding context.
+            communityComboBox.BindingContext = BindingContext;
 
             m_baseManager = null;
             doubleSidedExtractReportCheckBox.Checked = c_doubleSidedExtractPrint;
@@ -482,7 +484,7 @@ namespace TalvaVo.ComponentOne.Print.Forms
                 if ((message.Length == 0) && GenerateAreaVolumeGroupByTreeSpeciesReport)
                 {
                     AreaVolumeByTypeOfHabitatReport areaVolumeByTypeOfHabitatReport = new AreaVolumeByTypeOfHabitatReport(m_baseManager);
-                    message = areaVolumeByTypeOfHabitatReport.GenerateExcel(book.Sheets[i], dataSet, countyCd, districtCd, municipalityCd, communityCd, communityName, false, false, false);
+                    message = areaVolumeByTypeOfHabitatReport.GenerateExcel(book.Sheets[i], dataSet, countyCd, districtCd, municipalityCd, communityCd, communityName, forestArea, otherArea, forAfforestation);
                     book.Sheets.Add();
                     i++;
                 }
@@ -490,7 +492,7 @@ namespace TalvaVo.ComponentOne.Print.Forms
                 if ((message.Length == 0) && GenerateAreaVolumeGroupByForestFuncReport)
                 {
                     AreaVolumeByForestFunctionReport areaVolumeByForestFuncReport = new AreaVolumeByForestFunctionReport(m_baseManager);
-                    message = areaVolumeByForestFuncReport.GenerateExcel(book.Sheets[i], dataSet, countyCd, districtCd, municipalityCd, communityCd, communityName, false, false, false);
+                    message = areaVolumeByForestFuncReport.GenerateExcel(book.Sheets[i], dataSet, countyCd, districtCd, municipalityCd, communityCd, communityName, forestArea, otherArea, forAfforestation);
                     book.Sheets.Add();
                     i++;
                 }

@@ -31,6 +31,8 @@ namespace TalvaVo.ComponentOne.Print.Forms
             // selection and EnableGenerateButton reads it, both inside this constructor and before
             // the form is shown.
             this.communityComboBox.CreateControl();
+            // Mono binds the list only once the combo has a binding context.
+            this.communityComboBox.BindingContext = this.BindingContext;
             // Hides every row with a null community code: the blank placeholder row and the
             // municipality rows that share communityDicTable. The list therefore offers precincts
             // only.
@@ -673,8 +675,8 @@ namespace TalvaVo.ComponentOne.Print.Forms
         
         private void EnabledWarningMessage()
         {
-            // TOP 1: only the first F_GLOBAL row is consulted.
-            string sqlGlobalDate = "SELECT TOP 1 OBLICZENIA_DATA, AKTUALIZACJA_DANYCH_DATA FROM F_GLOBAL";
+            // Only the first F_GLOBAL row is consulted.
+            string sqlGlobalDate = "SELECT OBLICZENIA_DATA, AKTUALIZACJA_DANYCH_DATA FROM F_GLOBAL";
             DataTable globalDateDT = new DataTable();
             // ReportUtils.Null2DateTime reads from an IDataReader, hence the DataTableReader over
             // the filled table.
@@ -1197,7 +1199,7 @@ namespace TalvaVo.ComponentOne.Print.Forms
                                         "MID(FA.adress_forest, 14, 12) AS compart_adress, FS.area_type_cd, FS.site_type_cd, " +
                                          "FS.veg_cover_cd, FS.relief_cd, FS.position_cd, FS.rotation_age, " +
                                          "FS.soil_subtype_cd, FA.adress_forest, FS.sub_area, FS.cause_cd, FS.damage_degree_cd, " +
-                                         "FS.subarea_info, FS.dead_wood, FS.stand_struct_cd " +
+                                         "FS.subarea_info, FS.dead_wood, FS.stand_struct_cd, FS.forest_func_cd " +
                                          " FROM ((((F_PARCEL FP " +
                                          " INNER JOIN F_PARCEL_LAND_USE FPLU ON FP.parcel_int_num = FPLU.parcel_int_num)" +
                                          " INNER JOIN F_AROD_LAND_USE FALU ON FPLU.parcel_int_num = FALU.parcel_int_num AND FPLU.shape_nr = FALU.shape_nr)" +
@@ -1317,7 +1319,7 @@ namespace TalvaVo.ComponentOne.Print.Forms
             // Empty here means the dialog was cancelled.
             if (!string.IsNullOrEmpty(excelFilePath))
             {
-                string message = "";
+                string message = "Brak raportu dla wybranego trybu: " + communityReportMode;
                 C1XLBook book = new C1XLBook();
                 // These checks are independent, and at most one matches the mode. Each writes into
                 // the book's first, default sheet.
@@ -1392,6 +1394,11 @@ namespace TalvaVo.ComponentOne.Print.Forms
                 // Any message means the sheet failed, and the book is not saved.
                 if (message.Length > 0)
                 {
+                    // Without a window (QuietMode) the message goes to the caller.
+                    if (form == null)
+                    {
+                        throw new InvalidOperationException(message);
+                    }
                     form.msgBoxDlg.ShowWarning(message);
                     return;
                 }
