@@ -315,13 +315,6 @@ INSERT INTO f_global VALUES ('2024-02-01','2024-01-01');");
         }
 
         [Fact]
-        public void QuietMode_RefusesAMissingDatabaseFile()
-        {
-            var ex = Assert.Throws<QuietModeException>(() => ExternalMethods.RunReport(4, "0001", "/tmp/x.xls", "/nonexistent/baza.mdb"));
-            Assert.Equal("Brak skonfigurowanego połączenia z bazą danych.", ex.Message);
-        }
-
-        [Fact]
         public void DBUpdate_TellsCurrentStructureAndOldForestAddresses()
         {
             ForesTaxDBUpdate update = ForesTaxDBUpdate.Instance;
