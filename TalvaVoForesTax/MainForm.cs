@@ -17,6 +17,7 @@ namespace TalvaVo.ForesTax
         private readonly MessageBoxDialog messageBoxDialog;
         private readonly StatusBar statusBar;
         private IDBMBaseManager baseManager;
+        private readonly MenuStrip childMenuStrip = new MenuStrip { Visible = false };
 
         public MainForm(IDBMBaseManager baseManager)
         {
@@ -35,6 +36,8 @@ namespace TalvaVo.ForesTax
             menuToolBarCreator = new MenuToolBarCreator(this);
             menuToolBarCreator.ButtonClick += new MenuToolBarEventHandler(menuToolBarCreator_ButtonClick);
             CreateMenuToolBar();
+            Controls.Add(childMenuStrip);
+            MdiChildActivate += MainForm_MdiChildActivate;
 
             BaseManager = baseManager;
         }
@@ -66,6 +69,10 @@ namespace TalvaVo.ForesTax
             menuToolBarCreator.AddButton("addressBook", "Dane osobowo-adresowe");
             menuToolBarCreator.AddButton("communityExportImport", "Eksport/import danych obrębów");
             menuToolBarCreator.AddButton("dataMenu", "Dane", "addressBook", "communityExportImport");
+            menuToolBarCreator.AddButton("parcelRegister", "Ewidencja działek");
+            menuToolBarCreator.MergeIntoButton("dataMenu", "parcelRegister");
+            menuToolBarCreator.AddButton("taxDescription", "Opis taksacyjny");
+            menuToolBarCreator.MergeIntoButton("dataMenu", "taxDescription");
             menuToolBarCreator.AddButton("reportsMenu", "Raporty", AddCommunityReportButtons());
             menuToolBarCreator.AddMainMenu("mainMenu", "programMenu", "dataMenu", "reportsMenu");
             menuToolBarCreator.AddToolBar("mainToolBar", "Pasek główny", new ImageList(), "closeProgram");
@@ -83,6 +90,16 @@ namespace TalvaVo.ForesTax
                         break;
                     case string name when name.StartsWith(CommunityReportButtonPrefix):
                         OpenCommunityReports(name);
+                        break;
+                    case "parcelRegister":
+                        var parcelRegister = new TalvaVo.ForesTax.ParcelList.Forms.FormParcelListEditor();
+                        parcelRegister.BaseManager = baseManager;
+                        parcelRegister.MdiParent = this;
+                        parcelRegister.WindowState = FormWindowState.Maximized;
+                        parcelRegister.Show();
+                        break;
+                    case "taxDescription":
+                        OpenTaxDescription(-1);
                         break;
                     case "closeProgram":
                         Close();
@@ -110,6 +127,19 @@ namespace TalvaVo.ForesTax
             {
                 messageBoxDialog.ShowException(ex);
             }
+        }
+
+        /// <summary>
+        /// The active MDI child's own menus (its public EditMenu/ToolsMenu items, as FormParcelListEditor and
+        /// FormGroupAreaList have) are shown in a strip under the main menu while the child is active.
+        /// </summary>
+        private void MainForm_MdiChildActivate(object sender, EventArgs e)
+        {
+            childMenuStrip.Items.Clear();
+            foreach (string name in new[] { "EditMenu", "ToolsMenu" })
+                if (ActiveMdiChild?.GetType().GetProperty(name)?.GetValue(ActiveMdiChild) is ToolStripMenuItem item)
+                    childMenuStrip.Items.Add(item);
+            childMenuStrip.Visible = childMenuStrip.Items.Count > 0;
         }
     }
 }

@@ -1091,7 +1091,7 @@ namespace TalvaVo.ForesTax.ParcelList
             // number.
             if (parcelCheckMode == ParcelCheckMode.Standard)
                 strSQL = "SELECT COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, 'DZI13' AS ERROR_CD, " +
-                         "'Brak właściciela działki' as ERROR_MESSAGE, F_PARCEL.PARCEL_AREA, NULL as TAG, NULL as POW2 " +
+                         "'Brak właściciela działki' as ERROR_MESSAGE, F_PARCEL.PARCEL_AREA, CAST(NULL AS DOUBLE PRECISION) as TAG, CAST(NULL AS DOUBLE PRECISION) as POW2 " +
                          "FROM F_PARCEL WHERE NOT EXISTS " +
                          "(SELECT PARCEL_NR FROM V_PARCEL_PARTICIPATION" +
                          " WHERE V_PARCEL_PARTICIPATION.PARCEL_INT_NUM = F_PARCEL.PARCEL_INT_NUM ) " + strWhere +
@@ -1101,8 +1101,8 @@ namespace TalvaVo.ForesTax.ParcelList
                          "'Suma współudziałów różna od 1' as ERROR_MESSAGE, F_PARCEL.PARCEL_AREA, NULL as TAG, NULL as POW2 " +
                          "FROM F_PARCEL INNER JOIN V_PARCEL_PARTICIPATION ON V_PARCEL_PARTICIPATION.PARCEL_INT_NUM = F_PARCEL.PARCEL_INT_NUM " +
                          " WHERE 1 = 1 " + strWhere +
-                         " GROUP BY COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, 'DZI14', " +
-                         "'Suma współudziałów różna od 1', F_PARCEL.PARCEL_AREA HAVING SUM(part_numerator/part_denominator) <> 1" +
+                         " GROUP BY COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, " +
+                         "F_PARCEL.PARCEL_AREA HAVING SUM(part_numerator/part_denominator) <> 1" +
 
                          " UNION ALL " +
                          "SELECT COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, 'UZT11' AS ERROR_CD, " +
@@ -1110,8 +1110,8 @@ namespace TalvaVo.ForesTax.ParcelList
                          "round(F_PARCEL.PARCEL_AREA,4), round(SUM(round(F_PARCEL_LAND_USE.LAND_USE_AREA,4)),4) as TAG, NULL as POW2   " +
                          "FROM F_PARCEL INNER JOIN F_PARCEL_LAND_USE ON F_PARCEL_LAND_USE.PARCEL_INT_NUM = F_PARCEL.PARCEL_INT_NUM " +
                          " WHERE 1 = 1 " + strWhere +
-                         " GROUP BY COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, 'UZT11', " +
-                         "'Suma powierzchni użytków współudziałów różna od powierzchni działki', F_PARCEL.PARCEL_AREA " +
+                         " GROUP BY COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, " +
+                         "F_PARCEL.PARCEL_AREA " +
                          "HAVING round(F_PARCEL.PARCEL_AREA,4) <> round(SUM(round(F_PARCEL_LAND_USE.LAND_USE_AREA,4)),4)" +
 
                          " UNION ALL " +
@@ -1119,8 +1119,8 @@ namespace TalvaVo.ForesTax.ParcelList
                          "'Dla danego użytku należy podać klasę gleby' as ERROR_MESSAGE, F_PARCEL.PARCEL_AREA,  NULL as TAG, NULL as POW2    " +
                          "FROM F_PARCEL INNER JOIN F_PARCEL_LAND_USE ON F_PARCEL_LAND_USE.PARCEL_INT_NUM = F_PARCEL.PARCEL_INT_NUM " +
                          " WHERE UCASE(F_PARCEL_LAND_USE.AREA_USE_CD) IN ('R','PS','Ł') AND SOIL_QUALITY_CD IS NULL " + strWhere +
-                         " GROUP BY COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, 'UZT13', " +
-                         "'Dla danego użytku należy podać klasę gleby', F_PARCEL.PARCEL_AREA" +
+                         " GROUP BY COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, " +
+                         "F_PARCEL.PARCEL_AREA" +
 
                          " UNION ALL " +
                          "SELECT COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, 'PRZ12' AS ERROR_CD, " +
@@ -1130,9 +1130,9 @@ namespace TalvaVo.ForesTax.ParcelList
                          " INNER JOIN F_AROD_LAND_USE ON F_PARCEL_LAND_USE.PARCEL_INT_NUM = F_AROD_LAND_USE.PARCEL_INT_NUM AND " +
                          "F_PARCEL_LAND_USE.SHAPE_NR = F_AROD_LAND_USE.SHAPE_NR) " +
                          " WHERE 1 = 1 " + strWhere +
-                         " GROUP BY COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, 'PRZ12', " +
-                         "'Suma powierzchni przywiązanych wydzieleń większa od powierzchni użytku', F_PARCEL.PARCEL_AREA, " +
-                         "LAND_USE_AREA HAVING ROUND(SUM(ROUND(LAND_USE_AREA,4)),4) < ROUND(SUM(ROUND(AROD_LAND_USE_AREA,4)),4)" +
+                         " GROUP BY COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, " +
+                         "F_PARCEL.PARCEL_AREA, F_PARCEL_LAND_USE.SHAPE_NR, " +
+                         "LAND_USE_AREA HAVING ROUND(LAND_USE_AREA,4) < ROUND(SUM(ROUND(AROD_LAND_USE_AREA,4)),4)" +
 
                          " UNION ALL " +
                          "SELECT COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, 'PRZ13' AS ERROR_CD, " +
@@ -1145,7 +1145,7 @@ namespace TalvaVo.ForesTax.ParcelList
                          " INNER JOIN F_AREA_TYPE_DIC ON F_AREA_TYPE_DIC.AREA_TYPE_CD = F_SUBAREA.AREA_TYPE_CD) " +
                          " WHERE F_PARCEL_LAND_USE.AREA_USE_CD <>  F_AREA_TYPE_DIC.AREA_USE_CD " + strWhere +
                          " GROUP BY COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, " +
-                         "PARCEL_NR, 'PRZ13', 'Niezgodność kodu użytku z rodzajem powierzchni wydzielenia', " +
+                         "PARCEL_NR, " +
                          "F_PARCEL.PARCEL_AREA" +
 
                          " ORDER BY 1,2,3,4,5 ";

@@ -68,6 +68,8 @@ namespace TalvaVo.ForesTax.ParcelList.Forms {
             // Required for Windows Form Designer support
             //
             InitializeComponent();
+            this.miTools.DropDownItems.Add("Słownik &obrębów", null, this.miToolShowCommunity_Click);
+            this.miTools.DropDownItems.Add("&Dane osobowo-adresowe", null, this.miToolShowAddress_Click);
             this.communityAdress = string.Empty;
             this.editorMode = false;
             this.selectionMode = false;
@@ -76,7 +78,7 @@ namespace TalvaVo.ForesTax.ParcelList.Forms {
             // Konfiguracja
             try {
                 // czytanie konfiguracji programu z aktualnej lokacji
-                Configuration configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+                System.Configuration.Configuration configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
                 if (configuration != null) {
                     // pobranie informacji o ustawieniach konfiguracji do zmiennej listSection
                     ParcelListSection listSection = configuration.GetSection("parcelListSettings") as ParcelListSection;

@@ -439,6 +439,19 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
             this.trueGridAddressList.FormatText += new FormatTextEventHandler(this.trueGridAddressList_FormatText);
             this.trueGridAddressList.FetchRowStyle += new C1.Win.C1TrueDBGrid.FetchRowStyleEventHandler(this.trueGridAddressList_FetchRowStyle);
             this.trueGridAddressList.PropBag = resources.GetString("trueGridAddressList.PropBag");
+            // The layout the PropBag held: column 1 shows the address (FormatText), column 2 holds the unit's number.
+            this.trueGridAddressList.Columns.Clear();
+            this.trueGridAddressList.Columns.Add(new C1.Win.C1TrueDBGrid.C1DataColumn("Adres", "ADRESS_FOREST", typeof(string)));
+            this.trueGridAddressList.Columns.Add(new C1.Win.C1TrueDBGrid.C1DataColumn("Adres leśny", "ORDER_KEY", typeof(string)));
+            this.trueGridAddressList.Columns.Add(new C1.Win.C1TrueDBGrid.C1DataColumn("Nr", "ARODES_INT_NUM", typeof(int)));
+            this.trueGridAddressList.Columns.Add(new C1.Win.C1TrueDBGrid.C1DataColumn("Typ", "ARODES_TYP_NAME", typeof(string)));
+            this.trueGridAddressList.Columns[1].NumberFormat = "FormatText Event";
+            this.trueGridAddressList.Splits[0].DisplayColumns[0].Visible = false;
+            this.trueGridAddressList.Splits[0].DisplayColumns[1].Width = 190;
+            this.trueGridAddressList.Splits[0].DisplayColumns[2].Visible = false;
+            this.trueGridAddressList.ContextMenu = new System.Windows.Forms.ContextMenu(new System.Windows.Forms.MenuItem[] {
+                new System.Windows.Forms.MenuItem("Opis taksacyjny", (s, e) => modStarterMenu_ModuleStartClick(s, new ModuleStarterEventArgs(ModuleStarterModuleId.TaxDescription))),
+                new System.Windows.Forms.MenuItem("Ewidencja działek", (s, e) => modStarterMenu_ModuleStartClick(s, new ModuleStarterEventArgs(ModuleStarterModuleId.ParcelList))) });
             // 
             // dViewArodes
             // 

@@ -52,6 +52,11 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
             dataTableAdresses = new DataTable();
             dataTableGroupAreaType = new DataTable();
             dataTableCboAdresses = new DataTable();
+            // The list's designed layout: the stand's id (hidden) and its forest address.
+            dataTableAdresses.Columns.Add("ARODES_INT_NUM", typeof(int));
+            dataTableAdresses.Columns.Add("ADRESS_FOREST", typeof(string));
+            tdbgAdressList.SetDataBinding(dataTableAdresses, "", true);
+            tdbgAdressList.Splits[0].DisplayColumns[0].Visible = false;
 
 		}
 

@@ -7,12 +7,7 @@ using System.Drawing.Printing;
 using C1.Win.C1TrueDBGrid;
 using TalvaVo.DBManager;
 using TalvaVo.ForesTax.Windows.Controls;
-using TalvaVo.ForesTax.Windows.DataGrids;
-using TalvaVo.ForesTax.Windows.DataSets;
 using TalvaVo.ForesTax.Data;
-using TalvaVo.Utils;
-using TalvaVo.ForesTax.Data.DataManager;
-using TalvaVo.ForesTax.Data.DataManager.Queries;
 using C1.Win.C1Preview;
 
 #endregion

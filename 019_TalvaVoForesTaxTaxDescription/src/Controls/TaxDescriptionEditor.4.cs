@@ -3,23 +3,16 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
-using C1.Win.C1Command;
 using C1.Win.C1TrueDBGrid;
 using TalvaVo.DBManager;
 using TalvaVo.ForesTax;
 using TalvaVo.ForesTax.Data;
-using TalvaVo.ForesTax.Data.Dictionaries;
-using TalvaVo.TaxAndDescription.Data;
 using TalvaVo.ForesTax.Windows;
 using TalvaVo.ForesTax.Windows.Controls;
 using TalvaVo.ComponentOne.Windows;
-using TalvaVo.GraphicsHandler;
 using TalvaVo.MathematicUtils;
 using TalvaVo.Events;
-using TalvaVo.Localization;
-using TalvaVo.TaxAndDescription.Common;
 using TalvaVo.Logging;
-using TalvaVo.Errors;
 
 namespace TalvaVo.ForesTax.TaxDescription.Controls
 {
@@ -207,16 +200,6 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 			string[] parts   = communityAdress.Split(new char[] { '-' });
 			adrBoxAdressForest.ReadOnlyCounty   = parts.Length > 0 && parts[0].Trim().Length > 0;
 			adrBoxAdressForest.ReadOnlyDistrict = parts.Length > 1 && parts[1].Trim().Length > 0;
-		}
-
-		/// <summary>
-		/// Пуска или спира части от режим "Само за четене" на попъп грид
-		/// </summary>
-		private static void EnablePopupTrueGridAddUpdate(ComponentOne.Windows.Controls.PopupTableEditor popTabEdit, bool enable)
-		{
-			popTabEdit.AllowAddNew = enable;
-			popTabEdit.AllowDelete = enable;
-			popTabEdit.AllowUpdate = enable;
 		}
 
 		/// <summary>

@@ -659,15 +659,6 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
             return false;
         }
 
-        /// <summary>
-        /// Doubles single quotes so a value can sit inside a '...' SQL literal. Null is passed
-        /// through, and string.Format renders it as empty text.
-        /// </summary>
-        private static string EscapeSqlLiteral(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         #region Public Methods
 
         //Metody publiczne UserControl'a :

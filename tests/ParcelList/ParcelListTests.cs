@@ -1,0 +1,306 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1TrueDBGrid;
+using TalvaVo.Configuration;
+using TalvaVo.Configuration.IO;
+using TalvaVo.ForesTax.ParcelList;
+using TalvaVo.ForesTax.ParcelList.Controls;
+using TalvaVo.ForesTax.ParcelList.Forms;
+using Xunit;
+
+namespace TalvaVo.Tests.ParcelList
+{
+    /// <summary>
+    /// Part 001, the parcel register: J02 editor (save, add, delete), J03 checks, J04 SWDE errors, J05 subareas of a
+    /// parcel, J06 land-use colours, J07 community dictionary; message boxes are answered with their first button.
+    /// </summary>
+    public class ParcelListTests : IDisposable
+    {
+        const string Community = "12060520001";
+        readonly TestDb db = new TestDb();
+
+        public ParcelListTests()
+        {
+            db.Exec("INSERT INTO f_community (county_cd, district_cd, municipality_cd, community_cd, community_name) VALUES ('12','06','052','0001','Liszki')");
+            db.Exec("INSERT INTO v_address (addr_nr, name_1, place) VALUES (1, 'Kowalski', 'Liszki'), (2, 'Nowak', 'Liszki')");
+        }
+
+        public void Dispose() => db.Dispose();
+
+        /// <summary>Parcel intNum/nr with one owner (share 1/1 unless none) and land uses "code:soil:area" numbered 1, 2...</summary>
+        void Parcel(int intNum, string nr, double area, bool owner, params string[] landUses)
+        {
+            db.Exec(FormattableString.Invariant($"INSERT INTO f_parcel (parcel_int_num, county_cd, district_cd, municipality_cd, community_cd, parcel_nr, parcel_area) VALUES ({intNum}, '12', '06', '052', '0001', '{nr}', {area})"));
+            if (owner)
+                db.Exec($"INSERT INTO v_parcel_participation (parcel_int_num, addr_nr, part_numerator, part_denominator) VALUES ({intNum}, 1, 1, 1)");
+            for (int i = 0; i < landUses.Length; i++)
+            {
+                string[] p = landUses[i].Split(':');
+                db.Exec($"INSERT INTO f_parcel_land_use (parcel_int_num, shape_nr, area_use_cd, soil_quality_cd, land_use_area) VALUES ({intNum}, {i + 1}, '{p[0]}', {(p[1].Length > 0 ? "'" + p[1] + "'" : "NULL")}, {p[2]})");
+            }
+        }
+
+        /// <summary>A stand (F_ARODES + F_SUBAREA of the area type) with a piece on a parcel's shape.</summary>
+        void Stand(int arodesIntNum, string address, string areaType, int parcelIntNum, int shapeNr, string area)
+        {
+            db.Exec($"INSERT INTO f_arodes (arodes_int_num, adress_forest, arodes_typ_cd, order_key) VALUES ({arodesIntNum}, '{address}', 'WYDZIEL', '{address}')");
+            db.Exec($"INSERT INTO f_subarea (arodes_int_num, area_type_cd, sub_area) VALUES ({arodesIntNum}, '{areaType}', {area})");
+            db.Exec($"INSERT INTO f_arod_land_use (arodes_int_num, parcel_int_num, shape_nr, arod_land_use_area) VALUES ({arodesIntNum}, {parcelIntNum}, {shapeNr}, {area})");
+        }
+
+        string Rows(string sql)
+        {
+            var table = new DataTable();
+            db.Manager.Connection.Fill(sql, table);
+            return string.Join(";", table.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray.Select(v => Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)))));
+        }
+
+        static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
+
+        /// <summary>Types a value into a grid cell as the user does and ends the cell edit.</summary>
+        static void Type(C1TrueDBGrid grid, int row, int col, string text)
+        {
+            grid.CurrentCell = grid[col, row];
+            grid.EditActive = true;
+            grid.EditingControl.Text = text;
+            grid.EditActive = false;
+        }
+
+        static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        /// <summary>What a window manager does when the window comes to the front (bare Xvfb has none).</summary>
+        static void Activate(Form form) =>
+            typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
+
+        /// <summary>Shows the form modally, runs <paramref name="start"/> once it is visible, answers message boxes
+        /// with their first button and returns their texts; after 60 s the form is closed.</summary>
+        static List<string> RunDialog(Form form, Action start)
+        {
+            var messages = new List<string>();
+            bool started = false;
+            var clock = Stopwatch.StartNew();
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                        if (f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm")
+                        {
+                            messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                            f.Controls.OfType<Button>().First().PerformClick();
+                            return;
+                        }
+                    if (!started && form.Visible)
+                    {
+                        started = true;
+                        form.BeginInvoke(start);
+                    }
+                    else if (clock.Elapsed > TimeSpan.FromSeconds(60))
+                        form.Close();
+                };
+                timer.Start();
+                form.ShowDialog();
+            }
+            return messages;
+        }
+
+        ParcelItemEditor NewEditor(Form host)
+        {
+            var editor = new ParcelItemEditor { Dock = DockStyle.Fill };
+            host.Controls.Add(editor);
+            editor.BaseManager = db.Manager;
+            return editor;
+        }
+
+        [Fact]
+        public void EditorSavesAChangedParcelAndANewOneWithItsLandUse()
+        {
+            Parcel(1, "10/1", 1.0, true, "Ls::1.0");
+            using (var host = new Form())
+            {
+                ParcelItemEditor editor = NewEditor(host);
+                editor.ParcelIntNum = 1;
+                editor.RefreshParcelItem();
+                editor.ReadOnly = false;
+                Find<TextBox>(editor, "txtParcelNr").Text = "10/2";
+                var landUse = (DataTable)Find<DataGridView>(editor, "gridLandUse").DataSource;
+                landUse.Rows[0]["LAND_USE_AREA"] = 0.8;
+                landUse.Rows.Add(DBNull.Value, "R", "IV", 0.2);
+                editor.UpdateParcelItem();
+                Assert.Equal("10/2|1", Rows("SELECT parcel_nr, parcel_area FROM f_parcel"));
+                Assert.Equal("1|Ls||0.8;2|R|IV|0.2", Rows("SELECT shape_nr, area_use_cd, soil_quality_cd, land_use_area FROM f_parcel_land_use ORDER BY shape_nr"));
+
+                editor.AddNewParcel();
+                Find<TextBox>(editor, "txtParcelNr").Text = "11";
+                Find<TextBox>(editor, "txtParcelArea").Text = "0,5";
+                landUse.Rows.Add(DBNull.Value, "Ls", DBNull.Value, 0.3);
+                landUse.Rows.Add(DBNull.Value, "N", DBNull.Value, 0.2);
+                ((DataTable)Find<DataGridView>(editor, "gridOwners").DataSource).Rows.Add(2, 1.0, 2.0);
+                editor.UpdateParcelItem();
+                Assert.Equal(2, editor.ParcelIntNum);
+                Assert.Equal("12|06|052|0001|11|0.5", Rows("SELECT county_cd, district_cd, municipality_cd, community_cd, parcel_nr, parcel_area FROM f_parcel WHERE parcel_int_num = 2"));
+                Assert.Equal("1|Ls|0.3;2|N|0.2", Rows("SELECT shape_nr, area_use_cd, land_use_area FROM f_parcel_land_use WHERE parcel_int_num = 2 ORDER BY shape_nr"));
+                Assert.Equal("2|1|2", Rows("SELECT addr_nr, part_numerator, part_denominator FROM v_parcel_participation WHERE parcel_int_num = 2"));
+            }
+        }
+
+        [Fact]
+        public void EditorRefusesAParcelWithoutNumberAndDeletesAParcelWithItsData()
+        {
+            Parcel(1, "1", 1.0, true, "Ls::1.0");
+            Parcel(2, "2", 1.0, true, "Ls::1.0");
+            Stand(100, "D", "D-STAN", 1, 1, "1.0");
+            using (var host = new Form())
+            {
+                ParcelItemEditor editor = NewEditor(host);
+                editor.AddNewParcel();
+                Assert.Throws<ParcelItemUpdateException>(() => editor.UpdateParcelItem());
+
+                editor.ParcelIntNum = 1;
+                editor.RefreshParcelItem();
+                editor.DeleteParcelItem();
+            }
+            Assert.Equal("2", Rows("SELECT parcel_nr FROM f_parcel"));
+            Assert.Equal("1|1|0", Rows("SELECT (SELECT COUNT(*) FROM f_parcel_land_use), (SELECT COUNT(*) FROM v_parcel_participation)," +
+                " (SELECT COUNT(*) FROM f_arod_land_use)"));
+        }
+
+        [Fact]
+        public void ParcelChecksFindTheFaultMadeForEachAndPassACleanParcel()
+        {
+            Parcel(1, "1-clean", 1.0, true, "Ls::1.0");
+            Stand(100, "A", "D-STAN", 1, 1, "1.0");
+            Parcel(2, "2-DZI13", 1.0, false, "Ls::1.0");
+            Parcel(3, "3-DZI14", 1.0, false, "Ls::1.0");
+            db.Exec("INSERT INTO v_parcel_participation (parcel_int_num, addr_nr, part_numerator, part_denominator) VALUES (3, 1, 1, 3), (3, 2, 1, 2)");
+            Parcel(4, "4-UZT11", 2.0, true, "Ls::1.5");
+            Parcel(5, "5-UZT13", 1.0, true, "R::1.0");
+            Parcel(6, "6-PRZ12", 2.0, true, "Ls::1.0", "Ls::1.0");
+            Stand(101, "B", "D-STAN", 6, 1, "0.7");
+            Stand(102, "C", "D-STAN", 6, 1, "0.6");
+            Parcel(7, "7-PRZ13", 1.0, true, "R:IV:1.0");
+            Stand(103, "D", "D-STAN", 7, 1, "1.0");
+            DataTable list = null;
+            using (var form = new FormParcelsCheck { CheckMode = ParcelCheckMode.Standard, BaseManager = db.Manager })
+            {
+                List<string> messages = RunDialog(form, () =>
+                {
+                    form.CommunityAdress = Community;
+                    list = (DataTable)Find<C1TrueDBGrid>(form, "tdbdParcelsCheckList").DataSource;
+                    form.Close();
+                });
+                Assert.Empty(messages);
+            }
+            Assert.Equal(new[] { "2-DZI13 DZI13", "3-DZI14 DZI14", "4-UZT11 UZT11", "5-UZT13 UZT13", "6-PRZ12 PRZ12", "7-PRZ13 PRZ13" },
+                list.Rows.Cast<DataRow>().Select(r => r["PARCEL_NR"] + " " + r["ERROR_CD"]).ToArray());
+        }
+
+        [Fact]
+        public void SwdeErrorListShowsTheImportErrorsOfParcels()
+        {
+            Parcel(1, "1", 1.0, true);
+            Parcel(2, "2", 1.0, true);
+            db.Exec("INSERT INTO fx_swde_error (parcelintnum, opis) VALUES ('2', 'Brak klasy użytku'), ('2', 'Brak właściciela')");
+            DataTable list = null;
+            using (var form = new FormParcelsCheck { CheckMode = ParcelCheckMode.Swde, BaseManager = db.Manager })
+            {
+                Assert.Empty(RunDialog(form, () =>
+                {
+                    Activate(form);
+                    list = (DataTable)Find<C1TrueDBGrid>(form, "tdbdParcelsCheckList").DataSource;
+                    form.Close();
+                }));
+            }
+            Assert.Equal(new[] { "2 SWDE Brak klasy użytku", "2 SWDE Brak właściciela" },
+                list.Rows.Cast<DataRow>().Select(r => r["PARCEL_NR"] + " " + r["ERROR_CD"] + " " + r["ERROR_MESSAGE"]).OrderBy(s => s).ToArray());
+        }
+
+        [Fact]
+        public void SubareaListSelectsTheStandsOfTheParcel()
+        {
+            Parcel(1, "1", 2.0, true, "Ls::1.0", "Ls::1.0");
+            Parcel(2, "2", 1.0, true, "Ls::1.0");
+            Stand(100, "A", "D-STAN", 1, 1, "1.0");
+            Stand(101, "B", "D-STAN", 2, 1, "1.0");
+            Stand(102, "C", "DRZEW", 1, 2, "1.0");
+            string[] selected = null;
+            using (var form = new FormSubareaFilteredList { CommunityAdress = Community, BaseManager = db.Manager, ParcelIntNum = 1 })
+            {
+                RunDialog(form, () =>
+                {
+                    form.RefreshSubareaFilteredList();
+                    form.GotoParcelIntNumBookmark();
+                    var grid = All(form).OfType<DataGridView>().Single();
+                    selected = grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Cells["ADRESS_FOREST"].Value + " " + r.Cells["AREA_TYPE_CD"].Value)
+                        .OrderBy(s => s).ToArray();
+                    form.Close();
+                });
+            }
+            Assert.Equal(new[] { "A D-STAN", "C DRZEW" }, selected);
+        }
+
+        [Fact]
+        public void LandUseColoursAreWrittenToTheConfigurationAndReadBack()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "parcellist-" + Process.GetCurrentProcess().Id + ".ini");
+            if (!ApplicationConfiguration.ExistsConfig())
+                ApplicationConfiguration.InitConfig(new IniConfigurationIO(path));
+            using (var form = new FormAreaUseDicColorEditor { BaseManager = db.Manager })
+            {
+                RunDialog(form, () =>
+                {
+                    Find<Button>(form, "btnResetValues").PerformClick();
+                    All(form).OfType<ListView>().Single().Items.Cast<ListViewItem>().Single(i => i.Text == "Ls").BackColor = System.Drawing.Color.FromArgb(10, 120, 30);
+                    Find<Button>(form, "btnOk").PerformClick();
+                });
+            }
+            var read = new ConfigurationBase(new IniConfigurationIO(path));
+            read.Read();
+            ConfigurationSection section = read.GetSection("AreaUseDicToColor");
+            int ls = Array.IndexOf(section.GetStringArray("areaUseCdTab"), "Ls");
+            Assert.Equal(System.Drawing.Color.FromArgb(10, 120, 30).ToArgb().ToString(), section.GetStringArray("colorTab")[ls]);
+            Assert.Equal(15, section.GetStringArray("colorTab").Length);
+            Assert.Equal(System.Drawing.Color.FromArgb(10, 120, 30).ToArgb(), AreaUseDicToColor.Instance["Ls"].ToArgb());
+        }
+
+        [Fact]
+        public void CommunityDictionaryInsertsRenamesAndDeletesCommunities()
+        {
+            Parcel(1, "1", 1.0, true);
+            List<string> messages;
+            string inserted = null;
+            using (var form = new FormCommunity { BaseManager = db.Manager })
+            {
+                messages = RunDialog(form, () =>
+                {
+                    Activate(form);
+                    var grid = Find<C1TrueDBGrid>(form, "tdbgCommunity");
+                    Type(grid, 0, 4, "Liszki Nowe");
+                    grid.UpdateData();
+                    // the user presses Down on the last row and types the new community
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Down) });
+                    string[] values = { "12", "06", "052", "0002", "Kryspinów" };
+                    for (int col = 0; col < values.Length; col++)
+                        Type(grid, grid.Row, col, values[col]);
+                    grid.UpdateData();
+                    inserted = Rows("SELECT community_cd, community_name FROM f_community ORDER BY 1");
+                    grid.Row = 0;
+                    grid.Delete();       // used by parcel 1: refused
+                    grid.Row = 1;
+                    grid.Delete();
+                    form.Close();
+                });
+            }
+            Assert.Equal("0001|Liszki Nowe;0002|Kryspinów", inserted);
+            Assert.Equal("0001|Liszki Nowe", Rows("SELECT community_cd, community_name FROM f_community"));
+            Assert.Single(messages);
+            Assert.Contains("związany jest z jedną z działek", messages[0]);
+        }
+    }
+}
