@@ -75,6 +75,7 @@ namespace TalvaVo.ForesTax
             menuToolBarCreator.MergeIntoButton("dataMenu", "taxDescription");
             menuToolBarCreator.AddButton("reportsMenu", "Raporty", AddCommunityReportButtons());
             menuToolBarCreator.AddMainMenu("mainMenu", "programMenu", "dataMenu", "reportsMenu");
+            CreateTaksatorBasicMenu();
             menuToolBarCreator.AddToolBar("mainToolBar", "Pasek główny", new ImageList(), "closeProgram");
             menuToolBarCreator.SetMainMenu("mainMenu");
         }
@@ -101,6 +102,15 @@ namespace TalvaVo.ForesTax
                     case "taxDescription":
                         OpenTaxDescription(-1);
                         break;
+                    case "dbConnection": ShowDBConnectionEditor(); break;
+                    case "chooseCommunity": ChooseCommunity(); break;
+                    case "swdeImport": ShowSwdeImport(false); break;
+                    case "gmlImport": ShowSwdeImport(true); break;
+                    case "swdlExport": ShowExportSWDL(); break;
+                    case "silpExport": ShowExportSILP(); break;
+                    case "communityEtat": ShowCommunityEtat(); break;
+                    case "envProtect": ShowEnvProtect(); break;
+                    case "standTypes": ShowStandTypes(); break;
                     case "closeProgram":
                         Close();
                         break;

@@ -248,9 +248,9 @@ namespace TalvaVo.Tests.ParcelList
         [Fact]
         public void LandUseColoursAreWrittenToTheConfigurationAndReadBack()
         {
-            string path = Path.Combine(Path.GetTempPath(), "parcellist-" + Process.GetCurrentProcess().Id + ".ini");
             if (!ApplicationConfiguration.ExistsConfig())
-                ApplicationConfiguration.InitConfig(new IniConfigurationIO(path));
+                ApplicationConfiguration.InitConfig(new IniConfigurationIO(
+                    Path.Combine(Path.GetTempPath(), "parcellist-" + Process.GetCurrentProcess().Id + ".ini")));
             using (var form = new FormAreaUseDicColorEditor { BaseManager = db.Manager })
             {
                 RunDialog(form, () =>
@@ -260,8 +260,9 @@ namespace TalvaVo.Tests.ParcelList
                     Find<Button>(form, "btnOk").PerformClick();
                 });
             }
-            var read = new ConfigurationBase(new IniConfigurationIO(path));
-            read.Read();
+            // read back from the file the editor wrote (the configuration may have been opened by another test)
+            ApplicationConfiguration read = ApplicationConfiguration.GetConfig();
+            read.Read(true);
             ConfigurationSection section = read.GetSection("AreaUseDicToColor");
             int ls = Array.IndexOf(section.GetStringArray("areaUseCdTab"), "Ls");
             Assert.Equal(System.Drawing.Color.FromArgb(10, 120, 30).ToArgb().ToString(), section.GetStringArray("colorTab")[ls]);

@@ -143,7 +143,8 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             dataFile = exportDirectory + "\\" + exportFile + ".data";
 
             sw = new StreamWriter(headerFile);
-            swDataFile = new StreamWriter(dataFile);
+            // SILP reads ISO-8859-2 text.
+            swDataFile = new StreamWriter(dataFile, false, System.Text.Encoding.GetEncoding(28592));
 
             selectHeader = string.Empty;
             selectField = string.Empty;
@@ -247,7 +248,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
                         }
                         else if (fieldType.Name == "String")
                         {
-                            dataRow = dataRow + Win2Iso(rd.GetString(j)) + CONST_DELIM;
+                            dataRow = dataRow + rd.GetString(j) + CONST_DELIM;
                         }
                         else if (fieldType.Name == "DateTime")
                         {

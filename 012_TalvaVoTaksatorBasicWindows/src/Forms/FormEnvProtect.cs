@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
 using TalvaVo.DBManager;
-using ReportsHelper;
 using C1.Win.C1TrueDBGrid;
 
 
@@ -634,9 +633,10 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
         private void tdbgEnvProtect_AfterColEdit(object sender, C1.Win.C1TrueDBGrid.ColEventArgs e)
         {
             
-            // These are grid column positions, not names. Reordering the grid layout changes which
-            // edits trigger the share recalculation.
-            if( e.ColIndex == 5 || e.ColIndex == 7 )
+            // These are grid column positions, not names: FOREST_AREA and NFOREST_AREA in the
+            // SELECT of PopulateGrid. Reordering that column list changes which edits trigger
+            // the share recalculation.
+            if( e.ColIndex == 8 || e.ColIndex == 9 )
             {
                 double forestArea;
                 double nForestArea;

@@ -12,7 +12,6 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
     using PL.ZALREVAN.BDL.SwdlExport;
     using TalvaVo.ApplicationProduct;
     using TalvaVo.DBManager;
-    using TalvaVo.ForesTax.Windows.TaxLib;
 
     public class FormExportSWDL : Form
     {

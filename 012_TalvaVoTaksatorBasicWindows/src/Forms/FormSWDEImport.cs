@@ -42,9 +42,8 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
 			{
 				try
 				{
-					// Unboxing needs an exact Int32, so a count the provider returns as any other
-					// numeric type throws here and is reported as 0.
-					int val = (int)valObj;
+					// PostgreSQL returns COUNT(*) as a 64-bit number, so it is converted, not unboxed.
+					int val = Convert.ToInt32(valObj);
 					return val;
 				}
 				catch
@@ -205,7 +204,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             }
             catch (Exception ex)
             {
-                this.Invoke(ImportEnd, 0, ex.Message);
+                this.Invoke(ImportEnd, 0L, ex.Message);
             }
             finally
             {
@@ -230,7 +229,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             }
             catch (Exception ex)
             {
-                this.Invoke(ImportEnd, 0, ex.Message);
+                this.Invoke(ImportEnd, 0L, ex.Message);
             }
             finally
             {
