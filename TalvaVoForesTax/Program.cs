@@ -23,6 +23,8 @@ namespace TalvaVo.ForesTax
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Logger.Create(LoggerType.Info);
+            // As on Windows, an exception in an event handler is shown, not the end of the program.
+            Application.ThreadException += (sender, e) => new MessageBoxDialog().ShowException(e.Exception);
             try
             {
                 InitConfiguration();

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using C1.Win.C1TrueDBGrid;
 using TalvaVo.ForesTax.TaxDescription;
 using TalvaVo.ForesTax.TaxDescription.Controls;
+using TalvaVo.ForesTax.TaxDescription.Forms;
 using TalvaVo.ForesTax.Windows.Controls;
 using Xunit;
 
@@ -38,14 +39,27 @@ namespace TalvaVo.Tests.TaxDescription
         /// </summary>
         List<string> Run(Action<TaxDescriptionEditor> action)
         {
+            var editor = new TaxDescriptionEditor { Dock = DockStyle.Fill };
+            var form = new Form { Width = 1000, Height = 800 };
+            form.Controls.Add(editor);
+            return Show(form, () =>
+            {
+                editor.BaseManager = db.Manager;
+                editor.CommunityAdress = Community;
+                editor.setGtdDict(false, true);
+                action(editor);
+            });
+        }
+
+        /// <summary>Shows the window, runs the action from its message loop and closes it.</summary>
+        static List<string> Show(Form form, Action action)
+        {
             var messages = new List<string>();
             Exception error = null;
             bool started = false;
-            using (var form = new Form { Width = 1000, Height = 800 })
+            using (form)
             using (var timer = new Timer { Interval = 100 })
             {
-                var editor = new TaxDescriptionEditor { Dock = DockStyle.Fill };
-                form.Controls.Add(editor);
                 var clock = Stopwatch.StartNew();
                 timer.Tick += (s, e) =>
                 {
@@ -63,13 +77,7 @@ namespace TalvaVo.Tests.TaxDescription
                         // ticking (and answering message boxes) while the action waits in one.
                         form.BeginInvoke((Action)(() =>
                         {
-                            try
-                            {
-                                editor.BaseManager = db.Manager;
-                                editor.CommunityAdress = Community;
-                                editor.setGtdDict(false, true);
-                                action(editor);
-                            }
+                            try { action(); }
                             catch (Exception ex) { error = ex; }
                             form.Close();
                         }));
@@ -170,6 +178,22 @@ namespace TalvaVo.Tests.TaxDescription
                 Assert.Equal("101", landUse.Columns[1].CellText(0));
                 Assert.Equal(2.5, landUse.Columns[5].CellValue(0));
             });
+        }
+
+        [Fact]
+        public void StandChosenInTheWindowIsShownOnceTheListIsFilled()
+        {
+            int id = SaveNewStand();
+            var form = new FormTaxDescription(db.Manager);
+            List<string> messages = Show(form, () =>
+            {
+                // Filling the list makes its first stand the chosen one while its reader is still open.
+                form.CommunityAdress = Community;
+                Application.DoEvents();
+                Assert.Equal(id, form.Editor.ArodesIntNum);
+                Assert.Equal("Drzewostan testowy", Find<TextBox>(form.Editor, "txtSubareaInfo").Text);
+            });
+            Assert.Empty(messages);
         }
 
         [Fact]

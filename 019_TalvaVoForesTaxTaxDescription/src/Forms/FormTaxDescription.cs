@@ -21,6 +21,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Forms
         private readonly ToolStripButton btnAdd, btnEdit, btnSave, btnCancel, btnDelete, btnCheck;
         private readonly IDBMBaseManager baseManager;
         private string communityAdress = string.Empty;
+        private bool showPending;
 
         public FormTaxDescription(IDBMBaseManager baseManager)
         {
@@ -55,7 +56,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Forms
             addressList.BaseManager = baseManager;
             editor.BaseManager = baseManager;
             editor.setGtdDict(false, true);
-            addressList.SelectedRowChanged += (s, e) => Run(ShowSelected);
+            addressList.SelectedRowChanged += (s, e) => ShowSelectedLater();
             addressList.StartModuleByArodesIntNum += (s, e) => OnStartModuleByArodesIntNum(e);
             UpdateCommands();
         }
@@ -117,6 +118,22 @@ namespace TalvaVo.ForesTax.TaxDescription.Forms
                 e.Cancel = true;
             }
             base.OnFormClosing(e);
+        }
+
+        /// <summary>The list raises SelectedRowChanged while it is still being filled, its reader open on the
+        /// shared connection: the chosen stand is shown once the fill is over.</summary>
+        private void ShowSelectedLater()
+        {
+            if (showPending || !IsHandleCreated)
+            {
+                return;
+            }
+            showPending = true;
+            BeginInvoke((Action)(() =>
+            {
+                showPending = false;
+                Run(ShowSelected);
+            }));
         }
 
         private void ShowSelected()
