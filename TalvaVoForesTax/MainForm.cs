@@ -73,6 +73,10 @@ namespace TalvaVo.ForesTax
             menuToolBarCreator.MergeIntoButton("dataMenu", "parcelRegister");
             menuToolBarCreator.AddButton("taxDescription", "Opis taksacyjny");
             menuToolBarCreator.MergeIntoButton("dataMenu", "taxDescription");
+            menuToolBarCreator.AddButton("taxDescCheck", "Kontrola opisu taksacyjnego");
+            menuToolBarCreator.MergeIntoButton("dataMenu", "taxDescCheck");
+            menuToolBarCreator.AddButton("groupAreaList", "Grupy powierzchni");
+            menuToolBarCreator.MergeIntoButton("dataMenu", "groupAreaList");
             menuToolBarCreator.AddButton("reportsMenu", "Raporty", AddCommunityReportButtons());
             menuToolBarCreator.AddMainMenu("mainMenu", "programMenu", "dataMenu", "reportsMenu");
             CreateTaksatorBasicMenu();
@@ -101,6 +105,21 @@ namespace TalvaVo.ForesTax
                         break;
                     case "taxDescription":
                         OpenTaxDescription(-1);
+                        break;
+                    case "taxDescCheck":
+                        // The range starts as the chosen community; the window's filter may change it.
+                        using (var check = new TalvaVo.ForesTax.TaxDescription.Forms.FormTaxDescCheck(community == null ? string.Empty
+                            : TalvaVo.ForesTax.Data.DBUtils.GetCounty(TalvaVo.ForesTax.Data.DBUtils.CountyEnum.CD2LTR, community[0]) + community[1] + community[2] + community[3]))
+                        {
+                            check.BaseManager = baseManager;
+                            check.ShowDialog(this);
+                        }
+                        break;
+                    case "groupAreaList":
+                        var groupAreaList = new TalvaVo.ForesTax.TaxDescription.Forms.FormGroupAreaList();
+                        groupAreaList.BaseManager = baseManager;
+                        groupAreaList.MdiParent = this;
+                        groupAreaList.Show();
                         break;
                     case "dbConnection": ShowDBConnectionEditor(); break;
                     case "chooseCommunity": ChooseCommunity(); break;

@@ -749,10 +749,12 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 						  " HAVING Sum(F_AROD_PHENOMENA.PHEN_AREA)>F_SUBAREA.SUB_AREA";
 				idr = baseManager.Connection.ExecuteReader(sqlExpr);
 
-				if (idr.Read()) 
-					WriteError(arodesErrors, intArodesIntNum, "OSB12", ref intErrorCount);
-
+				// PostgreSQL runs one command at a time on a connection, so each reader is closed
+				// before its error is written.
+				eof = idr.Read();
 				idr.Close();
+				if (eof)
+					WriteError(arodesErrors, intArodesIntNum, "OSB12", ref intErrorCount);
 				InProgess(ea);
 
 				// Storeys 1, 11 and 12 without a mixture code may hold at most one species with a
@@ -763,9 +765,10 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 						  " GROUP BY F_STOREY_SPECIES.ARODES_INT_NUM, F_STOREY_SPECIES.STOREY_CD" + 
 						  " HAVING (F_STOREY_SPECIES.ARODES_INT_NUM=" + intArodesIntNum.ToString() + ") AND (COUNT(F_STOREY_SPECIES.STOREY_CD)>1)";
 				idr = baseManager.Connection.ExecuteReader(sqlExpr);
-				if (idr.Read())
-					WriteError(arodesErrors, intArodesIntNum, "WAR13", ref intErrorCount);
+				eof = idr.Read();
 				idr.Close();
+				if (eof)
+					WriteError(arodesErrors, intArodesIntNum, "WAR13", ref intErrorCount);
 
 				InProgess(ea);
 
@@ -826,10 +829,10 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 						  " WHERE F_AROD_STOREY.ARODES_INT_NUM=" + intArodesIntNum.ToString() + " AND F_STOREY_SPECIES.ARODES_INT_NUM IS NULL";
 				idr = baseManager.Connection.ExecuteReader(sqlExpr);
 
-				if (idr.Read())
-					WriteError(arodesErrors, intArodesIntNum, "WAR29", ref intErrorCount);
-
+				eof = idr.Read();
 				idr.Close();
+				if (eof)
+					WriteError(arodesErrors, intArodesIntNum, "WAR29", ref intErrorCount);
 
 				// WAR29, WAR33 and the land-use checks share the final progress step, which keeps
 				// the fixed count at 13.
@@ -850,7 +853,9 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 						" WHERE F_AROD_STOREY.ARODES_INT_NUM=" + intArodesIntNum.ToString() +
 						" AND (F_AROD_STOREY.STOREY_CD = 'DRZEW' OR F_AROD_STOREY.STOREY_CD = 'IIP' OR F_AROD_STOREY.STOREY_CD = 'IP') ";
 					idr = baseManager.Connection.ExecuteReader(sqlExpr);
-					if (!idr.Read())
+					eof = !idr.Read();
+					idr.Close();
+					if (eof)
 						WriteError(arodesErrors, intArodesIntNum, "WAR33", ref intErrorCount);
 
 				}
@@ -865,6 +870,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 						 " WHERE F_PARCEL_LAND_USE.SHAPE_NR = F_AROD_LAND_USE.SHAPE_NR AND F_PARCEL_LAND_USE.PARCEL_INT_NUM = F_AROD_LAND_USE.PARCEL_INT_NUM AND F_PARCEL_LAND_USE.SHAPE_NR = F_AROD_LAND_USE_1.SHAPE_NR AND F_PARCEL_LAND_USE.PARCEL_INT_NUM = F_AROD_LAND_USE_1.PARCEL_INT_NUM GROUP BY F_AROD_LAND_USE.ARODES_INT_NUM, F_PARCEL_LAND_USE.LAND_USE_AREA, F_AROD_LAND_USE_1.PARCEL_INT_NUM, F_AROD_LAND_USE_1.SHAPE_NR HAVING F_AROD_LAND_USE.ARODES_INT_NUM=" + intArodesIntNum.ToString();
 				
 				idr = baseManager.Connection.ExecuteReader(sqlExpr);
+				bool tooLarge = false, tooSmall = false;
 				while (idr.Read())
 				{
 					ocolumn = idr.GetOrdinal("LAND_USE_AREA");
@@ -876,12 +882,16 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 					// are logged at most once per stand.
 					suma = PolishNumericFunctions.Round(suma, 4);
 					if (suma > area)
-						WriteError(arodesErrors, intArodesIntNum, "PRZ12", ref intErrorCount);
+						tooLarge = true;
 					if (suma < area)
-						WriteError(arodesErrors, intArodesIntNum, "PRZ14", ref intErrorCount);
+						tooSmall = true;
 				}
 				
 				idr.Close();
+				if (tooLarge)
+					WriteError(arodesErrors, intArodesIntNum, "PRZ12", ref intErrorCount);
+				if (tooSmall)
+					WriteError(arodesErrors, intArodesIntNum, "PRZ14", ref intErrorCount);
 
 				InProgess(ea);
 			}
