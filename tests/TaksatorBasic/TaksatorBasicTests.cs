@@ -190,6 +190,35 @@ namespace TalvaVo.Tests.TaksatorBasic
         }
 
         [Fact]
+        public void NaturalValuesAreSavedForTheChosenCommunityWithTheirShares()
+        {
+            AddCommunity("0001", "Żabno");
+            AddCommunity("0002", "Inny");
+            using (var form = new FormEnvProtect())
+            {
+                form.BaseManager = db.Manager;
+                form.SetAdrAdm("02", "01", "123", "0002");
+                RunDialog(form, () =>
+                {
+                    Activate(form);
+                    var grid = Find<C1TrueDBGrid>(form, "tdbgEnvProtect");
+                    Assert.Equal(6, grid.RowCount);   // one row per dictionary category
+                    int row = RowOf(grid, "PROTEC_AREA_CD", "PK");
+                    Type(grid, row, 5, "2");          // ENV_COUNT
+                    Type(grid, row, 6, "30");         // TOTAL_AREA
+                    Type(grid, row, 8, "20");         // FOREST_AREA
+                    Type(grid, row, 9, "10");         // NFOREST_AREA
+                    grid.UpdateData();
+                    form.Close();
+                });
+            }
+            Assert.Equal("2|30||20|10|66|34", string.Join("|", Row(
+                "SELECT env_count, total_area, pul_area, forest_area, nforest_area, forest_area_p, nforest_area_p FROM f_env_protect " +
+                "WHERE community_cd = '0002' AND protec_area_cd = 'PK'")));
+            Assert.Equal(0L, Convert.ToInt64(db.Scalar("SELECT COUNT(*) FROM f_env_protect WHERE env_count IS NOT NULL AND community_cd = '0001'")));
+        }
+
+        [Fact]
         public void StandTypeRulesAreSavedAndTheMostSpecificIsWrittenToTheSubareas()
         {
             db.Exec("INSERT INTO f_env_condition (condition_nr, site_type_cd, moisture_cd, degradation_cd) VALUES (0,'BŚW',NULL,NULL), (1,'BŚW','ŚW',NULL)");

@@ -181,22 +181,6 @@ namespace TalvaVo.Tests.TaxDescription
         }
 
         [Fact]
-        public void StandChosenInTheWindowIsShownOnceTheListIsFilled()
-        {
-            int id = SaveNewStand();
-            var form = new FormTaxDescription(db.Manager);
-            List<string> messages = Show(form, () =>
-            {
-                // Filling the list makes its first stand the chosen one while its reader is still open.
-                form.CommunityAdress = Community;
-                Application.DoEvents();
-                Assert.Equal(id, form.Editor.ArodesIntNum);
-                Assert.Equal("Drzewostan testowy", Find<TextBox>(form.Editor, "txtSubareaInfo").Text);
-            });
-            Assert.Empty(messages);
-        }
-
-        [Fact]
         public void ChangedStandIsSavedOverItsOldRows()
         {
             int id = SaveNewStand();

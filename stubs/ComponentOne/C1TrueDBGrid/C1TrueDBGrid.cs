@@ -35,6 +35,7 @@ namespace C1.Win.C1TrueDBGrid
 		private bool allowAddNew;
 		private string editStartText;
 		private DataGridViewCell clickedCurrent;
+		private bool sourceUnsettled;
 
 		public C1TrueDBGrid()
 		{
@@ -444,13 +445,22 @@ namespace C1.Win.C1TrueDBGrid
 		/// <summary>RowColChange once the move is complete (steps the DataGridView makes on the way are not reported).</summary>
 		private void ReportRowColChange()
 		{
-			if (committing || moving || CurrentCell == null) return;
+			if (committing || moving || CurrentCell == null || (sourceUnsettled && !CodeMove)) return;
 			int row = Row, col = Col;
 			if (row == lastRow && col == lastCol) return;
 			RowColChangeEventArgs a = new RowColChangeEventArgs(lastRow, lastCol);
 			lastRow = row;
 			lastCol = col;
 			Raise(() => { if (RowColChange != null) RowColChange(this, a); });
+		}
+
+		/// <summary>Rows the source adds or reloads (a Fill, a reset) move the current cell by themselves: that
+		/// move is reported once the source has settled, not while it is still being read.</summary>
+		protected override void OnSourceListChanged(object sender, ListChangedEventArgs e)
+		{
+			if (sourceUnsettled || !IsHandleCreated || (e.ListChangedType != ListChangedType.Reset && e.ListChangedType != ListChangedType.ItemAdded)) return;
+			sourceUnsettled = true;
+			BeginInvoke((Action)(() => { sourceUnsettled = false; if (!IsDisposed) ReportRowColChange(); }));
 		}
 
 		protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e)
@@ -491,13 +501,13 @@ namespace C1.Win.C1TrueDBGrid
 				string t = c.DropDown.Translate(e.Value);
 				if (t != null) { e.Value = t; e.FormattingApplied = true; }
 			}
-			if (FetchRowStyles)
+			if (FetchRowStyles && ReadingText == 0)
 			{
 				Style s = new Style();
 				Raise(() => { if (FetchRowStyle != null) FetchRowStyle(this, new FetchRowStyleEventArgs(e.RowIndex, split, s)); });
 				ApplyStyle(e.CellStyle, s);
 			}
-			if (dc.FetchStyle)
+			if (dc.FetchStyle && ReadingText == 0)
 			{
 				Style s = new Style();
 				Raise(() => { if (FetchCellStyle != null) FetchCellStyle(this, new FetchCellStyleEventArgs(e.RowIndex, split, k, s)); });

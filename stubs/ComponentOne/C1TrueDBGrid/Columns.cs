@@ -140,7 +140,7 @@ namespace C1.Win.C1TrueDBGrid
 		internal int IndexOfData(C1DataColumn column) { return List.FindIndex(x => x.DataColumn == column); }
 		/// <summary>RemoveAt and Insert reorder a split's display columns (Col counts them in this order). [added by the 019 helper]</summary>
 		public void RemoveAt(int index) { List.RemoveAt(index); }
-		public void Insert(int index, C1DisplayColumn column) { List.Insert(index, column); }
+		public void Insert(int index, C1DisplayColumn column) { List.Insert(index, column); column.Split.Owner.ApplyLayout(); }
 	}
 
 	/// <summary>A view of all the grid's columns with its own visibility, widths and styles.</summary>

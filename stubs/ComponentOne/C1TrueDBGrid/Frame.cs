@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace C1.Win.C1TrueDBGrid.BaseGrid
@@ -30,6 +31,12 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 		/// <summary>The row a drop-down list has chosen (-1 = follow the current cell).</summary>
 		internal int ChosenRow = -1;
 		private int wantedCol;
+		/// <summary>The columns were made from the source's fields (not added in code), so a new schema remakes them.</summary>
+		private bool generatedLayout;
+		/// <summary>The current cell is being moved by code (Row, Bookmark, Col), not by the source's changes.</summary>
+		internal bool CodeMove;
+		/// <summary>Set while CellText reads a cell's formatted text.</summary>
+		internal int ReadingText;
 
 		public Frame()
 		{
@@ -110,7 +117,8 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 		public bool AllowSort { get { return allowSort; } set { allowSort = value; ApplyLayout(); } }
 		public bool ColumnHeaders { get { return ColumnHeadersVisible; } set { ColumnHeadersVisible = value; } }
 		public bool RecordSelectors { get { return RowHeadersVisible; } set { RowHeadersVisible = value; } }
-		public int RowHeight { get { return RowTemplate.Height; } set { if (value > 0) RowTemplate.Height = value; } }
+		/// <summary>At least the font's height and a margin: a lower row draws no text in a DataGridView cell.</summary>
+		public int RowHeight { get { return RowTemplate.Height; } set { if (value > 0) RowTemplate.Height = Math.Max(value, Font.Height + 5); } }
 		/// <summary>The last visible column takes the rest of the width.</summary>
 		public bool ExtendRightColumn { get { return extendRightColumn; } set { extendRightColumn = value; ApplyLayout(); } }
 
@@ -156,16 +164,25 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 			if (IsCurrentCellInEditMode) CancelEdit();
 			RowDirty = false;
 			ChosenRow = -1;
-			if (manager != null) manager.MetaDataChanged -= OnSourceSchemaChanged;
+			if (manager != null) { manager.MetaDataChanged -= OnSourceSchemaChanged; manager.ListChanged -= OnSourceListChanged; }
 			base.DataSource = null;
 			manager = dataSource == null ? null : BindingContext[dataSource, dataMember] as CurrencyManager;
 			PropertyDescriptorCollection props = SourceFields();
-			bool keep = holdFields && HasBoundLayout();
+			bool keep = holdFields && HasBoundLayout() && !generatedLayout;
 			if (!keep && props != null && props.Count > 0)
 			{
+				// Columns of fields shown before keep their settings (visibility, widths); the order is the source's.
+				List<C1DataColumn> old = new List<C1DataColumn>();
+				for (int ci = 0; ci < columns.Count; ci++) old.Add(columns[ci]);
 				columns.ClearInternal();
 				foreach (PropertyDescriptor pd in props)
-					columns.AddInternal(new C1DataColumn(pd.Name, pd.Name, pd.PropertyType));
+				{
+					C1DataColumn c = old.Find(x => string.Equals(x.DataField, pd.Name, StringComparison.OrdinalIgnoreCase));
+					if (c != null) c.DataType = pd.PropertyType;
+					columns.AddInternal(c ?? new C1DataColumn(pd.Name, pd.Name, pd.PropertyType));
+				}
+				foreach (Split s in splits.List) { s.Sync(columns); s.DisplayColumns.List.Sort((a, b) => columns.IndexOf(a.DataColumn) - columns.IndexOf(b.DataColumn)); }
+				generatedLayout = true;
 			}
 			else if (props != null)
 			{
@@ -177,6 +194,8 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 				}
 			}
 			BuildGridColumns(props);
+			// Before the DataGridView's own handler, so the grid knows of a change before the current cell moves.
+			if (manager != null) manager.ListChanged += OnSourceListChanged;
 			base.DataMember = dataMember;
 			base.DataSource = dataSource;
 			if (manager != null) manager.MetaDataChanged += OnSourceSchemaChanged;
@@ -186,8 +205,10 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 		/// <summary>A source whose table got its fields after binding gets its columns then.</summary>
 		private void OnSourceSchemaChanged(object sender, EventArgs e)
 		{
-			if (!HasBoundLayout()) BeginInvokeOrRun(() => Bind(false));
+			if (!HasBoundLayout() || generatedLayout) BeginInvokeOrRun(() => Bind(false));
 		}
+
+		protected virtual void OnSourceListChanged(object sender, ListChangedEventArgs e) { }
 
 		private PropertyDescriptorCollection SourceFields()
 		{
@@ -203,6 +224,7 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 
 		internal void ColumnsChanged()
 		{
+			generatedLayout = false;
 			foreach (Split s in splits.List) s.Sync(columns);
 			BuildGridColumns(SourceFields());
 		}
@@ -228,9 +250,10 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 			try
 			{
 				base.Columns.Clear();
-				for (int i = 0; i < columns.Count; i++)
+				List<C1DataColumn> order = DisplayOrder();
+				for (int i = 0; i < order.Count; i++)
 				{
-					C1DataColumn c = columns[i];
+					C1DataColumn c = order[i];
 					DataGridViewColumn gc;
 					if (c.ValueItems.Presentation == PresentationEnum.CheckBox)
 						gc = new DataGridViewCheckBoxColumn();
@@ -242,7 +265,7 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 					}
 					PropertyDescriptor pd = props != null && c.DataField.Length > 0 ? props.Find(c.DataField, true) : null;
 					gc.DataPropertyName = pd != null ? pd.Name : "";
-					gc.Name = "col" + i;
+					gc.Name = "col" + columns.IndexOf(c);
 					gc.HeaderText = c.Caption;
 					if (pd != null) gc.ValueType = pd.PropertyType;
 					c.GridColumn = gc;
@@ -258,6 +281,7 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 		{
 			if (applyingLayout || columns == null) return;
 			applyingLayout = true;
+			bool reorder = false;
 			try
 			{
 				DataGridViewColumn last = null;
@@ -281,19 +305,30 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 					gc.Resizable = sizing ? DataGridViewTriState.True : DataGridViewTriState.False;
 					gc.Visible = visible;
 				}
-				C1DisplayColumnCollection order = splits[0].DisplayColumns;
-				for (int k = 0; k < order.Count; k++)
-				{
-					DataGridViewColumn gc = order[k].DataColumn.GridColumn;
-					if (gc != null && gc.DataGridView == this && k < base.Columns.Count) gc.DisplayIndex = k;
-				}
+				// The DataGridView's columns stand in display order (Mono's DisplayIndex does not keep an order).
+				reorder = !DisplayOrder().Select(c => c.GridColumn).Where(gc => gc != null && gc.DataGridView == this && gc.Visible)
+					.SequenceEqual(base.Columns.Cast<DataGridViewColumn>().Where(gc => gc.Visible));
 				bool extend = extendRightColumn;
 				foreach (Split s in splits.List) extend |= s.ExtendRightColumn;
 				last = base.Columns.GetLastColumn(DataGridViewElementStates.Visible, DataGridViewElementStates.None);
 				if (extend && last != null) last.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 			}
 			finally { applyingLayout = false; }
+			if (reorder) ColumnLayoutChanged(true);
 			LayoutApplied();
+		}
+
+		/// <summary>The data columns as shown: split after split, each in its display order, the columns a split
+		/// shows first, then the hidden ones.</summary>
+		private List<C1DataColumn> DisplayOrder()
+		{
+			List<C1DataColumn> order = new List<C1DataColumn>();
+			foreach (bool shown in new[] { true, false })
+				foreach (Split s in splits.List)
+					foreach (C1DisplayColumn d in s.DisplayColumns.List)
+						if (d.Visible == shown && !order.Contains(d.DataColumn)) order.Add(d.DataColumn);
+			for (int i = 0; i < columns.Count; i++) if (!order.Contains(columns[i])) order.Add(columns[i]);
+			return order;
 		}
 
 		protected virtual void LayoutApplied() { }
@@ -384,7 +419,11 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 			Action move = () =>
 			{
 				if (row < Rows.Count && gridCol < base.Columns.Count && base.Columns[gridCol].Visible)
-					CurrentCell = this[gridCol, row];
+				{
+					CodeMove = true;
+					try { CurrentCell = this[gridCol, row]; }
+					finally { CodeMove = false; }
+				}
 			};
 			if (EventDepth > 0 && IsHandleCreated) BeginInvoke(move);
 			else
@@ -414,13 +453,16 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 		internal string GetCellText(C1DataColumn c, int row)
 		{
 			if (c.GridColumn == null || row < 0 || row >= Rows.Count) return "";
-			object v = Rows[row].Cells[c.GridColumn.Index].FormattedValue;
-			return v == null ? "" : v.ToString();
+			// The text alone is wanted: style events (whose handlers may read CellText) are not raised for it.
+			ReadingText++;
+			try { object v = Rows[row].Cells[c.GridColumn.Index].FormattedValue; return v == null ? "" : v.ToString(); }
+			finally { ReadingText--; }
 		}
 
 		internal object GetCurrentValue(C1DataColumn c)
 		{
-			if (IsEditing(c)) return ParseText(c, EditingControl != null ? EditingControl.Text : Convert.ToString(CurrentCell.EditedFormattedValue));
+			// While the cell is edited its value is the typed text (DBNull when empty), as BeforeColUpdate reads it.
+			if (IsEditing(c)) { string t = EditingControl != null ? EditingControl.Text : Convert.ToString(CurrentCell.EditedFormattedValue); return t.Length == 0 ? (object)DBNull.Value : t; }
 			return GetCellValue(c, Row);
 		}
 
