@@ -13,6 +13,7 @@ using TalvaVo.ForesTax.ParcelList;
 using TalvaVo.ForesTax.ParcelList.Controls;
 using TalvaVo.ForesTax.ParcelList.Forms;
 using Xunit;
+using static TalvaVo.Tests.Ui;
 
 namespace TalvaVo.Tests.ParcelList
 {
@@ -61,7 +62,6 @@ namespace TalvaVo.Tests.ParcelList
             return string.Join(";", table.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray.Select(v => Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)))));
         }
 
-        static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
 
         /// <summary>Types a value into a grid cell as the user does and ends the cell edit.</summary>
         static void Type(C1TrueDBGrid grid, int row, int col, string text)
@@ -74,41 +74,7 @@ namespace TalvaVo.Tests.ParcelList
 
         static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
-        /// <summary>What a window manager does when the window comes to the front (bare Xvfb has none).</summary>
-        static void Activate(Form form) =>
-            typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
 
-        /// <summary>Shows the form modally, runs <paramref name="start"/> once it is visible, answers message boxes
-        /// with their first button and returns their texts; after 60 s the form is closed.</summary>
-        static List<string> RunDialog(Form form, Action start)
-        {
-            var messages = new List<string>();
-            bool started = false;
-            var clock = Stopwatch.StartNew();
-            using (var timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                        if (f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm")
-                        {
-                            messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                            f.Controls.OfType<Button>().First().PerformClick();
-                            return;
-                        }
-                    if (!started && form.Visible)
-                    {
-                        started = true;
-                        form.BeginInvoke(start);
-                    }
-                    else if (clock.Elapsed > TimeSpan.FromSeconds(60))
-                        form.Close();
-                };
-                timer.Start();
-                form.ShowDialog();
-            }
-            return messages;
-        }
 
         ParcelItemEditor NewEditor(Form host)
         {

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using C1.Win.C1TrueDBGrid;
 using TalvaVo.TaksatorBasic.Windows.Forms;
 using Xunit;
+using static TalvaVo.Tests.Ui;
 
 namespace TalvaVo.Tests.TaksatorBasic
 {
@@ -26,49 +27,6 @@ namespace TalvaVo.Tests.TaksatorBasic
 
         static string ImportData(string name, [CallerFilePath] string source = "") =>
             Path.Combine(Path.GetDirectoryName(source), "..", "Imports", "Data", name);
-
-        /// <summary>
-        /// Shows the dialog modally and runs <paramref name="start"/> once it is visible. Message boxes are answered
-        /// with their first button (OK / Yes) and their texts returned; after 60 s the dialog is closed.
-        /// </summary>
-        static List<string> RunDialog(Form form, Action start)
-        {
-            var messages = new List<string>();
-            Exception failure = null;
-            bool started = false;
-            var clock = Stopwatch.StartNew();
-            using (var timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                        if (f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm")
-                        {
-                            messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                            f.Controls.OfType<Button>().First().PerformClick();
-                            return;
-                        }
-                    if (!started && form.Visible)
-                    {
-                        started = true;
-                        // after this tick, so that the timer answers the boxes start opens
-                        form.BeginInvoke((Action)(() => { try { start(); } catch (Exception ex) { failure = ex; form.Close(); } }));
-                    }
-                    else if (clock.Elapsed > TimeSpan.FromSeconds(60))
-                        form.Close();
-                };
-                timer.Start();
-                form.ShowDialog();
-            }
-            if (failure != null) throw new Exception("The dialog's run failed", failure);
-            return messages;
-        }
-
-        /// <summary>What a window manager does when the window comes to the front (bare Xvfb has none).</summary>
-        static void Activate(Form form) =>
-            typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
-
-        static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
 
         /// <summary>Puts a value into a grid cell and ends the cell edit as after the user's typing (Mono's
         /// DataGridView takes no typed text from code).</summary>

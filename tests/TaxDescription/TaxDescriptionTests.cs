@@ -11,6 +11,7 @@ using TalvaVo.ForesTax.TaxDescription.Controls;
 using TalvaVo.ForesTax.TaxDescription.Forms;
 using TalvaVo.ForesTax.Windows.Controls;
 using Xunit;
+using static TalvaVo.Tests.Ui;
 
 namespace TalvaVo.Tests.TaxDescription
 {
@@ -92,7 +93,6 @@ namespace TalvaVo.Tests.TaxDescription
             return messages;
         }
 
-        static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
 
         static DataTable Table(TaxDescriptionEditor editor, string grid)
         {
