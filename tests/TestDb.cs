@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.Diagnostics;
 using TalvaVo.DBManager;
 
@@ -38,6 +40,21 @@ namespace TalvaVo.Tests
 
         public void Exec(string sql) => Manager.Connection.ExecuteNonQuery(sql);
         public object Scalar(string sql) => Manager.Connection.ExecuteScalar(sql);
+
+        /// <summary>The rows of a query, each as its columns joined with '|' (NULL as empty).</summary>
+        public List<string> Rows(string sql)
+        {
+            var rows = new List<string>();
+            using (IDataReader r = Manager.Connection.ExecuteReader(sql))
+                while (r.Read())
+                {
+                    var cells = new string[r.FieldCount];
+                    for (int i = 0; i < r.FieldCount; i++)
+                        cells[i] = r.IsDBNull(i) ? "" : Convert.ToString(r.GetValue(i), System.Globalization.CultureInfo.InvariantCulture);
+                    rows.Add(string.Join("|", cells));
+                }
+            return rows;
+        }
 
         public void Dispose()
         {

@@ -401,7 +401,7 @@ namespace PL.ZALREVAN.BDL.SwdlExport
                         returnValue = new FArodPhenomenaInfo(retList);
                         break;
                     case "F_AROD_PROT_SITE":
-                        returnValue = new FArodProtSiteInfo(retList, dbManager);
+                        returnValue = new FArodProtSiteInfo(retList);
                         break;
                     case "F_AROD_SOIL_SPEC":
                         returnValue = new FArodSoilSpecInfo(retList);
@@ -425,10 +425,10 @@ namespace PL.ZALREVAN.BDL.SwdlExport
                         returnValue = new FArodStoreyInfo(retList);
                         break;
                     case "F_STOREY_SPECIES":
-                        returnValue = new FStoreySpeciesInfo(retList, taksatorPU, dbManager);
+                        returnValue = new FStoreySpeciesInfo(retList, taksatorPU);
                         break;
                     case "F_AROD_LAND_USE":
-                        returnValue = new FArodLandUseInfo(retList, dbManager);
+                        returnValue = new FArodLandUseInfo(retList);
                         break;
                     case "F_PARCEL_LAND_USE":
                         returnValue = new FParcelLandUseInfo(retList);

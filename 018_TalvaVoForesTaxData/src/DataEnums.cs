@@ -24,7 +24,6 @@ namespace TalvaVo.ForesTax.Data
         /// </summary>
         Ready,                // Prvobitno stanje
         Working,              // Podaci se prenose
-        Finished,             // Podaci su preneti
-        Ending = Finished     // name 004 reads for the end of the copy
+        Finished              // Podaci su preneti
     }
 }

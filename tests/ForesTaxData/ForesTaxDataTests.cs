@@ -180,7 +180,7 @@ namespace TalvaVo.Tests.ForesTaxData
                 copy.FillTableRelation(dst.Manager.Connection);
                 copy.ImportDBData(db.Manager, new List<string> { "D-01-011-0001" });
 
-                Assert.Equal(DataCopyStatus.Ending, copy.Status);
+                Assert.Equal(DataCopyStatus.Finished, copy.Status);
                 Assert.Equal(100, copy.ProgressPercent);
                 Assert.Equal("Testowo", dst.Scalar("SELECT COMMUNITY_NAME FROM F_COMMUNITY WHERE MUNICIPALITY_CD='011' AND COMMUNITY_CD='0001'"));
                 object parcel = dst.Scalar("SELECT PARCEL_INT_NUM FROM F_PARCEL WHERE PARCEL_NR='15/2'");

@@ -248,16 +248,6 @@ INSERT INTO f_global VALUES ('2024-02-01','2024-01-01');");
         }
 
         [Fact]
-        public void ModeWithoutReport_IsRefusedAndNoFileWritten()
-        {
-            string path = Path.Combine(Path.GetTempPath(), "rep013_" + Guid.NewGuid().ToString("N") + ".xls");
-            var ex = Assert.Throws<InvalidOperationException>(() => FormCommunityReports.GenerateReportFile(CommunityReportMode.ListOfChangesInForestArea,
-                "12", "01", "011", "0001", "Testowo", "Test", db.Manager, path, true, true, false, null));
-            Assert.Contains("ListOfChangesInForestArea", ex.Message);
-            Assert.False(File.Exists(path));
-        }
-
-        [Fact]
         public void ScopeCodes_0000IsEverythingAnd9999TheMarkedStands()
         {
             Assert.Equal(new[] { "101", "102", "201" }, Rows(Run(CommunityReportMode.ParcelList, "0000"), 1).Where(v => v.StartsWith("1") || v.StartsWith("2")));

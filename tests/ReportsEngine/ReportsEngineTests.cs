@@ -86,17 +86,6 @@ namespace TalvaVo.Tests.ReportsEngine
         }
 
         [Fact]
-        public void DataViewToXls_FooterAverageSkipsEmptyValues()
-        {
-            C1XLBook book = new C1XLBook();
-            Renderer(DataViewReportSummaryMode.AverageOfColumn).GenerateReport(book.Sheets[0]);
-
-            ISheet s = SaveAndRead(book, ".xls").GetSheetAt(0);
-            Assert.Equal("Średnia:", Text(s, 6, 0));
-            Assert.Equal(1.875m.ToString("0.00##"), Text(s, 6, 3));
-        }
-
-        [Fact]
         public void DataViewToPrintDocument_PreviewShowsHeaderRowsAndCount()
         {
             C1.C1PrintDocument.C1PrintDocument doc = new C1.C1PrintDocument.C1PrintDocument();

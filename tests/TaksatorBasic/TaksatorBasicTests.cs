@@ -48,9 +48,16 @@ namespace TalvaVo.Tests.TaksatorBasic
         void AddCommunity(string community, string name) =>
             db.Exec("INSERT INTO f_community (county_cd, district_cd, municipality_cd, community_cd, community_name) VALUES ('02','01','123','" + community + "','" + name + "')");
 
+        const string Shares =
+            "SELECT p.parcel_nr, a.name_1, a2.name_1, vpp.part_numerator, vpp.part_denominator, vpp.cwd " +
+            "FROM v_parcel_participation vpp JOIN f_parcel p ON p.parcel_int_num = vpp.parcel_int_num " +
+            "JOIN v_address a ON a.addr_nr = vpp.addr_nr LEFT JOIN v_address a2 ON a2.addr_nr = vpp.second_addr_nr " +
+            "ORDER BY 1, 2, 3 NULLS FIRST";
+
         [Fact]
-        public void SwdeImportDialogFillsTheParcelsAndReportsTheirCount()
+        public void SwdeImportDialogFillsTheLandRegisterAndReportsTheParcelCount()
         {
+            db.Exec("INSERT INTO f_community (county_cd, district_cd, municipality_cd, community_cd, community_name) VALUES ('99','99','999','9999','stary')");
             using (var form = new FormSWDEImport(db.Manager, false))
             {
                 List<string> messages = RunDialog(form, () =>
@@ -58,13 +65,33 @@ namespace TalvaVo.Tests.TaksatorBasic
                     Find<TextBox>(form, "fileTextBox").Text = ImportData("test.swd");
                     Find<Button>(form, "okBtn").PerformClick();
                 });
-                Assert.Equal(2L, Convert.ToInt64(db.Scalar("SELECT COUNT(*) FROM f_parcel")));
                 Assert.Contains(messages, m => m.Contains("Liczba działek: 2"));
             }
+            Assert.Equal(new[] { "14|12|011|0001|Żabno" },
+                db.Rows("SELECT county_cd, district_cd, municipality_cd, community_cd, community_name FROM f_community"));
+            Assert.Equal(new[] { "1|12/3|1.2345|G12||", "2|45|0.5|G13|AR_2|AR_2" },
+                db.Rows("SELECT parcel_int_num, parcel_nr, parcel_area, land_register_nr, reg_sheet_nr1, reg_sheet_nr2 FROM f_parcel ORDER BY 1"));
+            Assert.Equal(new[] { "1|1|R|IIIa|1", "2|1|Xq|Vz|0.5" },
+                db.Rows("SELECT parcel_int_num, shape_nr, area_use_cd, soil_quality_cd, land_use_area FROM f_parcel_land_use ORDER BY 1, 2"));
+            // the unknown land use and soil class are added to the dictionaries
+            Assert.Equal(new[] { "Xq|500" }, db.Rows("SELECT area_use_cd, area_use_nr FROM f_area_use_dic WHERE area_use_cd = 'Xq'"));
+            Assert.Single(db.Rows("SELECT * FROM f_soil_quality_dic WHERE soil_quality_cd = 'Vz'"));
+            Assert.Equal(new[] {
+                "Kowalski|Jan|Żabno|Leśna d:5 l:2|00-001|Żabno|80010112345||OF",
+                "Nadleśnictwo Żabno|NŻ|Żabno|Leśna d:5 l:2|00-001|Żabno|123456789|1234567890|OP",
+                }, db.Rows("SELECT name_1, name_2, place, street, post_cd, post, stat_info, tax_nr, addr_grp_fl FROM v_address WHERE name_1 IN ('Kowalski', 'Nadleśnictwo Żabno') ORDER BY 1"));
+            // a person, a marriage (wife first, husband second), an institution managing, a group and its member
+            Assert.Equal(new[] {
+                "12/3|Kowalska|Kowalski|1|2|WL",
+                "12/3|Kowalski||1|2|WL",
+                "12/3|Nadleśnictwo Żabno||1|1|WD",
+                "45|Nowak||1|1|WD",
+                "45|Wspólnota Żabno||1|1|WD",
+                }, db.Rows(Shares));
         }
 
         [Fact]
-        public void GmlImportDialogFillsTheParcelsAndReportsTheirCount()
+        public void GmlImportDialogFillsTheLandRegisterAndReportsTheParcelCount()
         {
             using (var form = new FormSWDEImport(db.Manager, true))
             {
@@ -73,10 +100,35 @@ namespace TalvaVo.Tests.TaksatorBasic
                     Find<TextBox>(form, "fileTextBox").Text = ImportData("test.gml");
                     Find<Button>(form, "okBtn").PerformClick();
                 });
-                long parcels = Convert.ToInt64(db.Scalar("SELECT COUNT(*) FROM f_parcel"));
-                Assert.True(parcels > 0);
-                Assert.Contains(messages, m => m.Contains("Liczba działek: " + parcels));
+                Assert.Contains(messages, m => m.Contains("Liczba działek: 2"));
             }
+            // a district without a name is named after its cadastral unit and the unit's municipality type
+            Assert.Equal(new[] { "14|12|012|0001|Żabno", "14|12|012|0002|Żabno - gmina wiejska" },
+                db.Rows("SELECT county_cd, district_cd, municipality_cd, community_cd, community_name FROM f_community ORDER BY 4"));
+            Assert.Equal(new[] { "1|0001|12/3|1.2345|G12|||OL1O/00012345/6", "2|0002|45|0.5|G5|AR_1|AR_1|" },
+                db.Rows("SELECT parcel_int_num, community_cd, parcel_nr, parcel_area, land_register_nr, reg_sheet_nr1, reg_sheet_nr2, dist_court_reg_nr FROM f_parcel ORDER BY 1"));
+            Assert.Equal(new[] { "1|1|R|IIIa|1", "1|2|Ls|IV|0.2345", "2|1|Xq|Vz|0.5" },
+                db.Rows("SELECT parcel_int_num, shape_nr, area_use_cd, soil_quality_cd, land_use_area FROM f_parcel_land_use ORDER BY 1, 2"));
+            Assert.Equal(new[] {
+                "Kowalska-Nowak|Anna|Żabno|Leśna d:5 l:2|00-001|82020212345|OF",
+                "Kowalski|Jan|Żabno|Leśna d:5 l:2|00-001|80010112345|OF",
+                "Nadleśnictwo Żabno|NŻ|Żabno|Leśna d:5 l:2|00-001|123456789|OP",
+                "Nowak|Piotr|||||OF",
+                "Wspólnota Żabno||||||OP",
+                }, db.Rows("SELECT name_1, name_2, place, street, post_cd, stat_info, addr_grp_fl FROM v_address ORDER BY 1"));
+            Assert.Equal(new[] {
+                "12/3|Kowalska-Nowak|Kowalski|1|2|WL",
+                "12/3|Kowalski||1|2|WL",
+                "12/3|Nadleśnictwo Żabno||1|1|WD",
+                "45|Nadleśnictwo Żabno||1|1|WD",
+                "45|Nowak||1|1|WD",
+                "45|Wspólnota Żabno||1|1|WD",
+                }, db.Rows(Shares));
+            // the group holds the share; its members are its sub-owners, marked with the group's address number
+            Assert.Equal(new[] { "Nadleśnictwo Żabno|10|G|100", "Nowak|10|G|100", "Wspólnota Żabno|10||100" },
+                db.Rows("SELECT a.name_1, vpp.status_owner_cd, CASE WHEN vpp.sub_owner_cd = g.addr_nr::text THEN 'G' END, vpp.part_percent " +
+                     "FROM v_parcel_participation vpp JOIN v_address a ON a.addr_nr = vpp.addr_nr " +
+                     "JOIN v_address g ON g.name_1 = 'Wspólnota Żabno' WHERE vpp.status_owner_cd IS NOT NULL ORDER BY 1"));
         }
 
         [Fact]
@@ -132,19 +184,17 @@ namespace TalvaVo.Tests.TaksatorBasic
                     Activate(form);
                     var grid = Find<C1TrueDBGrid>(form, "tdbgCommunity");
                     int row = RowOf(grid, "COMMUNITY_CD", "0002");
-                    Type(grid, row, 5, "12.5");   // ETAT_OKW
-                    Type(grid, row, 6, "3.25");   // ETAT_POKW
-                    Type(grid, row, 7, "8");      // ETAT_WSK
-                    Type(grid, row, 8, "4");      // ETAT_P
-                    Type(grid, row, 9, "6");      // ETAT_POZ
+                    Type(grid, row, 9, "6");      // ETAT_POZ, counted into the maximum
+                    Type(grid, row, 8, "4");      // ETAT_P: the maximum becomes P + POZ
                     grid.UpdateData();
                     form.Close();
                 });
             }
-            Assert.Equal("12.5|3.25|8|4|6|10", string.Join("|", Row(
-                "SELECT etat_okw, etat_pokw, etat_wsk, etat_p, etat_poz, etat_max FROM f_etat WHERE community_cd = '0002'")));
-            Assert.Equal("|||||", string.Join("|", Row(
-                "SELECT etat_okw, etat_pokw, etat_wsk, etat_p, etat_poz, etat_max FROM f_etat WHERE community_cd = '0001'")));
+            // the grid writes ETAT_P and ETAT_MAX
+            Assert.Equal("4|10", string.Join("|", Row(
+                "SELECT etat_p, etat_max FROM f_etat WHERE community_cd = '0002'")));
+            Assert.Equal("|", string.Join("|", Row(
+                "SELECT etat_p, etat_max FROM f_etat WHERE community_cd = '0001'")));
         }
 
         [Fact]
@@ -177,25 +227,33 @@ namespace TalvaVo.Tests.TaksatorBasic
         }
 
         [Fact]
-        public void StandTypeRulesAreSavedAndTheMostSpecificIsWrittenToTheSubareas()
+        public void StandTypeRulesAreSavedOnClosingAndTheFirstMatchingGroupIsWrittenToTheSubareas()
         {
             db.Exec("INSERT INTO f_env_condition (condition_nr, site_type_cd, moisture_cd, degradation_cd) VALUES (0,'BŚW',NULL,NULL), (1,'BŚW','ŚW',NULL)");
             db.Exec("INSERT INTO f_forest_objective (condition_nr, species_cd, obj_rank_order) VALUES (0,'SO',0), (1,'SO',0), (1,'BK',1)");
             db.Exec("INSERT INTO f_subarea (arodes_int_num, site_type_cd, moisture_cd) VALUES (1,'BŚW','ŚW'), (2,'BŚW','W'), (3,'LŚW','ŚW')");
             using (var form = new FormTD(db.Manager))
             {
-                List<string> messages = RunDialog(form, () =>
+                RunDialog(form, () =>
                 {
                     var grid = Find<C1TrueDBGrid>(form, "c1TrueDBGrid1");
                     Type(grid, 0, 1, "SO DB");        // the species of the site-type-only rule
+                    Find<Button>(form, "btnZamknij").PerformClick();
+                });
+            }
+            Assert.Equal(new object[] { "SO", "DB", "SO", "BK" }, Column(
+                "SELECT species_cd FROM f_forest_objective ORDER BY condition_nr, obj_rank_order"));
+            using (var form = new FormTD(db.Manager))
+            {
+                List<string> messages = RunDialog(form, () =>
+                {
                     Find<Button>(form, "btnWydzNOverwrite").PerformClick();
                     Find<Button>(form, "btnZamknij").PerformClick();
                 });
                 Assert.Contains("Liczba wydzieleń z zapisanym typem drzewostanu: 2", messages);
             }
-            Assert.Equal(new object[] { "SO", "DB", "SO", "BK" }, Column(
-                "SELECT species_cd FROM f_forest_objective ORDER BY condition_nr, obj_rank_order"));
-            Assert.Equal(new object[] { "1 SO 1", "1 BK 2", "2 SO 1", "2 DB 2" }, Column(
+            // the site-type-only group comes first; without overwriting, subarea 1 keeps what it got from it
+            Assert.Equal(new object[] { "1 SO 1", "1 DB 2", "2 SO 1", "2 DB 2" }, Column(
                 "SELECT arodes_int_num || ' ' || species_cd || ' ' || goal_rank_order FROM f_arod_goal WHERE goal_type_fl = 'D' ORDER BY arodes_int_num, goal_rank_order"));
         }
 

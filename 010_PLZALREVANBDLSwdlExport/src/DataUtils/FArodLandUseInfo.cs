@@ -9,17 +9,14 @@ namespace PL.ZALREVAN.BDL.SwdlExport.DataUtils
     {
         public const string TABLE_NAME = "F_AROD_LAND_USE";
 
-        private DBMAccessManager _dbManager;
-
         public FArodLandUseFieldsInfo FieldNames
         {
             get { return _fields as FArodLandUseFieldsInfo; }
         }
 
-        public FArodLandUseInfo(List<string> fields, DBMAccessManager dbManager)
+        public FArodLandUseInfo(List<string> fields)
             : base(TABLE_NAME, new FArodLandUseFieldsInfo(fields))
         {
-            _dbManager = dbManager;
         }
 
         /// <summary>
@@ -30,7 +27,7 @@ namespace PL.ZALREVAN.BDL.SwdlExport.DataUtils
             const string SWDL_SELECT_STRING = "SELECT {0} FROM {1} WHERE {2} = {3} ORDER BY {4}, {5} ASC";
 
             string strCmd = string.Format(SWDL_SELECT_STRING, string.Join(",", _fields.ToArray()),
-                            _tableName, FieldNames.ArodesIntNum, _dbManager.NumericToSql(arodesIntNum),
+                            _tableName, FieldNames.ArodesIntNum, arodesIntNum,
                             FieldNames.ParcelIntNum, FieldNames.ShapeNr);
 
             return strCmd;

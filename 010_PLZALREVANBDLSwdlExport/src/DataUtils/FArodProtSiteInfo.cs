@@ -10,16 +10,13 @@ namespace PL.ZALREVAN.BDL.SwdlExport.DataUtils
     {
         public const string TABLE_NAME = "F_AROD_PROT_SITE";
 
-        private DBMAccessManager _dbManager;
-
         public FArodProtSiteFieldsInfo FieldNames
         {
             get { return _fields as FArodProtSiteFieldsInfo; }
         }
 
-        public FArodProtSiteInfo(List<string> fields, DBMAccessManager dbManager) : base(TABLE_NAME, new FArodProtSiteFieldsInfo(fields))
+        public FArodProtSiteInfo(List<string> fields) : base(TABLE_NAME, new FArodProtSiteFieldsInfo(fields))
         {
-            _dbManager = dbManager;
         }
 
         public string GetSwdlSelectString(int arodesIntNum)
@@ -27,7 +24,7 @@ namespace PL.ZALREVAN.BDL.SwdlExport.DataUtils
             string retStr = "SELECT {0} FROM {1} WHERE {2} = {3} ORDER BY {2}, {4} ASC";
 
             retStr = String.Format(retStr, String.Join(",", _fields.ToArray()), _tableName, FieldNames.ArodesIntNum,
-                _dbManager.NumericToSql(arodesIntNum), FieldNames.ProtSiteOrder);
+                arodesIntNum, FieldNames.ProtSiteOrder);
 
             return retStr;
         }

@@ -9,8 +9,6 @@ namespace PL.ZALREVAN.BDL.SwdlExport.DataUtils
     {
         public const string TABLE_NAME = "F_STOREY_SPECIES";
 
-        private DBMAccessManager _dbManager;
-
         public FStoreySpeciesFieldsInfo FieldNames
         {
             get { return _fields as FStoreySpeciesFieldsInfo; }
@@ -20,21 +18,25 @@ namespace PL.ZALREVAN.BDL.SwdlExport.DataUtils
         /// Both database kinds (taksatorPU or not) share the layout of this table, as they do for
         /// F_AROD_STOREY.
         /// </summary>
-        public FStoreySpeciesInfo(List<string> fields, bool taksatorPU, DBMAccessManager dbManager)
+        public FStoreySpeciesInfo(List<string> fields, bool taksatorPU)
             : base(TABLE_NAME, new FStoreySpeciesFieldsInfo(fields))
         {
-            _dbManager = dbManager;
         }
 
         public string GetSwdlSelectString(int arodesIntNum, string storeyCd)
         {
-            const string SWDL_SELECT_STRING = "SELECT {0} FROM {1} WHERE {2} = {3} AND {4} = {5} ORDER BY {2}, {6} ASC";
+            const string SWDL_SELECT_STRING = "SELECT {0} FROM {1} WHERE {2} = {3} AND {4} = '{5}' ORDER BY {2}, {6} ASC";
 
             string strCmd = string.Format(SWDL_SELECT_STRING, string.Join(",", _fields.ToArray()),
-                            _tableName, FieldNames.ArodesIntNum, _dbManager.NumericToSql(arodesIntNum),
-                            FieldNames.StoreyCd, _dbManager.StringToSql(storeyCd), FieldNames.SpeciesRankOrder);
+                            _tableName, FieldNames.ArodesIntNum, arodesIntNum,
+                            FieldNames.StoreyCd, SqlText(storeyCd), FieldNames.SpeciesRankOrder);
 
             return strCmd;
+        }
+
+        private static string SqlText(string value)
+        {
+            return value == null ? null : value.Replace("'", "''");
         }
 
         public class FStoreySpeciesFieldsInfo : TableFieldsInfoBase

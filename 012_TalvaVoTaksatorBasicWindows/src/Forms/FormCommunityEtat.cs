@@ -205,18 +205,10 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
                 query2 = string.Format(@"UPDATE F_ETAT SET ETAT_MAX = NULL  WHERE COUNTY_CD = '{0}' AND DISTRICT_CD = '{1}' AND MUNICIPALITY_CD = '{2}' AND COMMUNITY_CD = '{3}'", county, district, municipality, community);
             }
 
-            // The other quota columns are written as edited.
-            string query3 = string.Format("UPDATE F_ETAT SET ETAT_OKW = {0}, ETAT_POKW = {1}, ETAT_WSK = {2}, ETAT_POZ = {3} WHERE COUNTY_CD = {4} AND DISTRICT_CD = {5} AND MUNICIPALITY_CD = {6} AND COMMUNITY_CD = {7}",
-                baseManager.NumericToSql(tdbgCommunity.Columns["ETAT_OKW"].Value), baseManager.NumericToSql(tdbgCommunity.Columns["ETAT_POKW"].Value),
-                baseManager.NumericToSql(tdbgCommunity.Columns["ETAT_WSK"].Value), baseManager.NumericToSql(tdbgCommunity.Columns["ETAT_POZ"].Value),
-                baseManager.StringToSql(tdbgCommunity.Columns["county_cd"].Text), baseManager.StringToSql(tdbgCommunity.Columns["district_cd"].Text),
-                baseManager.StringToSql(tdbgCommunity.Columns["municipality_cd"].Text), baseManager.StringToSql(tdbgCommunity.Columns["community_cd"].Text));
-
             try
             {
                 baseManager.Connection.ExecuteNonQuery(query);
                 baseManager.Connection.ExecuteNonQuery(query2);
-                baseManager.Connection.ExecuteNonQuery(query3);
             }
             catch (Exception ex)
             {
@@ -231,9 +223,9 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
 
         private void tdbgCommunity_AfterColEdit(object sender, C1.Win.C1TrueDBGrid.ColEventArgs e)
         {
-            // Indexes 8 and 9 are ETAT_P and ETAT_POZ, the ninth and tenth fields of the SELECT in
-            // PopulateGrid. Reordering that column list changes which columns trigger this.
-            if (e.ColIndex == 8 || e.ColIndex == 9) // P, POZ
+            // Index 8 is ETAT_P as the ninth field of the SELECT in PopulateGrid. Reordering that
+            // column list changes which column triggers this.
+            if (e.ColIndex == 8) // P
             {
                 string etatP = tdbgCommunity.Columns["ETAT_P"].Text;
                 string etatPoz = tdbgCommunity.Columns["ETAT_POZ"].Text;

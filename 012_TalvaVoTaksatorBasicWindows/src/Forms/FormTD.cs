@@ -968,30 +968,27 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
         {
             IDataReader dr = null;
             int counter = 0;
-            // The grid's rules are saved first, so the stored conditions below are the ones shown.
-            c1TrueDBGrid1.UpdateData();
-            if (!SaveData())
-                return;
             try
             {
-                // Rows come ordered by LP: 2 is site type only, 3 is site type and moisture, 4 is
-                // all three codes. A condition with degradation but no moisture fits none of these
-                // and is never read. They are buffered, as one connection runs one command at a time.
+                // This reads the stored conditions, not unsaved grid edits. Rows come ordered by
+                // LP: 2 is site type only, 3 is site type and moisture, 4 is all three codes. A
+                // condition with degradation but no moisture fits none of these and is never read.
+                // They are buffered, as one connection runs one command at a time.
                 DataTable conditions = new DataTable();
                 baseManager.Connection.Fill("SELECT 2 AS LP, CONDITION_NR, TRIM(SITE_TYPE_CD), MOISTURE_CD, DEGRADATION_CD FROM F_ENV_CONDITION WHERE MOISTURE_CD IS NULL AND DEGRADATION_CD IS NULL "
                     + "UNION ALL "
                     + "SELECT 3 AS LP, CONDITION_NR, TRIM(SITE_TYPE_CD), TRIM(MOISTURE_CD), DEGRADATION_CD FROM F_ENV_CONDITION WHERE MOISTURE_CD IS NOT NULL AND DEGRADATION_CD IS NULL "
                     + "UNION ALL "
                     + "SELECT 4 AS LP, CONDITION_NR, TRIM(SITE_TYPE_CD), TRIM(MOISTURE_CD), TRIM(DEGRADATION_CD) FROM F_ENV_CONDITION WHERE SITE_TYPE_CD IS NOT NULL AND MOISTURE_CD IS NOT NULL AND DEGRADATION_CD IS NOT NULL "
-                    + "ORDER BY 1" + (overWrite ? "" : " DESC"), conditions);
+                    + "ORDER BY 1", conditions);
                 dr = new DataTableReader(conditions);
                 while (dr.Read())
                 {
                     //Cond whether to overwrite
                     string overWriteString = "";
                     // Without overwrite, subareas that already have any goal are left out. That
-                    // includes subareas given goals earlier in this same run, so the LP groups run
-                    // from the most detailed down and the most detailed matching condition wins.
+                    // includes subareas given goals earlier in this same run, so the first
+                    // matching LP group wins.
                     if (!overWrite)
                     {
                         overWriteString = " AND NOT EXISTS (SELECT * FROM F_AROD_GOAL WHERE F_SUBAREA.ARODES_INT_NUM = F_AROD_GOAL.ARODES_INT_NUM) ";

@@ -1319,7 +1319,7 @@ namespace TalvaVo.ComponentOne.Print.Forms
             // Empty here means the dialog was cancelled.
             if (!string.IsNullOrEmpty(excelFilePath))
             {
-                string message = "Brak raportu dla wybranego trybu: " + communityReportMode;
+                string message = "";
                 C1XLBook book = new C1XLBook();
                 // These checks are independent, and at most one matches the mode. Each writes into
                 // the book's first, default sheet.
@@ -1394,11 +1394,6 @@ namespace TalvaVo.ComponentOne.Print.Forms
                 // Any message means the sheet failed, and the book is not saved.
                 if (message.Length > 0)
                 {
-                    // Without a window (QuietMode) the message goes to the caller.
-                    if (form == null)
-                    {
-                        throw new InvalidOperationException(message);
-                    }
                     form.msgBoxDlg.ShowWarning(message);
                     return;
                 }
