@@ -1177,10 +1177,12 @@ CREATE TABLE IF NOT EXISTS g_growth_area (
   growth_area_geom geometry(Geometry, 2180)
 );
 
+-- HUNT_CIRCUIT_ID and LAND_PROTECT_ID (below) are numbered here: the XML import does not carry them, and
+-- UpdateFSet links stands by them.
 CREATE TABLE IF NOT EXISTS g_hunt_circuit (
   hunt_circuit_name varchar(100),
   hunt_circuit_geom geometry(Geometry, 2180),
-  hunt_circuit_id integer
+  hunt_circuit_id serial
 );
 
 CREATE TABLE IF NOT EXISTS g_infra_line (
@@ -1252,7 +1254,7 @@ CREATE TABLE IF NOT EXISTS g_land_protect (
   land_protect_cd varchar(50),
   land_protect_name varchar(100),
   land_protect_geom geometry(Geometry, 2180),
-  land_protect_id integer
+  land_protect_id serial
 );
 
 CREATE TABLE IF NOT EXISTS g_land_protect_dic (

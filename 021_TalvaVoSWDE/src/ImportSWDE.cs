@@ -349,7 +349,7 @@ namespace TalvaVo.SWDE
                     if (_sDataSet.Tables[tabela].Columns[atr].DataType == Type.GetType("System.DateTime"))
                     {
                         var strSplit = new Regex(@"\.|:");
-                        var dtstr = strSplit.Split(tmp2[3]);
+                        var dtstr = strSplit.Split(tmp2[3].Trim(new[] { '\r', '\n', c }));
                         // Expects the layout yyyy.MM.dd HH:mm:ss. Splitting on dots and colons
                         // leaves day and hour in one piece, "dd HH", which is cut at positions 0
                         // and 3.

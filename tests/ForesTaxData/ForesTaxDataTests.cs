@@ -38,7 +38,7 @@ namespace TalvaVo.Tests.ForesTaxData
             var xie = new XmlImportExport(target.Manager);
             if (messages != null) xie.ImportXMLInfo += (s, e) => messages.Add(e.Msg);
             xie.ImportXML("", Section(doc, "slowniki"), Section(doc, "opisTaksacyjny"), null,
-                Section(doc, "dzialkiEwidencyjne"), null, null, null, false, false, false);
+                Section(doc, "dzialkiEwidencyjne"), null, Section(doc, "grupyPowierzchniIGeometria"), null, false, false, false);
             return xie;
         }
 
@@ -126,22 +126,17 @@ namespace TalvaVo.Tests.ForesTaxData
         }
 
         [Fact]
-        public void J22_UpdateFSet_links_stands_to_areas_by_geometry()
+        public void J22_UpdateFSet_after_an_import_links_stands_to_its_areas_by_geometry()
         {
+            // The file's growth area lies over the first stand only, its hunting circuit over both, its protected area over the second.
             Import(db);
-            // Growth area over the first stand only, hunting circuit over both, protected area over the second.
             db.Exec("INSERT INTO F_GROWTH_AREA(GROWTH_CD, GROWTH_DISTR_NAME, INT_NUM) VALUES ('1.1', 'Kraina', 7)");
-            db.Exec("INSERT INTO G_GROWTH_AREA(GROWTH_CD, GROWTH_AREA_GEOM) VALUES ('1.1', ST_GeomFromText('POLYGON((0 0,90 0,90 100,0 100,0 0))', 2180))");
-            db.Exec("INSERT INTO G_HUNT_CIRCUIT(HUNT_CIRCUIT_ID, HUNT_CIRCUIT_NAME, HUNT_CIRCUIT_GEOM) VALUES (3, 'Obwód 3', ST_GeomFromText('POLYGON((0 0,300 0,300 300,0 300,0 0))', 2180))");
-            db.Exec("INSERT INTO G_LAND_PROTECT(LAND_PROTECT_ID, LAND_PROTECT_CD, LAND_PROTECT_NAME, LAND_PROTECT_GEOM) VALUES (5, 'OSO', 'Natura', ST_GeomFromText('POLYGON((120 0,200 0,200 100,120 100,120 0))', 2180))");
 
             new XmlImportExport(db.Manager).UpdateFSet();
 
             Assert.Equal("10 P 7", db.Scalar("SELECT string_agg(arodes_int_num || ' ' || set_type_fl || ' ' || my_int_num, ',') FROM F_SET WHERE SET_TYPE_FL='P'"));
-            Assert.Equal("10,11", db.Scalar("SELECT string_agg(arodes_int_num::text, ',' ORDER BY arodes_int_num) FROM F_SET WHERE SET_TYPE_FL='O' AND MY_INT_NUM=3"));
-            Assert.Equal("11", db.Scalar("SELECT string_agg(arodes_int_num::text, ',') FROM F_SET WHERE SET_TYPE_FL='K' AND MY_INT_NUM=5"));
-            Assert.Equal("Natura", db.Scalar("SELECT LAND_PROTECT_NAME FROM F_LAND_PROTECT WHERE PROTECT_INT_NUM=5"));
-            Assert.Equal("Obwód 3", db.Scalar("SELECT INV_NAME FROM I_INV WHERE INT_NUM=3"));
+            Assert.Equal("10,11", db.Scalar("SELECT string_agg(arodes_int_num::text, ',' ORDER BY arodes_int_num) FROM F_SET s JOIN I_INV i ON i.INT_NUM = s.MY_INT_NUM WHERE SET_TYPE_FL='O' AND i.INV_NAME='Obwód 3'"));
+            Assert.Equal("11", db.Scalar("SELECT string_agg(arodes_int_num::text, ',') FROM F_SET s JOIN F_LAND_PROTECT p ON p.INT_NUM = s.MY_INT_NUM WHERE SET_TYPE_FL='K' AND p.LAND_PROTECT_NAME='Natura'"));
         }
 
         /// <summary>A community in PU layout (parcel, owner, land use, a stand on it) in src.</summary>

@@ -7,6 +7,7 @@ using TalvaVo.Configuration;
 using TalvaVo.Configuration.IO;
 using TalvaVo.DBManager;
 using TalvaVo.ForesTax;
+using TalvaVo.Windows.Components;
 using TalvaVo.Windows.Components.EditDialogs;
 using Xunit;
 
@@ -119,6 +120,27 @@ namespace TalvaVo.Tests.Start
             {
                 yield return child;
                 foreach (Control grand in AllControls(child)) yield return grand;
+            }
+        }
+
+        [Fact]
+        public void ProgressWindowEnablesItsParentAgainWhenTheWorkEnds()
+        {
+            using (var parent = new Form())
+            using (var progress = new ProgressInfo { AutoClose = true })
+            {
+                bool worked = false;
+                parent.Show();
+                progress.StartProgress(parent, new System.Threading.Thread(() => { System.Threading.Thread.Sleep(200); worked = true; }));
+                Assert.False(parent.Enabled);
+                var clock = System.Diagnostics.Stopwatch.StartNew();
+                while (!(worked && parent.Enabled) && clock.Elapsed < TimeSpan.FromSeconds(10))
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+                Assert.True(worked);
+                Assert.True(parent.Enabled);
             }
         }
     }

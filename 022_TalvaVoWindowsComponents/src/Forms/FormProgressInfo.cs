@@ -562,8 +562,9 @@ namespace TalvaVo.Windows.Components.Forms
 			// Reached only after normal completion or an ordinary exception. A
 			// ThreadAbortException is raised again at the end of its catch block, so an aborted
 			// waiting thread skips this.
+			// The form is hidden on its own thread, where hiding enables the parent again.
 			if(AutoClose == true)
-				HideForm();
+				Invoke(new MethodInvoker(HideForm));
 			else
 			{
 				EnableButtons(false);
