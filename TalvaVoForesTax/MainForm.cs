@@ -18,6 +18,7 @@ namespace TalvaVo.ForesTax
         private readonly StatusBar statusBar;
         private IDBMBaseManager baseManager;
         private readonly MenuStrip childMenuStrip = new MenuStrip { Visible = false };
+        private Form menuOwner;
 
         public MainForm(IDBMBaseManager baseManager)
         {
@@ -164,9 +165,15 @@ namespace TalvaVo.ForesTax
         /// </summary>
         private void MainForm_MdiChildActivate(object sender, EventArgs e)
         {
+            Form child = ActiveMdiChild;
+            // A child without menus of its own (as the community dictionary, which may only hide itself) leaves
+            // the menus of the window it was opened from while that one is shown.
+            if (child != null && child.GetType().GetProperty("EditMenu") == null && menuOwner != null && !menuOwner.IsDisposed && menuOwner.Visible)
+                return;
             childMenuStrip.Items.Clear();
+            menuOwner = child;
             foreach (string name in new[] { "EditMenu", "ToolsMenu" })
-                if (ActiveMdiChild?.GetType().GetProperty(name)?.GetValue(ActiveMdiChild) is ToolStripMenuItem item)
+                if (child?.GetType().GetProperty(name)?.GetValue(child) is ToolStripMenuItem item)
                     childMenuStrip.Items.Add(item);
             childMenuStrip.Visible = childMenuStrip.Items.Count > 0;
         }

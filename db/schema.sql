@@ -185,8 +185,8 @@ CREATE TABLE f_lease_detail (
   lease_cost double precision
 );
 
--- SWDE import messages: 003 writes FX_SWDE_LOG, 021 drops and re-creates FX_SWDE_ERROR with this same shape
--- (created here too so that the SWDE error list opens before any import).
+-- SWDE import messages: 003 writes FX_SWDE_LOG (the parcel register's SWDE error list reads it); 021 creates its
+-- own FX_SWDE_ERROR.
 CREATE TABLE fx_swde_log (
   createtime timestamp NOT NULL DEFAULT now(),
   session_id varchar(100),
@@ -195,12 +195,6 @@ CREATE TABLE fx_swde_log (
   parcel_int_num integer,
   dze_idd varchar(100),
   description text
-);
-CREATE TABLE fx_swde_error (
-  parcelintnum varchar(255),
-  idd varchar(255),
-  opis varchar(255),
-  jdr varchar(255)
 );
 
 -----------------------------------------------------------------------------------------------------------------

@@ -34,6 +34,8 @@ namespace TalvaVo.Tests.ParcelList
 
         public void Dispose() => db.Dispose();
 
+        static string DataDir([System.Runtime.CompilerServices.CallerFilePath] string source = "") => Path.GetDirectoryName(source);
+
         /// <summary>Parcel intNum/nr with one owner (share 1/1 unless none) and land uses "code:soil:area" numbered 1, 2...</summary>
         void Parcel(int intNum, string nr, double area, bool owner, params string[] landUses)
         {
@@ -168,23 +170,31 @@ namespace TalvaVo.Tests.ParcelList
         }
 
         [Fact]
-        public void SwdeErrorListShowsTheImportErrorsOfParcels()
+        public void SwdeErrorsCommandListsTheImportsWarningAndItsWindowClosesCleanly()
         {
-            Parcel(1, "1", 1.0, true);
-            Parcel(2, "2", 1.0, true);
-            db.Exec("INSERT INTO fx_swde_error (parcelintnum, opis) VALUES ('2', 'Brak klasy użytku'), ('2', 'Brak właściciela')");
-            DataTable list = null;
-            using (var form = new FormParcelsCheck { CheckMode = ParcelCheckMode.Swde, BaseManager = db.Manager })
+            new SwdeLib.SwdeImportToSilpManager(db.Manager, new[] { Path.Combine(DataDir(), "..", "Imports", "Data", "test.swd") }).Import();
+            using (var host = new Form { IsMdiContainer = true })
             {
-                Assert.Empty(RunDialog(form, () =>
-                {
-                    Activate(form);
-                    list = (DataTable)Find<C1TrueDBGrid>(form, "tdbdParcelsCheckList").DataSource;
-                    form.Close();
-                }));
+                var register = new FormParcelListEditor { BaseManager = db.Manager, MdiParent = host, WindowState = FormWindowState.Maximized };
+                host.Show();
+                register.Show();
+                ToolStripMenuItem command = register.ToolsMenu.DropDownItems.OfType<ToolStripMenuItem>().Single(m => m.Name == "miToolsSwdeErrors");
+                Assert.True(command.Enabled);
+                command.PerformClick();
+                var errors = host.MdiChildren.OfType<FormParcelsSWDEError>().Single();
+                Activate(errors);
+                var list = (DataTable)Find<C1TrueDBGrid>(errors, "tdbdParcelsSWDEErrorList").DataSource;
+                Assert.Equal(new[] { "45 Ostrzeżenie" }, list.Rows.Cast<DataRow>().Select(r => r["PARCEL_NR"] + " " + r["OBJECT_TYPE"]).ToArray());
+                var failures = new List<Exception>();
+                System.Threading.ThreadExceptionEventHandler caught = (o, e) => failures.Add(e.Exception);
+                Application.ThreadException += caught;
+                errors.Close();
+                Application.DoEvents();
+                Application.ThreadException -= caught;
+                Assert.Empty(failures);
+                Assert.False(command.Checked);
+                Assert.True(errors.IsDisposed);
             }
-            Assert.Equal(new[] { "2 SWDE Brak klasy użytku", "2 SWDE Brak właściciela" },
-                list.Rows.Cast<DataRow>().Select(r => r["PARCEL_NR"] + " " + r["ERROR_CD"] + " " + r["ERROR_MESSAGE"]).OrderBy(s => s).ToArray());
         }
 
         [Fact]

@@ -109,8 +109,8 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 			this.txtParcelArea = NewTextBox("txtParcelArea", "Pow. [ha]", 260, 34, 108, 0);
 			this.cboOwnership = NewCombo("cboOwnership", "Własność", 8, 60, 120);
 			this.cboLandUse = NewCombo("cboLandUse", "Przeznaczenie", 260, 60, 108);
-			this.txtLandRegisterNr = NewTextBox("txtLandRegisterNr", "Nr KW", 460, 8, 200, 50);
-			this.txtAddInfo = NewTextBox("txtAddInfo", "Uwagi", 460, 34, 200, 255);
+			this.txtLandRegisterNr = NewTextBox("txtLandRegisterNr", "Nr KW", 8, 86, 120, 50);
+			this.txtAddInfo = NewTextBox("txtAddInfo", "Uwagi", 8, 112, 360, 255);
 			this.btnShowSubareas = new Button();
 			this.gridLandUse = NewGrid("gridLandUse", this.dTabLandUse, false);
 			this.gridArodLandUse = NewGrid("gridArodLandUse", this.dViewArodLandUse, true);
@@ -128,8 +128,8 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 				this.pnlParcel.Controls.Add((Label)control.Tag);
 			}
 			this.pnlParcel.Dock = DockStyle.Top;
-			this.pnlParcel.Height = 90;
-			this.btnShowSubareas.Location = new System.Drawing.Point(548, 60);
+			this.pnlParcel.Height = 140;
+			this.btnShowSubareas.Location = new System.Drawing.Point(340, 85);
 			this.btnShowSubareas.Size = new System.Drawing.Size(112, 23);
 			this.btnShowSubareas.Text = "Lista wydzieleń...";
 			this.btnShowSubareas.Click += new EventHandler(this.btnShowSubareas_Click);

@@ -23,7 +23,7 @@ namespace TalvaVo.ForesTax.ParcelList.Forms {
         private IDBMBaseManager baseManager;
         private Boolean editorMode;
         private FormParcelsCheck frmParcelsCheck;
-        private FormParcelsCheck frmParcelsSwdeErrors;
+        private FormParcelsSWDEError frmParcelsSwdeErrors;
         private FormCommunity frmCommunity;
         private FormSubareaFilteredList frmSubareaList;
         // controls
@@ -863,13 +863,13 @@ namespace TalvaVo.ForesTax.ParcelList.Forms {
         /// </summary>
         private void ShowFormParcelsSwdeErrors() {
             if (frmParcelsSwdeErrors == null) {
-                frmParcelsSwdeErrors = new FormParcelsCheck();
-                frmParcelsSwdeErrors.CheckMode = ParcelCheckMode.Swde;
+                frmParcelsSwdeErrors = new FormParcelsSWDEError();
                 // ustawienie własności
                 frmParcelsSwdeErrors.Icon = this.Icon;
                 frmParcelsSwdeErrors.BaseManager = this.baseManager;
-                frmParcelsSwdeErrors.Closed += new EventHandler(frmParcelsSwdeErrors_Closed);
                 frmParcelsSwdeErrors.MdiParent = this.MdiParent;
+                // After MdiParent, so that the MDI window manager has handled the close before the window is released.
+                frmParcelsSwdeErrors.Closed += new EventHandler(frmParcelsSwdeErrors_Closed);
                 // The window opens in the same state (maximised or normal) as the MDI parent.
                 frmParcelsSwdeErrors.WindowState = MdiParent.WindowState;
             }
@@ -891,8 +891,9 @@ namespace TalvaVo.ForesTax.ParcelList.Forms {
                 // ustawienie własności
                 frmParcelsCheck.Icon = this.Icon;
                 frmParcelsCheck.BaseManager = this.baseManager;
-                frmParcelsCheck.Closed += new EventHandler(frmParcelsCheck_Closed);
                 frmParcelsCheck.MdiParent = this.MdiParent;
+                // After MdiParent, so that the MDI window manager has handled the close before the window is released.
+                frmParcelsCheck.Closed += new EventHandler(frmParcelsCheck_Closed);
                 frmParcelsCheck.WindowState = MdiParent.WindowState;
                 frmParcelsCheck.CommunityAdress = communityAdress;
             }
@@ -915,8 +916,9 @@ namespace TalvaVo.ForesTax.ParcelList.Forms {
                 // opcje
                 frmCommunity.Icon = this.Icon;
                 frmCommunity.BaseManager = this.baseManager;
-                frmCommunity.Closed += new EventHandler(frmCommunity_Closed);
                 frmCommunity.MdiParent = this.MdiParent;
+                // After MdiParent, so that the MDI window manager has handled the close before the window is released.
+                frmCommunity.Closed += new EventHandler(frmCommunity_Closed);
                 frmCommunity.WindowState = this.MdiParent.WindowState;
             }
             else {
@@ -1047,10 +1049,10 @@ namespace TalvaVo.ForesTax.ParcelList.Forms {
 
         /// <summary>
         /// The SWDE error list is enabled only when a manager is set and the database has the
-        /// FX_SWDE_ERROR table. The check runs once, on Load.
+        /// FX_SWDE_LOG table the SWDE import writes. The check runs once, on Load.
         /// </summary>
         private void FormParcelListEditor_Load(object sender, EventArgs e) {
-            if ((this.baseManager != null) && this.baseManager.Connection.ContainsTable("FX_SWDE_ERROR")) {
+            if ((this.baseManager != null) && this.baseManager.Connection.ContainsTable("FX_SWDE_LOG")) {
                 this.miToolsSwdeErrors.Enabled = true;
                 return;
             }
