@@ -112,9 +112,9 @@ namespace TalvaVo.Tests.TaxDescription
             Convert.ToInt64(db.Scalar("SELECT COUNT(*) FROM " + table + " WHERE arodes_int_num = " + arodesIntNum));
 
         /// <summary>A new stand as the user types it: address, area, codes, two storeys, a measure, goals, land use.</summary>
-        static void FillNewStand(TaxDescriptionEditor editor)
+        static void FillNewStand(TaxDescriptionEditor editor, bool added = false)
         {
-            editor.AddNewSubarea();
+            if (!added) editor.AddNewSubarea();
             editor.Controls.Find("adrBoxAdressForest", true).OfType<AdressForestBox>().Single().AdressForestParts = Address;
             Find<TextBox>(editor, "txtSubArea").Text = (2.5).ToString();
             Find<TextBox>(editor, "txtSubareaInfo").Text = "Drzewostan testowy";
@@ -178,6 +178,58 @@ namespace TalvaVo.Tests.TaxDescription
                 Assert.Equal("101", landUse.Columns[1].CellText(0));
                 Assert.Equal(2.5, landUse.Columns[5].CellValue(0));
             });
+        }
+
+        [Fact]
+        public void StandWindowShowsTheSavedStandChecksItAndOffersItsCommunityForTheNext()
+        {
+            var window = new FormTaxDescription(db.Manager) { Width = 1200, Height = 850 };
+            ToolStripButton Command(string text) => window.Controls.OfType<ToolStrip>().Single().Items.OfType<ToolStripButton>().Single(b => b.Text == text);
+            var offered = new List<string>();
+            var listed = new List<string>();
+            int id = -1;
+            // The modal windows the commands open: the new-stand dialog (its address taken, then as the user
+            // completes it, added) and the check window (its list read, then closed).
+            using (var dialogs = new Timer { Interval = 100 })
+            {
+                dialogs.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                        if (f is FormAddArodesOnly && f.Visible && f.Tag == null)
+                        {
+                            f.Tag = true;
+                            AdressForestBox box = f.Controls.Find("adrBoxAdressForest", true).OfType<AdressForestBox>().Single();
+                            offered.Add(string.Join("|", box.AdressForestParts.Take(4)));
+                            box.AdressForestParts = new[] { "K", "01", "011", "0001", "05", "", "", "" };
+                            Find<Button>(f, "btnAddNew").PerformClick();
+                        }
+                        else if (f is FormTaxDescCheck && f.Visible && f.Tag == null)
+                        {
+                            f.Tag = true;
+                            C1TrueDBGrid errors = Find<C1TrueDBGrid>(f, "trueDBGridError");
+                            listed.AddRange(Enumerable.Range(0, errors.RowCount).Select(r => errors.Columns["ERROR_CD"].CellText(r)));
+                            f.Close();
+                        }
+                };
+                dialogs.Start();
+                List<string> messages = Show(window, () =>
+                {
+                    Command("Nowe wydzielenie").PerformClick();
+                    FillNewStand(window.Editor, true);
+                    Command("Zapisz").PerformClick();
+                    id = window.Editor.ArodesIntNum;
+                    Assert.True(window.Editor.ReadOnly);
+                    Assert.Equal(id, window.AddressList.SelArodesIntNum);
+                    db.Exec("UPDATE f_subarea SET site_type_cd = NULL WHERE arodes_int_num = " + id);
+                    Command("Sprawdź").PerformClick();
+                    Command("Nowe wydzielenie").PerformClick();
+                    Command("Anuluj").PerformClick();
+                });
+                Assert.Empty(messages);
+            }
+            Assert.Equal(1L, Count("f_subarea", id));
+            Assert.Contains("WDZ16", listed);
+            Assert.Equal(new[] { "|||", "K|01|011|0001" }, offered);
         }
 
         [Fact]

@@ -172,11 +172,12 @@ namespace TalvaVo.ForesTax.TaxDescription.Forms
             // The new stand's address starts from a community the user picks.
             using (FormAddArodesOnly form = new FormAddArodesOnly())
             {
+                // The mode first: it clears the community part, which the shown stand's community then fills.
+                form.ToCommunityMode();
                 if (communityAdress.Length > 0)
                 {
                     form.Community = communityAdress;
                 }
-                form.ToCommunityMode();
                 if (form.ShowDialog(this) != DialogResult.OK)
                 {
                     return;
@@ -197,8 +198,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Forms
             int arodesIntNum = editor.ArodesIntNum;
             editor.ReadOnly = true;
             addressList.RefreshAddressList();
-            addressList.SelArodesIntNum = arodesIntNum;
-            ShowStand(arodesIntNum);
+            ShowArodes(arodesIntNum);
         }
 
         private void CancelEdit()
@@ -234,6 +234,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Forms
             using (FormTaxDescCheck form = new FormTaxDescCheck(editor.ArodesIntNum))
             {
                 form.BaseManager = baseManager;
+                form.CheckExecute();
                 form.ShowDialog(this);
             }
         }
