@@ -51,6 +51,20 @@ namespace TalvaVo.Tests
         internal static void Activate(Form form) =>
             typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
 
+        /// <summary>A key as the window system delivers it to the control: WM_KEYDOWN and WM_KEYUP through its message
+        /// pre-processing and its window procedure.</summary>
+        internal static void Press(Control control, Keys key)
+        {
+            control.Focus();
+            foreach (int message in new[] { 0x100, 0x101 })
+            {
+                Message m = Message.Create(control.Handle, message, (IntPtr)key, IntPtr.Zero);
+                if (message == 0x101 || !control.PreProcessMessage(ref m))
+                    typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { m });
+            }
+            Application.DoEvents();
+        }
+
         internal static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
     }
 }

@@ -261,16 +261,20 @@ namespace TalvaVo.Tests.ParcelList
                     Type(grid, 0, 4, "Liszki Nowe");
                     grid.UpdateData();
                     // the user presses Down on the last row and types the new community
-                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Down) });
+                    Press(grid, Keys.Down);
+                    Assert.Equal(2, grid.RowCount);
                     string[] values = { "12", "06", "052", "0002", "Kryspinów" };
                     for (int col = 0; col < values.Length; col++)
                         Type(grid, grid.Row, col, values[col]);
                     grid.UpdateData();
                     inserted = Rows("SELECT community_cd, community_name FROM f_community ORDER BY 1");
-                    grid.Row = 0;
-                    grid.Delete();       // used by parcel 1: refused
-                    grid.Row = 1;
-                    grid.Delete();
+                    // then selects each row with its record selector and presses Delete
+                    foreach (int row in new[] { 0, 1 })    // the first is used by parcel 1: refused
+                    {
+                        grid.Row = row;
+                        grid.Rows[row].Selected = true;
+                        Press(grid, Keys.Delete);
+                    }
                     form.Close();
                 });
             }

@@ -141,6 +141,7 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 				NewColumn("LAND_USE_AREA", "Pow. użytku [ha]", 110, false)});
 			this.gridLandUse.Dock = DockStyle.Fill;
 			this.gridLandUse.CurrentCellChanged += new EventHandler(this.gridLandUse_CurrentCellChanged);
+			this.gridLandUse.CellValueChanged += new DataGridViewCellEventHandler(this.grid_CellValueChanged);
 			//
 			// gridArodLandUse: the stands lying on the current shape (read only)
 			//
@@ -159,6 +160,10 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 			this.gridOwners.Columns.AddRange(new DataGridViewColumn[] {this.colOwner,
 				NewColumn("PART_NUMERATOR", "Udział - licznik", 100, false), NewColumn("PART_DENOMINATOR", "Udział - mianownik", 110, false)});
 			this.gridOwners.Dock = DockStyle.Fill;
+			this.gridOwners.CellValueChanged += new DataGridViewCellEventHandler(this.grid_CellValueChanged);
+			// The owner list drops down on the click that enters its cell.
+			this.gridOwners.EditMode = DataGridViewEditMode.EditOnEnter;
+			this.gridOwners.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(this.gridOwners_EditingControlShowing);
 			//
 			// tabControl
 			//
@@ -270,9 +275,10 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 				foreach (DataGridView grid in new DataGridView[] {this.gridLandUse, this.gridOwners})
 				{
 					grid.ReadOnly = value;
-					grid.AllowUserToAddRows = grid.AllowUserToDeleteRows = !value;
+					grid.AllowUserToDeleteRows = !value;
 				}
 				this.gridLandUse.Columns["SHAPE_NR"].ReadOnly = true;
+				this.UpdateEmptyRows();
 			}
 		}
 		#endregion
@@ -314,6 +320,7 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 			}
 			this.ShowParcelRow((this.dTabParcel.Rows.Count > 0) ? this.dTabParcel.Rows[0] : null);
 			this.gridLandUse_CurrentCellChanged(this, EventArgs.Empty);
+			this.UpdateEmptyRows();
 		}
 
 		/// <summary>
@@ -549,11 +556,39 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 			grid.AutoGenerateColumns = false;
 			grid.DataSource = dataSource;
 			grid.ReadOnly = readOnly;
-			grid.AllowUserToAddRows = grid.AllowUserToDeleteRows = !readOnly;
+			// New rows are typed into the empty row the editor keeps at the end (UpdateEmptyRows).
+			grid.AllowUserToAddRows = false;
+			grid.AllowUserToDeleteRows = !readOnly;
 			grid.RowHeadersWidth = 24;
 			// A code missing from the dictionary is shown empty instead of raising an error box.
 			grid.DataError += delegate(object sender, DataGridViewDataErrorEventArgs e) { e.ThrowException = false; };
 			return grid;
+		}
+
+		/// <summary>
+		/// In edit mode the land uses and the owners end with an empty row, the line a new row is
+		/// typed into (the DataGridView's own new-row line loses what is typed under Mono); saving
+		/// skips empty rows, a value put into the empty row adds the next one, and view mode drops it.
+		/// </summary>
+		private void UpdateEmptyRows()
+		{
+			this.UpdateEmptyRow(this.dTabLandUse, "AREA_USE_CD", "LAND_USE_AREA");
+			this.UpdateEmptyRow(this.dTabOwners, "ADDR_NR");
+		}
+
+		private void UpdateEmptyRow(DataTable table, params string[] columns)
+		{
+			DataRow last = null;
+			for (int i = table.Rows.Count - 1; i >= 0 && last == null; i--)
+			{
+				if (table.Rows[i].RowState != DataRowState.Deleted)
+					last = table.Rows[i];
+			}
+			bool empty = last != null && last.RowState == DataRowState.Added && !Array.Exists(columns, column => last[column] != DBNull.Value);
+			if (this.readOnly && empty)
+				table.Rows.Remove(last);
+			else if (!this.readOnly && !empty)
+				table.Rows.Add(table.NewRow());
 		}
 
 		private static DataGridViewTextBoxColumn NewColumn(string dataPropertyName, string headerText, int width, bool readOnly)
@@ -584,6 +619,34 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 			DataRowView current = (this.gridLandUse.CurrentRow != null) ? this.gridLandUse.CurrentRow.DataBoundItem as DataRowView : null;
 			this.dViewArodLandUse.RowFilter = (current != null && current["SHAPE_NR"] != DBNull.Value)
 				? "SHAPE_NR = " + current["SHAPE_NR"] : "SHAPE_NR IS NULL";
+		}
+
+		private void grid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+		{
+			if (this.IsHandleCreated)
+				this.BeginInvoke(new MethodInvoker(this.UpdateEmptyRows));
+		}
+
+		private void gridOwners_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+		{
+			ComboBox combo = e.Control as ComboBox;
+			if (combo == null)
+				return;
+			combo.SelectionChangeCommitted -= new EventHandler(this.ownerCombo_SelectionChangeCommitted);
+			combo.SelectionChangeCommitted += new EventHandler(this.ownerCombo_SelectionChangeCommitted);
+			this.BeginInvoke(new MethodInvoker(delegate { combo.DroppedDown = true; }));
+		}
+
+		/// <summary>The owner picked goes into the row at once (the cell's own parsing of the shown text does not find it).</summary>
+		private void ownerCombo_SelectionChangeCommitted(object sender, EventArgs e)
+		{
+			DataRowView row = (this.gridOwners.CurrentRow != null) ? this.gridOwners.CurrentRow.DataBoundItem as DataRowView : null;
+			object addrNr = ((ComboBox)sender).SelectedValue;
+			if (row == null || addrNr == null)
+				return;
+			row["ADDR_NR"] = addrNr;
+			this.gridOwners.EndEdit();
+			this.BeginInvoke(new MethodInvoker(this.UpdateEmptyRows));
 		}
 
 		private void btnShowSubareas_Click(object sender, EventArgs e)

@@ -1,7 +1,7 @@
 // Stand-in for ComponentOne's C1.Win.C1TrueDBGrid, written from the project's callers: the editable grid.
 // It raises the grid events at the moments the callers' handlers expect them (cell edit, cell update,
 // row update, insert, delete, current cell change), drops down a C1TrueDBDropdown from columns that have
-// one, and offers a filter bar.
+// one, shows the new-row line of a grid that allows adding, and offers a filter bar.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -63,7 +63,8 @@ namespace C1.Win.C1TrueDBGrid
 		public event RowColChangeEventHandler RowColChange;
 		public event ErrorEventHandler Error;
 
-		/// <summary>Moving down from the last row starts a new row (BeforeInsert; saved as the other rows are).</summary>
+		/// <summary>A click on the new-row line under the rows, or Down from the last row, starts a new row
+		/// (BeforeInsert; saved as the other rows are).</summary>
 		public bool AllowAddNew { get { return allowAddNew; } set { allowAddNew = value; } }
 		public bool AllowDelete { get { return AllowUserToDeleteRows; } set { AllowUserToDeleteRows = value; } }
 		public bool AllowUpdate { get { return !ReadOnly; } set { ReadOnly = !value; } }
@@ -77,8 +78,9 @@ namespace C1.Win.C1TrueDBGrid
 			{
 				if (value) { RowDirty = true; return; }
 				if (IsCurrentCellInEditMode) CancelCellEdit();
-				if (Manager != null && Manager.Position >= 0) Manager.CancelCurrentEdit();
+				// Cleared first: dropping a new row moves the current cell, which must not save it.
 				RowDirty = false;
+				if (Manager != null && Manager.Position >= 0) Manager.CancelCurrentEdit();
 				Invalidate();
 			}
 		}
@@ -261,23 +263,42 @@ namespace C1.Win.C1TrueDBGrid
 			finally { ownBegin = false; }
 		}
 
+		/// <summary>The DataGridView's own handling of the user's keys: Down below the last row saves the row
+		/// and starts a new one; Escape drops a new row; Delete deletes the rows selected with the record
+		/// selectors.</summary>
+		protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+		{
+			if (e.KeyData == Keys.Escape && !IsCurrentCellInEditMode && AddNewMode == AddNewModeEnum.AddNewPending)
+			{
+				DataChanged = false;
+				return true;
+			}
+			if (e.KeyData == Keys.Down && allowAddNew && !ReadOnly && Manager != null && Row == RowCount - 1)
+			{
+				int col = CurrentGridColumn(0);
+				if (CommitCellEdit() && CommitRow()) StartNewRow(col);
+				return true;
+			}
+			if (e.KeyData == Keys.Delete && AllowDelete && !ReadOnly && !IsCurrentCellInEditMode && SelectedRows.Count > 0)
+			{
+				List<int> selected = new List<int>();
+				foreach (DataGridViewRow r in SelectedRows) selected.Add(r.Index);
+				selected.Sort();
+				for (int i = selected.Count - 1; i >= 0; i--)
+				{
+					MoveTo(selected[i], -1);
+					if (Row == selected[i]) Delete();
+				}
+				return true;
+			}
+			return base.ProcessDataGridViewKey(e);
+		}
+
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			base.OnKeyDown(e);
 			if (e.Handled) return;
 			if (e.KeyCode == Keys.F2 && !IsCurrentCellInEditMode) { StartEdit(); e.Handled = true; }
-			else if (e.KeyCode == Keys.Down && e.Modifiers == Keys.None && allowAddNew && !ReadOnly && Manager != null && Row == RowCount - 1)
-			{
-				// Below the last row: the row is saved first, then a new one starts.
-				int col = CurrentGridColumn(0);
-				if (CommitCellEdit() && CommitRow()) StartNewRow(col);
-				e.Handled = true;
-			}
-			else if (e.KeyCode == Keys.Escape && !IsCurrentCellInEditMode && AddNewMode == AddNewModeEnum.AddNewPending)
-			{
-				DataChanged = false;
-				e.Handled = true;
-			}
 		}
 
 		/// <summary>Starts editing the current cell (a check box cell toggles instead).</summary>
@@ -292,6 +313,70 @@ namespace C1.Win.C1TrueDBGrid
 				return false;
 			}
 			return BeginOwnEdit();
+		}
+
+		/// <summary>The line under the last row into which a new record is typed (AllowAddNew); empty when there
+		/// is none or it lies out of view.</summary>
+		private Rectangle NewRowLine()
+		{
+			if (!allowAddNew || ReadOnly || Manager == null || AddNewMode == AddNewModeEnum.AddNewPending) return Rectangle.Empty;
+			int top = ColumnHeadersVisible ? ColumnHeadersHeight : 0;
+			if (Rows.Count > 0)
+			{
+				Rectangle last = GetRowDisplayRectangle(Rows.Count - 1, false);
+				if (last.IsEmpty) return Rectangle.Empty;
+				top = last.Bottom;
+			}
+			int width = (RowHeadersVisible ? RowHeadersWidth : 0) - HorizontalScrollingOffset;
+			foreach (DataGridViewColumn gc in GridColumns) if (gc.Visible) width += gc.Width;
+			Rectangle line = new Rectangle(0, top, Math.Min(width, ClientSize.Width), RowTemplate.Height);
+			return line.Bottom <= ClientSize.Height ? line : Rectangle.Empty;
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			Rectangle line = NewRowLine();
+			if (line.IsEmpty) return;
+			e.Graphics.FillRectangle(SystemBrushes.Window, line);
+			using (Pen pen = new Pen(GridColor))
+			{
+				if (RowHeadersVisible)
+				{
+					Rectangle header = new Rectangle(0, line.Top, RowHeadersWidth - 1, line.Height - 1);
+					e.Graphics.FillRectangle(SystemBrushes.Control, header);
+					TextRenderer.DrawText(e.Graphics, "*", Font, header, ForeColor);
+					e.Graphics.DrawRectangle(pen, header);
+				}
+				foreach (DataGridViewColumn gc in GridColumns)
+				{
+					Rectangle c = gc.Visible ? GetColumnDisplayRectangle(gc.Index, false) : Rectangle.Empty;
+					if (!c.IsEmpty) e.Graphics.DrawRectangle(pen, c.X, line.Top, c.Width - 1, line.Height - 1);
+				}
+			}
+		}
+
+		/// <summary>A click on the new-row line starts a new record in the clicked column; a click on a record
+		/// selector makes its row the current one, selected.</summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			Rectangle line = NewRowLine();
+			if (e.Button == MouseButtons.Left && line.Contains(e.Location))
+			{
+				int col = CurrentGridColumn(0);
+				foreach (DataGridViewColumn gc in GridColumns)
+					if (gc.Visible && GetColumnDisplayRectangle(gc.Index, false).Contains(e.X, ColumnHeadersVisible ? 1 : line.Top)) col = gc.Index;
+				if (!Focused) Focus();
+				if (CommitCellEdit() && CommitRow()) StartNewRow(col);
+				return;
+			}
+			HitTestInfo hit = HitTest(e.X, e.Y);
+			base.OnMouseDown(e);
+			if (e.Button == MouseButtons.Left && hit.Type == DataGridViewHitTestType.RowHeader && hit.RowIndex >= 0 && hit.RowIndex < Rows.Count)
+			{
+				MoveTo(hit.RowIndex, -1);
+				if (Row == hit.RowIndex && SelectionMode != DataGridViewSelectionMode.CellSelect) Rows[hit.RowIndex].Selected = true;
+			}
 		}
 
 		protected override void OnCellMouseDown(DataGridViewCellMouseEventArgs e)

@@ -102,7 +102,7 @@ namespace C1.Win.C1TrueDBGrid.BaseGrid
 		public MarqueeEnum MarqueeStyle
 		{
 			get { return marquee; }
-			set { marquee = value; SelectionMode = value == MarqueeEnum.HighlightRow || value == MarqueeEnum.HighlightRowRaiseCell ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.CellSelect; }
+			set { marquee = value; SelectionMode = value == MarqueeEnum.HighlightRow || value == MarqueeEnum.HighlightRowRaiseCell ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.RowHeaderSelect; }
 		}
 		private MarqueeEnum marquee = MarqueeEnum.DottedCellBorder;
 		public new MultiSelectEnum MultiSelect
