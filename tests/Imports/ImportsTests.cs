@@ -29,7 +29,8 @@ namespace TalvaVo.Tests.Imports
 
         List<string> Rows(string sql) => db.Rows(sql);
 
-        const string Shares =
+        /// <summary>The shares of the parcels: parcel, owner, second owner (a marriage), fraction and right.</summary>
+        internal const string Shares =
             "SELECT p.parcel_nr, a.name_1, a2.name_1, vpp.part_numerator, vpp.part_denominator, vpp.cwd " +
             "FROM v_parcel_participation vpp JOIN f_parcel p ON p.parcel_int_num = vpp.parcel_int_num " +
             "JOIN v_address a ON a.addr_nr = vpp.addr_nr LEFT JOIN v_address a2 ON a2.addr_nr = vpp.second_addr_nr " +

@@ -48,12 +48,6 @@ namespace TalvaVo.Tests.TaksatorBasic
         void AddCommunity(string community, string name) =>
             db.Exec("INSERT INTO f_community (county_cd, district_cd, municipality_cd, community_cd, community_name) VALUES ('02','01','123','" + community + "','" + name + "')");
 
-        const string Shares =
-            "SELECT p.parcel_nr, a.name_1, a2.name_1, vpp.part_numerator, vpp.part_denominator, vpp.cwd " +
-            "FROM v_parcel_participation vpp JOIN f_parcel p ON p.parcel_int_num = vpp.parcel_int_num " +
-            "JOIN v_address a ON a.addr_nr = vpp.addr_nr LEFT JOIN v_address a2 ON a2.addr_nr = vpp.second_addr_nr " +
-            "ORDER BY 1, 2, 3 NULLS FIRST";
-
         [Fact]
         public void SwdeImportDialogFillsTheLandRegisterAndReportsTheParcelCount()
         {
@@ -87,7 +81,7 @@ namespace TalvaVo.Tests.TaksatorBasic
                 "12/3|Nadleśnictwo Żabno||1|1|WD",
                 "45|Nowak||1|1|WD",
                 "45|Wspólnota Żabno||1|1|WD",
-                }, db.Rows(Shares));
+                }, db.Rows(Imports.ImportsTests.Shares));
         }
 
         [Fact]
@@ -123,7 +117,7 @@ namespace TalvaVo.Tests.TaksatorBasic
                 "45|Nadleśnictwo Żabno||1|1|WD",
                 "45|Nowak||1|1|WD",
                 "45|Wspólnota Żabno||1|1|WD",
-                }, db.Rows(Shares));
+                }, db.Rows(Imports.ImportsTests.Shares));
             // the group holds the share; its members are its sub-owners, marked with the group's address number
             Assert.Equal(new[] { "Nadleśnictwo Żabno|10|G|100", "Nowak|10|G|100", "Wspólnota Żabno|10||100" },
                 db.Rows("SELECT a.name_1, vpp.status_owner_cd, CASE WHEN vpp.sub_owner_cd = g.addr_nr::text THEN 'G' END, vpp.part_percent " +
