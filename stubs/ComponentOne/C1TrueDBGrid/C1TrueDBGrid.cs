@@ -365,7 +365,10 @@ namespace C1.Win.C1TrueDBGrid
 			{
 				int col = CurrentGridColumn(0);
 				foreach (DataGridViewColumn gc in GridColumns)
-					if (gc.Visible && GetColumnDisplayRectangle(gc.Index, false).Contains(e.X, ColumnHeadersVisible ? 1 : line.Top)) col = gc.Index;
+				{
+					Rectangle c = gc.Visible ? GetColumnDisplayRectangle(gc.Index, false) : Rectangle.Empty;
+					if (e.X >= c.Left && e.X < c.Right) col = gc.Index;
+				}
 				if (!Focused) Focus();
 				if (CommitCellEdit() && CommitRow()) StartNewRow(col);
 				return;
@@ -375,7 +378,7 @@ namespace C1.Win.C1TrueDBGrid
 			if (e.Button == MouseButtons.Left && hit.Type == DataGridViewHitTestType.RowHeader && hit.RowIndex >= 0 && hit.RowIndex < Rows.Count)
 			{
 				MoveTo(hit.RowIndex, -1);
-				if (Row == hit.RowIndex && SelectionMode != DataGridViewSelectionMode.CellSelect) Rows[hit.RowIndex].Selected = true;
+				if (Row == hit.RowIndex) Rows[hit.RowIndex].Selected = true;
 			}
 		}
 
