@@ -3,6 +3,10 @@ using System.Data;
 using System.Data.Common;
 using Npgsql;
 using System.Timers;
+using Npgsql.BackendMessages;
+using Npgsql.PostgresTypes;
+using Npgsql.TypeHandling;
+using Npgsql.TypeMapping;
 
 namespace TalvaVo.DBManager
 {
@@ -824,6 +828,50 @@ namespace TalvaVo.DBManager
 		}
 
         private static Timer t=new Timer();
+
+        /// <summary>
+        /// PostGIS geometry columns read as the database's own text form of a geometry (hex EWKB),
+        /// which the callers hand back to PostGIS in SQL text.
+        /// </summary>
+        static DBMPostgresConnection()
+        {
+            NpgsqlConnection.GlobalTypeMapper.AddMapping(new NpgsqlTypeMappingBuilder
+            {
+                PgTypeName = "geometry",
+                TypeHandlerFactory = new GeometryTextHandlerFactory()
+            }.Build());
+        }
+
+        private class GeometryTextHandlerFactory : NpgsqlTypeHandlerFactory<string>
+        {
+            public override NpgsqlTypeHandler<string> Create(PostgresType pgType, NpgsqlConnection conn)
+            {
+                return new GeometryTextHandler(pgType);
+            }
+        }
+
+        private class GeometryTextHandler : NpgsqlSimpleTypeHandler<string>
+        {
+            public GeometryTextHandler(PostgresType pgType) : base(pgType) { }
+
+            public override string Read(NpgsqlReadBuffer buf, int len, FieldDescription fieldDescription = null)
+            {
+                byte[] ewkb = new byte[len];
+                buf.ReadBytes(ewkb, 0, len);
+                return BitConverter.ToString(ewkb).Replace("-", "");
+            }
+
+            public override int ValidateAndGetLength(string value, NpgsqlParameter parameter)
+            {
+                return value.Length / 2;
+            }
+
+            public override void Write(string value, NpgsqlWriteBuffer buf, NpgsqlParameter parameter)
+            {
+                for (int i = 0; i < value.Length; i += 2)
+                    buf.WriteByte(Convert.ToByte(value.Substring(i, 2), 16));
+            }
+        }
 
 
         public int GetPid()

@@ -93,13 +93,14 @@ namespace TalvaVo.Tests.ForesTaxData
         }
 
         [Fact]
-        public void J22_ExportXML_writes_a_zip_holding_the_same_stands()
+        public void J22_ExportXML_writes_a_zip_holding_the_same_stands_and_shapes()
         {
             Import(db);
+            db.Exec("INSERT INTO F_GROWTH_AREA(GROWTH_CD, GROWTH_DISTR_NAME, INT_NUM) VALUES ('1.1', 'Kraina', 7)");
             string zipPath = Path.Combine(Path.GetTempPath(), db.Name + "_export.zip");
             try
             {
-                new XmlImportExport(db.Manager).ExportXML("", zipPath, true, true, true, false);
+                new XmlImportExport(db.Manager).ExportXML("", zipPath, true, true, true, true);
 
                 var exported = new XmlDocument();
                 using (ZipFile zip = ZipFile.Read(zipPath))
@@ -118,6 +119,11 @@ namespace TalvaVo.Tests.ForesTaxData
                 XmlNode parcel = exported.DocumentElement.SelectSingleNode("dane/dzialkiEwidencyjne/dzialkiEwidencyjne/dzialkaEwidencyjna");
                 Assert.Equal("15/2", parcel.SelectSingleNode("numerEwidencyjnyDzialki").InnerText);
                 Assert.Equal("SO", exported.DocumentElement.SelectSingleNode("dane/opisTaksacyjny//wydzielenie[identyfikatorWydzielenia='10']//gatunekDrzewa").InnerText);
+                // Geometry columns come back as PostGIS text, which the export turns into WKT.
+                XmlNode areas = exported.DocumentElement.SelectSingleNode("dane/grupyPowierzchniIGeometria");
+                Assert.Equal("POLYGON((0 0,90 0,90 100,0 100,0 0))", areas.SelectSingleNode("mezoregionyPrzyrodniczoLesne//geometria").InnerText);
+                Assert.Equal("POLYGON((120 0,200 0,200 100,120 100,120 0))", areas.SelectSingleNode("obszaryChronione//geometria").InnerText);
+                Assert.Equal("POLYGON((0 0,300 0,300 300,0 300,0 0))", areas.SelectSingleNode("obwodyLowieckie//geometria").InnerText);
             }
             finally
             {
