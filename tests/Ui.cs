@@ -65,6 +65,15 @@ namespace TalvaVo.Tests
             Application.DoEvents();
         }
 
+        /// <summary>A left click as the window system delivers it: WM_LBUTTONDOWN and WM_LBUTTONUP at x, y.</summary>
+        internal static void Click(Control control, int x, int y)
+        {
+            foreach (int message in new[] { 0x201, 0x202 })
+                typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control,
+                    new object[] { Message.Create(control.Handle, message, (IntPtr)(message == 0x201 ? 1 : 0), (IntPtr)((y << 16) | x)) });
+            Application.DoEvents();
+        }
+
         internal static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
     }
 }

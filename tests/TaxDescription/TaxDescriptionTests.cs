@@ -181,6 +181,24 @@ namespace TalvaVo.Tests.TaxDescription
         }
 
         [Fact]
+        public void LandUseButtonOpensItsListWhileTheCellIsBeingEdited()
+        {
+            Run(editor =>
+            {
+                FillNewStand(editor);
+                C1TrueDBGrid landUse = Find<C1TrueDBGrid>(editor, "trueGridArodLandUse");
+                landUse.Focus();
+                landUse.CurrentCell = landUse[((DataGridView)landUse).Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "AREA_USE_CD").Index, 0];
+                landUse.EditActive = true;
+                // the editing box covers the cell: the click on the button lands on the box's right end
+                Click(landUse.EditingControl, landUse.EditingControl.Width - 5, 5);
+                C1TrueDBDropdown list = landUse.Columns["AREA_USE_CD"].DropDown;
+                Assert.True(list.Visible);
+                Assert.Equal("Ls", list.Columns["AREA_USE_CD"].CellText(list.Row));
+            });
+        }
+
+        [Fact]
         public void StandWindowShowsTheSavedStandChecksItAndOffersItsCommunityForTheNext()
         {
             var window = new FormTaxDescription(db.Manager) { Width = 1200, Height = 850 };

@@ -642,6 +642,20 @@ namespace C1.Win.C1TrueDBGrid
 				if (e.Button == MouseButtons.Left && (clickedCurrent == CurrentCell || CurrentCell is DataGridViewCheckBoxCell) && !IsCurrentCellInEditMode) StartEdit();
 				return;
 			}
+			ButtonPressed(c);
+		}
+
+		/// <summary>The editing box covers the cell: a click on its right end is a click on the cell's button.</summary>
+		private void EditorMouseDown(object sender, MouseEventArgs e)
+		{
+			C1DataColumn c;
+			C1DisplayColumn dc;
+			if (e.Button == MouseButtons.Left && CurrentCell != null && HasButton(CurrentCell.ColumnIndex, out c, out dc)
+				&& e.X >= editor.Width - ButtonWidth - 2) ButtonPressed(c);
+		}
+
+		private void ButtonPressed(C1DataColumn c)
+		{
 			if (c.DropDown != null) OpenDropDown();
 			else
 			{
@@ -715,6 +729,8 @@ namespace C1.Win.C1TrueDBGrid
 			editor.TextChanged += EditorTextChanged;
 			editor.KeyPress -= EditorKeyPress;
 			editor.KeyPress += EditorKeyPress;
+			editor.MouseDown -= EditorMouseDown;
+			editor.MouseDown += EditorMouseDown;
 		}
 
 		private void EditorKeyPress(object sender, KeyPressEventArgs e)
