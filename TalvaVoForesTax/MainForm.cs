@@ -174,7 +174,12 @@ namespace TalvaVo.ForesTax
             menuOwner = child;
             foreach (string name in new[] { "EditMenu", "ToolsMenu" })
                 if (child?.GetType().GetProperty(name)?.GetValue(child) is ToolStripMenuItem item)
+                {
+                    // Mono's Add leaves the item in its first strip too, whose layout would take it back
+                    // (and open its list from there)
+                    item.Owner?.Items.Remove(item);
                     childMenuStrip.Items.Add(item);
+                }
             childMenuStrip.Visible = childMenuStrip.Items.Count > 0;
         }
     }

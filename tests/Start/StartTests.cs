@@ -70,6 +70,9 @@ namespace TalvaVo.Tests.Start
                 section.InitInt32("count", 0);
                 section.InitDouble("factor", 0);
                 section.InitStringArray("names", new string[0]);
+                section.InitStringArray("none", new string[0]);
+                section.InitBoolean("after", false);
+                section.SetBoolean("after", true);
                 section.SetString("raportFormat", "xlsx");
                 section.SetInt32("count", 42);
                 section.SetDouble("factor", 1.25);
@@ -83,6 +86,9 @@ namespace TalvaVo.Tests.Start
                 Assert.Equal(42, back.GetInt32("count"));
                 Assert.Equal(1.25, back.GetDouble("factor"));
                 Assert.Equal(new[] { "a b", "c" }, back.GetStringArray("names"));
+                // an empty array (kept as null) comes back empty, and what follows it is written too
+                Assert.Empty(back.InitStringArray("none", new string[0]));
+                Assert.True(back.GetBoolean("after"));
             }
             finally
             {

@@ -936,6 +936,8 @@ namespace TalvaVo.ForesTax.ParcelList.Forms {
             frmCommunity.Dispose();
             frmCommunity.MdiParent = null;
             frmCommunity = null;
+            // on exit the register may have been closed and released first: nothing to refresh
+            if (this.IsDisposed) return;
             // aktualizacja
             this.parcelItemEditor.BaseManager = this.baseManager;
             this.parcelItemFilter.BaseManager = this.baseManager;

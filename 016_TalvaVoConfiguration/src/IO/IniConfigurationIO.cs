@@ -376,6 +376,12 @@ namespace TalvaVo.Configuration.IO
 
 							string name = (string)propertyRowView["PROPERTY"];
 
+							// A property without a value (an empty string array is kept as null) is left
+							// out; the section's Init methods give it back as the empty array.
+							if (propertyRowView["DOUBLE"] == DBNull.Value && propertyRowView["INT32"] == DBNull.Value
+								&& propertyRowView["STRING"] == DBNull.Value)
+								continue;
+
 							// A described property is preceded by a blank line, and then its "xxx
 							// text" comment.
 							if (propertyRowView["INFO"] != DBNull.Value)
