@@ -119,6 +119,44 @@ namespace TalvaVo.Tests.ParcelList
         }
 
         [Fact]
+        public void RegisterOwnersArePickedByNameWithTheirSharesSavedAndShownPerParcel()
+        {
+            Parcel(1, "7/1", 1.0, false);
+            Parcel(2, "8", 1.0, true);
+            using (var host = new Form { IsMdiContainer = true })
+            {
+                var register = new FormParcelListEditor { BaseManager = db.Manager, MdiParent = host, WindowState = FormWindowState.Maximized };
+                host.Show();
+                register.Show();
+                Assert.True(register.FindParcelIntNum(1));
+                register.EditMenu.DropDownItems["miEditEdit"].PerformClick();
+                var grid = Find<DataGridView>(register, "gridOwners");
+                ((TabControl)grid.Parent.Parent).SelectedTab = (TabPage)grid.Parent;
+                // as the user does: enters the owner cell, picks a name from its list, then types the shares
+                Action<int, string, string> owner = (row, name, denominator) =>
+                {
+                    grid.CurrentCell = grid[0, row];
+                    var combo = (ComboBox)grid.EditingControl;
+                    combo.SelectedIndex = combo.FindStringExact(name);
+                    typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(combo, new object[] { EventArgs.Empty });
+                    Application.DoEvents();
+                    grid.CurrentCell = grid[2, row];
+                    grid.EditingControl.Text = denominator;
+                    grid.CurrentCell = grid[1, row];
+                    Application.DoEvents();
+                };
+                owner(0, "Nowak , Liszki (2)", "2");
+                owner(1, "Kowalski , Liszki (1)", "2");
+                register.EditMenu.DropDownItems["miEditUpdate"].PerformClick();
+                Application.DoEvents();
+                Assert.Equal("1|1|2;2|1|2", Rows("SELECT addr_nr, part_numerator, part_denominator FROM v_parcel_participation WHERE parcel_int_num = 1 ORDER BY 1"));
+                Assert.Equal(new[] { "Kowalski , Liszki (1)", "Nowak , Liszki (2)" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].FormattedValue).ToArray());
+                Assert.True(register.FindParcelIntNum(2));
+                Assert.Equal("Kowalski , Liszki (1)", Assert.Single(grid.Rows.Cast<DataGridViewRow>()).Cells[0].FormattedValue);
+            }
+        }
+
+        [Fact]
         public void EditorRefusesAParcelWithoutNumberAndDeletesAParcelWithItsData()
         {
             Parcel(1, "1", 1.0, true, "Ls::1.0");

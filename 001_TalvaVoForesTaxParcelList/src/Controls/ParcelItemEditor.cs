@@ -116,6 +116,7 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 			this.gridArodLandUse = NewGrid("gridArodLandUse", this.dViewArodLandUse, true);
 			this.gridOwners = NewGrid("gridOwners", this.dTabOwners, false);
 			this.colOwner = new DataGridViewComboBoxColumn();
+			this.colOwner.CellTemplate = new OwnerCell();
 			this.SuspendLayout();
 			//
 			// pnlParcel
@@ -224,6 +225,10 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 				{
 					row["ADDR_INFO"] = string.Format("{0} {1}, {2} ({3})", row["NAME_1"], row["NAME_2"], row["PLACE"], row["ADDR_NR"]);
 				}
+				// The owner list starts with an empty entry: the one a row without an owner shows (a bound list
+				// cannot be left without a selection under Mono).
+				this.dTabAddress.Rows.InsertAt(this.dTabAddress.NewRow(), 0);
+				this.dTabAddress.Rows[0]["ADDR_INFO"] = string.Empty;
 				DataSet dictionaries = this.parcelDictDS.DataSet;
 				BindCombo(this.cboCommunity, this.dTabCommunity, "COMMUNITY_ADRESS", "COMMUNITY_INFO");
 				BindCombo(this.cboOwnership, dictionaries.Tables["OWNERSHIP_DIC"], "OWNERSHIP_CD", "OWNERSHIP_NAME");
@@ -637,7 +642,7 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 			this.BeginInvoke(new MethodInvoker(delegate { combo.DroppedDown = true; }));
 		}
 
-		/// <summary>The owner picked goes into the row at once (the cell's own parsing of the shown text does not find it).</summary>
+		/// <summary>The owner picked goes into the row at once, so that the shares can be typed next.</summary>
 		private void ownerCombo_SelectionChangeCommitted(object sender, EventArgs e)
 		{
 			DataRowView row = (this.gridOwners.CurrentRow != null) ? this.gridOwners.CurrentRow.DataBoundItem as DataRowView : null;
@@ -654,6 +659,45 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 			this.OnShowSubareaLandUse(EventArgs.Empty);
 		}
 		#endregion
+
+		/// <summary>
+		/// The owner cell shows the name for its ADDR_NR, opens its list on that owner and takes the ADDR_NR
+		/// of the name picked (Mono's combo cell shows, and parses back, its value as plain text).
+		/// </summary>
+		private class OwnerCell : DataGridViewComboBoxCell
+		{
+			private DataRow FindAddress(string column, object value)
+			{
+				DataTable addresses = (DataTable)this.DataSource;
+				foreach (DataRow row in addresses.Rows)
+				{
+					if (object.Equals(row[column], value))
+						return row;
+				}
+				return null;
+			}
+
+			protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle,
+				System.ComponentModel.TypeConverter valueTypeConverter, System.ComponentModel.TypeConverter formattedValueTypeConverter,
+				DataGridViewDataErrorContexts context)
+			{
+				DataRow address = (this.DataSource != null) ? this.FindAddress("ADDR_NR", value) : null;
+				return (address != null) ? address["ADDR_INFO"] : string.Empty;
+			}
+
+			public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+				System.ComponentModel.TypeConverter formattedValueTypeConverter, System.ComponentModel.TypeConverter valueTypeConverter)
+			{
+				DataRow address = this.FindAddress("ADDR_INFO", formattedValue);
+				return (address != null) ? address["ADDR_NR"] : DBNull.Value;
+			}
+
+			public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+			{
+				base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+				((ComboBox)this.DataGridView.EditingControl).SelectedValue = this.GetValue(rowIndex);
+			}
+		}
 
 		#region Events
 		public event EventHandler ShowSubareaLandUse;
