@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using C1.Win.C1TrueDBGrid;
 using TalvaVo.ForesTax.TaxDescription;
@@ -55,42 +53,8 @@ namespace TalvaVo.Tests.TaxDescription
         /// <summary>Shows the window, runs the action from its message loop and closes it.</summary>
         static List<string> Show(Form form, Action action)
         {
-            var messages = new List<string>();
-            Exception error = null;
-            bool started = false;
             using (form)
-            using (var timer = new Timer { Interval = 100 })
-            {
-                var clock = Stopwatch.StartNew();
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                        if (f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm")
-                        {
-                            messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                            f.Controls.OfType<Button>().First().PerformClick();
-                            return;
-                        }
-                    if (!started && form.Visible)
-                    {
-                        started = true;
-                        // Run from the message loop, not from the tick, so that the timer goes on
-                        // ticking (and answering message boxes) while the action waits in one.
-                        form.BeginInvoke((Action)(() =>
-                        {
-                            try { action(); }
-                            catch (Exception ex) { error = ex; }
-                            form.Close();
-                        }));
-                    }
-                    else if (clock.Elapsed > TimeSpan.FromSeconds(60))
-                        form.Close();
-                };
-                timer.Start();
-                form.ShowDialog();
-            }
-            if (error != null) throw new Exception(error.Message, error);
-            return messages;
+                return RunDialog(form, () => { action(); form.Close(); });
         }
 
 
