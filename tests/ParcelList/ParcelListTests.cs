@@ -131,7 +131,10 @@ namespace TalvaVo.Tests.ParcelList
                 Assert.True(register.FindParcelIntNum(1));
                 register.EditMenu.DropDownItems["miEditEdit"].PerformClick();
                 var grid = Find<DataGridView>(register, "gridOwners");
-                ((TabControl)grid.Parent.Parent).SelectedTab = (TabPage)grid.Parent;
+                var tabs = (TabControl)grid.Parent.Parent;
+                tabs.SelectedTab = (TabPage)grid.Parent;
+                Application.DoEvents();
+                Assert.False(((ComboBox)grid.EditingControl).DroppedDown);   // the list opens on a click only
                 // as the user does: enters the owner cell, picks a name from its list, then types the shares
                 Action<int, string, string> owner = (row, name, denominator) =>
                 {
@@ -153,6 +156,13 @@ namespace TalvaVo.Tests.ParcelList
                 Assert.Equal(new[] { "Kowalski , Liszki (1)", "Nowak , Liszki (2)" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].FormattedValue).ToArray());
                 Assert.True(register.FindParcelIntNum(2));
                 Assert.Equal("Kowalski , Liszki (1)", Assert.Single(grid.Rows.Cast<DataGridViewRow>()).Cells[0].FormattedValue);
+                // saved from the first tab, the owners tab still shows each parcel's owners
+                tabs.SelectedIndex = 0;
+                register.EditMenu.DropDownItems["miEditEdit"].PerformClick();
+                register.EditMenu.DropDownItems["miEditUpdate"].PerformClick();
+                Application.DoEvents();
+                Assert.True(register.FindParcelIntNum(1));
+                Assert.Equal(2, grid.Rows.Count);
             }
         }
 

@@ -498,6 +498,8 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 
 		private void ClearTables()
 		{
+			// An edit the owner grid started by itself (EditOnEnter) is ended first: rows cleared under it are not shown again.
+			this.gridOwners.EndEdit();
 			foreach (DataTable table in new DataTable[] {this.dTabParcel, this.dTabLandUse, this.dTabArodLandUse, this.dTabOwners})
 			{
 				table.Rows.Clear();
@@ -639,7 +641,9 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 				return;
 			combo.SelectionChangeCommitted -= new EventHandler(this.ownerCombo_SelectionChangeCommitted);
 			combo.SelectionChangeCommitted += new EventHandler(this.ownerCombo_SelectionChangeCommitted);
-			this.BeginInvoke(new MethodInvoker(delegate { combo.DroppedDown = true; }));
+			// Only a click into the cell drops the list down, not an edit the grid starts by itself (a refill, a tab shown).
+			if (Control.MouseButtons == MouseButtons.Left && this.gridOwners.ClientRectangle.Contains(this.gridOwners.PointToClient(Control.MousePosition)))
+				this.BeginInvoke(new MethodInvoker(delegate { combo.DroppedDown = true; }));
 		}
 
 		/// <summary>The owner picked goes into the row at once, so that the shares can be typed next.</summary>
