@@ -24,13 +24,7 @@ namespace TalvaVo.Tests
             {
                 timer.Tick += (s, e) =>
                 {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                        if (f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm")
-                        {
-                            messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                            f.Controls.OfType<Button>().First().PerformClick();
-                            return;
-                        }
+                    if (AnswerMessageBox(messages)) return;
                     if (!started && form.Visible)
                     {
                         started = true;
@@ -45,6 +39,19 @@ namespace TalvaVo.Tests
             }
             if (failure != null) throw new Exception("The dialog's run failed", failure);
             return messages;
+        }
+
+        /// <summary>Answers an open message box with its first button and keeps its text; false when none is open.</summary>
+        internal static bool AnswerMessageBox(List<string> messages)
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                if (f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm")
+                {
+                    messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                    f.Controls.OfType<Button>().First().PerformClick();
+                    return true;
+                }
+            return false;
         }
 
         /// <summary>What a window manager does when the window comes to the front (bare Xvfb has none).</summary>

@@ -126,13 +126,7 @@ namespace TalvaVo.Tests.TaxDescCheck
             {
                 timer.Tick += (s, e) =>
                 {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                        if (f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm")
-                        {
-                            messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                            f.Controls.OfType<Button>().First().PerformClick();
-                            return;
-                        }
+                    if (Ui.AnswerMessageBox(messages)) return;
                     if (!form.Visible || busy) return;
                     if (next < steps.Length && failure == null)
                     {
