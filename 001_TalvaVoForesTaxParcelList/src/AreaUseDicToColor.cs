@@ -148,6 +148,7 @@ namespace TalvaVo.ForesTax.ParcelList
 			}
 
 			// Configuration saving
+			if (configSection == null) return;
 			configSection.SetStringArray("areaUseCdTab",areaUseCdTab);
 			configSection.SetStringArray("areaUseNameTab",areaUseNameTab);
 			configSection.SetStringArray("colorTab",cval);
@@ -161,6 +162,7 @@ namespace TalvaVo.ForesTax.ParcelList
 		public void SaveColors()
 		{
 			// Save the current configuration
+			if (configSection == null) return;
 			if (areaUseCdTab.Length >0)
 			{
 				string[] cval = new string[areaUseCdTab.Length];
