@@ -724,6 +724,7 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 							// The loop does not break, so with duplicate codes the last match is
 							// selected.
 							this.cboCounty.SelectedIndex = i;
+							this.SetCountyFilter(itemRow);
 						}
 					}
 					for( int i = 0; i < this.cboDistrict.Items.Count; i++ )
@@ -741,6 +742,7 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 						if( tmpCd == districtCd )
 						{
 							this.cboDistrict.SelectedIndex = i;
+							this.SetDistrictFilter(itemRow);
 						}
 					}
 					for( int i = 0; i < this.cboMunicipality.Items.Count; i++ )
@@ -763,6 +765,7 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 						if( tmpCd == municipalityCd )
 						{
 							this.cboMunicipality.SelectedIndex = i;
+							this.SetMunicipalityFilter(itemRow);
 						}
 					}
 					for( int i = 0; i < this.cboCommunity.Items.Count; i++ )
