@@ -1149,7 +1149,7 @@ namespace TalvaVo.ForesTax.ParcelList
 					"ON V_PARCEL_PARTICIPATION.PARCEL_INT_NUM = F_PARCEL.PARCEL_INT_NUM " +
 					" WHERE 1 = 1 " + strCondition + " GROUP BY COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, " +
 					"PARCEL_NR, 'DZI14', 'Suma współudziałów różna od 1', F_PARCEL.PARCEL_AREA " +
-					"HAVING SUM(part_numerator/part_denominator) <> 1 " +
+					"HAVING round(SUM(part_numerator/part_denominator),4) <> 1 " +
 					"UNION ALL " +
 					"SELECT COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, " +
 					"'UZT11' AS ERROR_CD, 'Suma powierzchni użytków różna od powierzchni działki' as ERROR_MESSAGE, " +

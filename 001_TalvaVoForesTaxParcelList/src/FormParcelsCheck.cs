@@ -1102,7 +1102,7 @@ namespace TalvaVo.ForesTax.ParcelList
                          "FROM F_PARCEL INNER JOIN V_PARCEL_PARTICIPATION ON V_PARCEL_PARTICIPATION.PARCEL_INT_NUM = F_PARCEL.PARCEL_INT_NUM " +
                          " WHERE 1 = 1 " + strWhere +
                          " GROUP BY COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, " +
-                         "F_PARCEL.PARCEL_AREA HAVING SUM(part_numerator/part_denominator) <> 1" +
+                         "F_PARCEL.PARCEL_AREA HAVING round(SUM(part_numerator/part_denominator),4) <> 1" +
 
                          " UNION ALL " +
                          "SELECT COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PARCEL_NR, 'UZT11' AS ERROR_CD, " +

@@ -202,6 +202,8 @@ namespace TalvaVo.Tests.ParcelList
             Stand(102, "C", "D-STAN", 6, 1, "0.6");
             Parcel(7, "7-PRZ13", 1.0, true, "R:IV:1.0");
             Stand(103, "D", "D-STAN", 7, 1, "1.0");
+            Parcel(8, "8-tenths", 1.0, false, "Ls::1.0");
+            db.Exec("INSERT INTO v_parcel_participation (parcel_int_num, addr_nr, part_numerator, part_denominator) SELECT 8, 1, 1, 10 FROM generate_series(1, 10)");
             DataTable list = null;
             using (var form = new FormParcelsCheck { CheckMode = ParcelCheckMode.Standard, BaseManager = db.Manager })
             {
