@@ -96,12 +96,13 @@ namespace SwdeLib.Entities {
 			if (objectIdIndexTable == null) {
 				lock (this) {
 					if (objectIdIndexTable == null) {
-						objectIdIndexTable = new SwdeDataIndexTable(this);
+						SwdeDataIndexTable indexTable = new SwdeDataIndexTable(this);
 						int count = recordSet.Count;
 						for (int i = 0; i < count; i++) {
 							string objectId = getRecord(i).getObjectId();
-							objectIdIndexTable.addIndex(objectId, i);
+							indexTable.addIndex(objectId, i);
 						}
+						objectIdIndexTable = indexTable;
 					}
 				}
 			}
@@ -112,12 +113,13 @@ namespace SwdeLib.Entities {
 			if (recordIdIndexTable == null) {
 				lock (this) {
 					if (recordIdIndexTable == null) {
-						recordIdIndexTable = new SwdeDataIndexTable(this);
+						SwdeDataIndexTable indexTable = new SwdeDataIndexTable(this);
 						int count = recordSet.Count;
 						for (int i = 0; i < count; i++) {
 							string recordId = getRecord(i).getRecordId();
-							recordIdIndexTable.addIndex(recordId, i);
+							indexTable.addIndex(recordId, i);
 						}
+						recordIdIndexTable = indexTable;
 					}
 				}
 			}
