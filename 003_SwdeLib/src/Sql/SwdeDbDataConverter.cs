@@ -69,10 +69,10 @@ class SwdeDbDataConverter
 		{
 			return 0;
 		}
-		double m2 = Double.Parse(m2Str);
+		double m2 = Double.Parse(m2Str, System.Globalization.CultureInfo.InvariantCulture);
 		
 		// Square metres to hectares, rounded to four places: "12345.6" gives 1.23456, stored as
-		// 1.2346. Null or empty gives 0, and parsing uses the current culture.
+		// 1.2346. Null or empty gives 0, and parsing uses the invariant culture.
 		return Math.Round(m2 / 10000, 4);
 	}
 	
