@@ -153,11 +153,12 @@ namespace SwdeLib
             else if (SwdeSectionType.SO.isCodeEqual(line))
             {
 
-                if (document.getSectionsCount() == 0)
+                if (!document.containsSection(SwdeSectionType.ST))
                 {
                     /* defaultowe tablice atrybutów i encji dodawane są tutaj, ze względu na specyfikę SWING'a,
                      * który w niektórych przypadkach generuje pliki bez definicji metadanych encji i atrybutów, */
-                    document.addSection(fillAttributeRelationSectionDefault(new SwdeAttributeRelationSection(document)));
+                    if (!document.containsSection(SwdeSectionType.SP))
+                        document.addSection(fillAttributeRelationSectionDefault(new SwdeAttributeRelationSection(document)));
                     document.addSection(fillEntitySectionDefault(new SwdeEntitySection(document)));
                 }
 
@@ -1260,8 +1261,7 @@ namespace SwdeLib
                 linia[1] = linia[1].trimStart();
                 if (linia[0].Equals("K"))
                 {
-                    if (linia[1] == "-")
-                        nextAddAsHole = true;
+                    nextAddAsHole = (linia[1] == "-");
                 }
                 else if (linia[0].Equals("P"))
                 {

@@ -66,6 +66,23 @@ namespace TalvaVo.Tests.Imports
             Assert.True(polygon.getPart(1).isEnclave());
             Assert.Equal(3, polygon.getPart(1).getPointsCount());
 
+            string noMetadata = Path.GetTempFileName();
+            try
+            {
+                var lines = new List<string>(File.ReadAllLines(Data("test.swd"), Encoding.GetEncoding("ISO-8859-2")));
+                lines.InsertRange(lines.IndexOf("GX;"), new[] { "K,+;", "P,G,5200,6000,;", "P,G,5300,6000,;", "P,G,5300,6100,;", "PZ;" });
+                lines.RemoveRange(lines.IndexOf("ST;"), lines.IndexOf("SO;") - lines.IndexOf("ST;"));
+                File.WriteAllLines(noMetadata, lines, Encoding.GetEncoding("ISO-8859-2"));
+                doc = SwdeDocumentReader.readDocument(noMetadata, Encoding.GetEncoding("ISO-8859-2"));
+                polygon = (SwdeGeoPolygon)((SwdeDataSection)doc.getSection(SwdeSectionType.SO)).getTable("G5OBR").getRecord(0).getGeoObject();
+                Assert.Equal(3, polygon.getPartsCount());
+                Assert.False(polygon.getPart(2).isEnclave());
+            }
+            finally
+            {
+                File.Delete(noMetadata);
+            }
+
             string bad = Path.GetTempFileName();
             try
             {
