@@ -21,7 +21,7 @@ namespace SwdeLib.Utils
 
         public static string trimStart(string value, string regex)
         {
-            return value.Replace(regex, "");
+            return Regex.Replace(value, "^(?:" + regex + ")", "");
         }
 
         public static string format(string fmt, object[] args)
