@@ -14,7 +14,7 @@ namespace SwdeLib.Utils {
         }
 
 				public static string trimStart(string value, string regex) {
-					return value.Replace(regex, "");
+					return Regex.Replace(value, "^(?:" + regex + ")", "");
 				}
 
 		/// <summary>
@@ -23,7 +23,7 @@ namespace SwdeLib.Utils {
 		/// </summary>
 		public static string format(string fmt, params object[] args) {
 			for (int i = 0; i < args.Length; i++) {
-				if (args[i].GetType() == typeof(string)) {
+				if (args[i] != null && args[i].GetType() == typeof(string)) {
 					args[i] = args[i].ToString().Replace("'", "''");
 				}
 			}
