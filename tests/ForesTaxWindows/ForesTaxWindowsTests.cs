@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using System.Windows.Forms;
 using TalvaVo.ForesTax.Data;
 using TalvaVo.ForesTax.Windows.Components;
@@ -118,6 +119,9 @@ namespace TalvaVo.Tests.ForesTaxWindows
                 form.SetParams(db.Manager, "CW", "9", 2.5, 1.2);
                 Assert.Equal(3.0, form.WorkAmnt, 6);
                 Assert.True(form.EnableHoursPerUnit);
+
+                form.SetParams(db.Manager, "CW", "9", 1.1, 1.1);
+                Assert.Equal(SystemColors.Window, form.Controls.Find("numUDWorkAmnt", true)[0].BackColor);
             }
         }
 

@@ -433,7 +433,7 @@ namespace TalvaVo.ForesTax.Windows.Forms
 		private void EnableWorkAmnt()
 		{
 			// Pink marks hours the user has typed over the computed product.
-			if(workAmnt == calculatedWorkAmnt)
+			if(workAmnt == (double)(decimal)calculatedWorkAmnt)
 			{
 				numUDWorkAmnt.BackColor = SystemColors.Window;
 			}
