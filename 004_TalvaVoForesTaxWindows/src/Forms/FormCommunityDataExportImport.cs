@@ -1075,10 +1075,10 @@ namespace TalvaVo.ForesTax.Windows.Forms
                 connection.Open();
             }
 
-            //wykonaj polecenie SQL
-            reader = connection.ExecuteReader(sqlSelect);
             try
             {
+                //wykonaj polecenie SQL
+                reader = connection.ExecuteReader(sqlSelect);
                 while (reader.Read())
                 {
                     //odczytaj informacje
@@ -1098,7 +1098,10 @@ namespace TalvaVo.ForesTax.Windows.Forms
             finally
             {
                 //zabezpieczenie
-                reader.Close();
+                if (reader != null)
+                {
+                    reader.Close();
+                }
                 if (connectionTurnedOn)
                 {
                     connection.Close();
