@@ -218,7 +218,8 @@ namespace TalvaVo.ForesTax.Windows.Forms
 				parentId = -1;
 			}
 
-			NewAddrNr = parentId;
+			newAddrNr = parentId;
+			btnOk.Enabled = (newAddrNr >= 0) && (newAddrNr != oldAddrNr);
 		}
 	}
 }
