@@ -119,7 +119,7 @@ namespace TalvaVo.DBManager
             if ((dateTimeValue == null) || (dateTimeValue == System.DBNull.Value))
                 return "NULL";
             // Any value that is not a DateTime makes the cast throw InvalidCastException.
-            return String.Format("#{0}#", ((DateTime)dateTimeValue).ToString("yyyy-MM-dd HH:mm:ss"));
+            return String.Format("#{0}#", ((DateTime)dateTimeValue).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace TalvaVo.DBManager
         {
             if ((dateTimeValue == null) || (dateTimeValue == System.DBNull.Value))
                 return "NULL";
-            return String.Format("#{0}#", ((DateTime)dateTimeValue).ToString("yyyy-MM-dd"));
+            return String.Format("#{0}#", ((DateTime)dateTimeValue).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
         }
 
         [Obsolete("The method is obsolated! Use the OuterJoinExpression(...) method instead.", false)]
