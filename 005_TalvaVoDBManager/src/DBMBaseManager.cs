@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace TalvaVo.DBManager
 {
@@ -44,19 +45,25 @@ namespace TalvaVo.DBManager
                 // handlers see the manager as sender and none of the connection's event data.
                 // OperationFinished feeds ConnectionFillFinished and OperationStarted feeds
                 // ConnectionFillStarted.
-                connection.DataBaseConnectionFailed += (sender, e) =>
-                {
-                    this.OnDataBaseFailed(new DataBaseFailedEventArgs());
-                };
-                connection.OperationFinished += (sender, e) =>
-                {
-                    this.OnConnectionFillFinished(new ConnectionOperationFinishedEventArgs());
-                };
-                connection.OperationStarted += (sender, e) =>
-                {
-                    this.OnConnectionFillStarted(new ConnectionOperationStartedEventArgs());
-                };
+                connection.DataBaseConnectionFailed += this.HandleConnectionFailed;
+                connection.OperationFinished += this.HandleConnectionFinished;
+                connection.OperationStarted += this.HandleConnectionStarted;
             }
+        }
+
+        private void HandleConnectionFailed(object sender, DataBaseConnectionFailedEventArgs e)
+        {
+            this.OnDataBaseFailed(new DataBaseFailedEventArgs());
+        }
+
+        private void HandleConnectionFinished(object sender, OperationFinishedEventArgs e)
+        {
+            this.OnConnectionFillFinished(new ConnectionOperationFinishedEventArgs());
+        }
+
+        private void HandleConnectionStarted(object sender, OperationStartedEventArgs e)
+        {
+            this.OnConnectionFillStarted(new ConnectionOperationStartedEventArgs());
         }
 
         #endregion
@@ -115,7 +122,7 @@ namespace TalvaVo.DBManager
 
             // Fractional seconds are dropped, and the quoted text is left for the engine to
             // convert.
-            return string.Format("'{0}'", ((DateTime)dateTimeValue).ToString("yyyy-MM-dd HH:mm:ss"));
+            return string.Format("'{0}'", ((DateTime)dateTimeValue).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
         }
 
         public virtual string DateToSql(object dateTimeValue)
@@ -124,7 +131,7 @@ namespace TalvaVo.DBManager
                 string.IsNullOrEmpty(dateTimeValue.ToString())) return "NULL";
 
             // The time of day is dropped.
-            return string.Format("'{0}'", ((DateTime)dateTimeValue).ToString("yyyy-MM-dd"));
+            return string.Format("'{0}'", ((DateTime)dateTimeValue).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
         }
 
         public void Dispose()
@@ -137,9 +144,9 @@ namespace TalvaVo.DBManager
             if (numericValue == null || numericValue == DBNull.Value ||
                 string.IsNullOrEmpty(numericValue.ToString())) return "NULL";
 
-            // The text comes from ToString in the current culture, so a decimal comma is swapped
-            // for a dot: 1234.5 printed as "1234,5" becomes 1234.5. The result is unquoted.
-            var value = numericValue.ToString().Trim();
+            // The text comes from ToString in the invariant culture, so the decimal separator is
+            // a dot and the minus sign a hyphen. The result is unquoted.
+            var value = Convert.ToString(numericValue, CultureInfo.InvariantCulture).Trim();
 
             // Only text made entirely of whitespace reaches this branch.
             if (value.Length == 0)
@@ -271,6 +278,9 @@ namespace TalvaVo.DBManager
             // so later calls do nothing.
             if (disposing && m_connection != null)
             {
+                m_connection.DataBaseConnectionFailed -= this.HandleConnectionFailed;
+                m_connection.OperationFinished -= this.HandleConnectionFinished;
+                m_connection.OperationStarted -= this.HandleConnectionStarted;
                 if (m_disposeConnection) m_connection.Dispose();
                 m_connection = null;
             }
