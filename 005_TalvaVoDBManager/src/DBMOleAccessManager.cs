@@ -68,9 +68,9 @@ namespace TalvaVo.DBManager
         }
 
         public override string Coalesce(string fieldName, string repleace){
-            // Builds an IIF expression with fieldName as the condition, fieldName again as the
+            // Builds an IIF expression with IsNull(fieldName) as the condition, fieldName as the
             // false branch, and the replacement as the true branch.
-            return String.Format(" IIF({0},{1},{0}) ", fieldName, repleace);
+            return String.Format(" IIF(IsNull({0}),{1},{0}) ", fieldName, repleace);
         }
     }
 }
