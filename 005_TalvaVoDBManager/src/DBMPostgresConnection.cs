@@ -393,10 +393,14 @@ namespace TalvaVo.DBManager
                     IDataReader ret = dbCommand.ExecuteReader();
                     return ret;
                 }
+                catch (NpgsqlException)
+                {
+                    throw;
+                }
                 catch (Exception)
                 {
-                    // Any failure, including a SQL error, is reported as a connection failure and
-                    // gives null, so callers have to check for null.
+                    // Server errors are rethrown above; any other failure is reported as a
+                    // connection failure and gives null, so callers have to check for null.
                     OnDataBaseConnectionFailed(new DataBaseConnectionFailedEventArgs());
 
                     return null;
@@ -747,9 +751,8 @@ namespace TalvaVo.DBManager
                 IDataReader reader = null;
                 try
                 {
-                    // If ExecuteReader returns null, FieldCount throws NullReferenceException; the
-                    // savepoint is rolled back and that exception reaches the caller, because it
-                    // is not a DbException.
+                    // A server error, e.g. a missing table, is a DbException: the savepoint is
+                    // rolled back and the caller gets false.
                     reader = ExecuteReader(stmt);
 
                     int fieldCount = reader.FieldCount;

@@ -51,6 +51,7 @@ namespace TalvaVo.Tests.Start
             Assert.Throws<Npgsql.PostgresException>(() => c.ExecuteNonQuery("INSERT INTO T_MISSING VALUES (1)"));
             c.ExecuteNonQuery("INSERT INTO T_START VALUES (3, 'c')");
             Assert.Equal(3L, Convert.ToInt64(c.ExecuteScalar("SELECT COUNT(*) FROM T_START")));
+            Assert.False(c.ContainsTableColumn("T_MISSING", "ID"));
             tx.Rollback();
             Assert.False(c.IsInsideTransaction);
             Assert.Equal(1L, Convert.ToInt64(c.ExecuteScalar("SELECT COUNT(*) FROM T_START")));
