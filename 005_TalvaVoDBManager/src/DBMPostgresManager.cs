@@ -244,7 +244,7 @@ namespace TalvaVo.DBManager
 
             // Convert.ToDateTime also accepts strings and other convertible values. Fractional
             // seconds are dropped, so a time of 10:15:30.750 is written as 10:15:30.
-            return (String.Format("'{0}'", Convert.ToDateTime(dateTimeValue).ToString(c_dateTimeFormat)));
+            return (String.Format("'{0}'", Convert.ToDateTime(dateTimeValue).ToString(c_dateTimeFormat, System.Globalization.CultureInfo.InvariantCulture)));
         }
 
         /// <summary>
@@ -260,7 +260,7 @@ namespace TalvaVo.DBManager
 
             // This is a direct cast, so only a boxed DateTime passes. The time part is dropped,
             // leaving a 'yyyy-MM-dd' literal.
-            return (String.Format("'{0}'", ((DateTime)dateTimeValue).ToString(c_dateFormat)));
+            return (String.Format("'{0}'", ((DateTime)dateTimeValue).ToString(c_dateFormat, System.Globalization.CultureInfo.InvariantCulture)));
         }
 
         /// <summary>

@@ -1,7 +1,9 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using TalvaVo.Configuration;
 using TalvaVo.Configuration.IO;
@@ -57,6 +59,19 @@ namespace TalvaVo.Tests.Start
             Assert.Equal(1L, Convert.ToInt64(c.ExecuteScalar("SELECT COUNT(*) FROM T_START")));
             Assert.True(c.ContainsTableColumn("T_START", "NAME"));
             Assert.False(c.ContainsTable("T_MISSING"));
+
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("th-TH");
+                Assert.Equal("'2024-03-05'", db.Manager.DateToSql(new DateTime(2024, 3, 5)));
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("fa-IR");
+                Assert.Equal("-1234.5", db.Manager.NumericToSql(-1234.5));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
