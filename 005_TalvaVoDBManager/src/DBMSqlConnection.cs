@@ -297,9 +297,9 @@ namespace TalvaVo.DBManager
         /// <returns>Tabela rezultatowa.</returns>
         public override IDataReader ExecuteTable(string tableName)
 		{
-			using (SqlCommand command = new SqlCommand(tableName, m_connection))
+			using (SqlCommand command = new SqlCommand("SELECT * FROM " + tableName, m_connection))
 			{
-				command.CommandType = CommandType.TableDirect;
+				command.CommandType = CommandType.Text;
 				command.CommandTimeout = CommandTimeout;
 				if (m_transaction != null)
 				{
