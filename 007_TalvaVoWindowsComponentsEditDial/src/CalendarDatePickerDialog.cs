@@ -375,7 +375,7 @@ namespace TalvaVo.Windows.Components.EditDialogs {
         // The start is kept and the count shrinks. Example: with MaxDate on the 20th, a start on
         // the 19th with a count of 3 becomes the 19th and 20th, with a count of 2.
         if (this.MaxDate < this.SelectionEndDate) {
-          this.SetSelectionDaysRange(this.selectionStartDate, this.MaxDate);
+          this.selectionDaysCount = (int)Math.Floor(this.MaxDate.Subtract(this.selectionStartDate).TotalDays) + 1;
         }
       }
     }
@@ -547,6 +547,10 @@ namespace TalvaVo.Windows.Components.EditDialogs {
 
       // The time of day is dropped by the floor. Example: from the 1st at 18:00 to the 3rd at
       // 06:00 is 1.5 days, which floors to 1 and gives a count of 2.
+      if (endDate > this.maxDate) {
+        endDate = this.maxDate;
+      }
+
       double selectionDays = Math.Floor(endDate.Subtract(startDate).TotalDays);
 
       // The start goes through its setter first, so the MinDate and MaxDate checks apply before
