@@ -111,18 +111,17 @@ namespace TalvaVo.Windows.Components.EditDialogs.Forms {
             if (pnt.X < 0)
                 pnt.X = 0;
             else
-                if (p2.X >= scr.WorkingArea.Width) {
+                if (p2.X >= scr.WorkingArea.Right) {
                     Rectangle bnds = scr.WorkingArea;
-                    // Right and bottom edges are compared to the working area's width and height,
-                    // not its Right and Bottom, so the clamp assumes a work area starting at 0,0.
-                    pnt.X = bnds.Width - this.Width;
+                    // Right and bottom edges are compared to the working area's Right and Bottom.
+                    pnt.X = bnds.Right - this.Width;
                 }
             // boki poziome
             if (pnt.Y < 0)
                 pnt.Y = 0;
             else
-                if (p2.Y >= scr.WorkingArea.Height)
-                    pnt.Y = scr.WorkingArea.Height - this.Height;
+                if (p2.Y >= scr.WorkingArea.Bottom)
+                    pnt.Y = scr.WorkingArea.Bottom - this.Height;
             if (this.Location != pnt)
                 this.Location = pnt;
             Show();
