@@ -459,19 +459,19 @@ namespace TalvaVo.Windows.Components.EditDialogs.Forms
 		}
 
 		/// <summary>
-		/// Raises the selected-value event but passes the selected item. A replacement value from a
+		/// Raises the selected-item event and passes the selected item. A replacement value from a
 		/// handler is not applied here.
 		/// </summary>
 		private void comboBox1_SelectionChangeCommitted( object sender, System.EventArgs e )
 		{
 			SingleValueChangedEventArgs args = new SingleValueChangedEventArgs( ComboBox1SelectedItem, true, false );
-			OnAfterComboBoxSelectedValueChanged( args );
+			OnAfterComboBoxSelectedItemChanged( args );
 			okButton.Enabled = args.OkEnabled;
 		}
 
 		/// <summary>
-		/// One user pick can raise the selected-value event twice: here and on commit. Writing a
-		/// value back raises SelectedValueChanged again.
+		/// One user pick raises the selected-value event here and the selected-item event on
+		/// commit. Writing a value back raises SelectedValueChanged again.
 		/// </summary>
 		private void comboBox1_SelectedValueChanged( object sender, System.EventArgs e )
 		{
