@@ -117,7 +117,7 @@ namespace PL.ZALREVAN.BDL.SwdlExport
                     swdlDocument = null;
                 }
                 
-                if (dbManager != null && dbManager.ConnectionState != System.Data.ConnectionState.Open)
+                if (dbManager != null && dbManager.ConnectionState == System.Data.ConnectionState.Open)
                 {
                     try
                     {
@@ -2041,7 +2041,7 @@ namespace PL.ZALREVAN.BDL.SwdlExport
                     }
                 }
 
-                if (gmlMemeber.GmlPolygon.GmlExterior == null && gmlMemeber.GmlPolygon.ListOfGmlInterior.Count == 0)
+                if (returnValue.ListOfPolygonMember.Count == 0)
                 {
                     returnValue.Dispose();
                     returnValue = null;
@@ -2209,10 +2209,9 @@ namespace PL.ZALREVAN.BDL.SwdlExport
                         result[4] = addrStr[1].Substring(0, Math.Min(2, addrStr[1].Length));
                     } //do4
 
-                    // The second part is read only when the segment is longer than five
-                    // characters. A segment such as "0112" therefore yields only its first two
-                    // characters.
-                    if (addrStr[1].Length > 5)
+                    // The second part is read when the segment is longer than two
+                    // characters. A segment such as "0112" therefore yields "01" and "12".
+                    if (addrStr[1].Length > 2)
                     {
                         result[5] = addrStr[1].Substring(2, Math.Min(4, addrStr[1].Length - 2));
                     } //do5
