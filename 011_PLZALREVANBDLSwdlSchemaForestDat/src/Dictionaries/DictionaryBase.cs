@@ -91,12 +91,12 @@ namespace PL.ZALREVAN.BDL.SwdlSchema.ForestDataSet.Dictionaries
         {
             // Reading goes through the Value setter, so an unknown code in the input XML throws
             // InvalidCastException during deserialization.
-            Value = reader.ReadString();
+            Value = reader.ReadElementContentAsString();
         }
 
         public void WriteXml(XmlWriter writer)
         {
-            writer.WriteValue(Value);
+            if (Value != null) writer.WriteValue(Value);
         }
     }
 
