@@ -9,7 +9,7 @@ namespace PL.ZALREVAN.BDL.SwdlSchema.ForestDataSet.Dictionaries
         private static string[] _listOfAcceptedCodes = new string[] { "11", "12", "13", "14", "21", "22", "23", "24", "31", "32", "33", "34", "41", "42", "43", "44" };
 
         public SilvQualityDic(bool isNullable)
-            : base(_listOfAcceptedCodes, "Jakość hodowlana drzewostanu", "silvAualityCd", isNullable)
+            : base(_listOfAcceptedCodes, "Jakość hodowlana drzewostanu", "silvQualityCd", isNullable)
         { }
 
         public SilvQualityDic()
