@@ -319,7 +319,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Controls
         private void RefreshBaseManager()
         {
             txtAccessFilePath.Text = baseManager.Connection.DataSource;
-            if (baseManager is DBMAccessManager)
+            if (baseManager is DBMOleAccessManager)
             {
                 // Login fields are filled only for managers that pass this type check. For other
                 // managers, only the path is refreshed.
