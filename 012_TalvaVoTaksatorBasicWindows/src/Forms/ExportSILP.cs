@@ -257,9 +257,9 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
                         }
                         else
                         {
-                            // An unhandled type writes "f" with no delimiter, which shifts the
-                            // following fields of that row.
-                            dataRow = dataRow + "f";
+                            // An unhandled type writes "f" followed by the delimiter, so the row
+                            // keeps one field per column.
+                            dataRow = dataRow + "f" + CONST_DELIM;
                         }
                     }
                     else
