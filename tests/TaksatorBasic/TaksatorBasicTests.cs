@@ -179,6 +179,7 @@ namespace TalvaVo.Tests.TaksatorBasic
                     var grid = Find<C1TrueDBGrid>(form, "tdbgCommunity");
                     int row = RowOf(grid, "COMMUNITY_CD", "0002");
                     Type(grid, row, 9, "6");      // ETAT_POZ, counted into the maximum
+                    Activate(form);               // coming back to the window keeps the edit
                     Type(grid, row, 8, "4");      // ETAT_P: the maximum becomes P + POZ
                     grid.UpdateData();
                     form.Close();

@@ -64,6 +64,8 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
                 if (baseManager != value)
                 {
                     baseManager = value;
+                    // another database: the grid is reloaded on the next activation
+                    firstTime = true;
                 }
             }
         }
@@ -101,11 +103,10 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             if (firstTime)
             {
                 firstTime = false;
+                // Runs on the first activation after the form is shown, so the grid is reloaded
+                // from the database each time the form is shown again.
+                PopulateGrid();
             }
-            
-            // Runs on every activation, so the grid is reloaded from the database each time the
-            // form regains focus.
-            PopulateGrid();
 
         }
         //==================================
@@ -144,6 +145,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             
             // Hidden rather than closed, so the instance and its table can be shown again and are
             // reloaded on activation.
+            firstTime = true;
             Hide();
         }
         //==================================
