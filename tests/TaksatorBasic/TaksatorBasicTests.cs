@@ -200,6 +200,8 @@ namespace TalvaVo.Tests.TaksatorBasic
             using (var form = new FormEnvProtect())
             {
                 form.BaseManager = db.Manager;
+                // a community with one category already gets the others too
+                db.Exec("INSERT INTO f_env_protect (county_cd, district_cd, municipality_cd, community_cd, protec_area_cd) VALUES ('02', '01', '123', '0002', 'PK')");
                 form.SetAdrAdm("02", "01", "123", "0002");
                 RunDialog(form, () =>
                 {

@@ -469,6 +469,12 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
         /// </summary>
         public void SetAdrAdm( string countyCd, string districtCd, string municipalityCd, string communityCd)
         {
+            // A pending edit belongs to the community shown so far: it is saved under that key, or
+            // dropped if it cannot be, so that the next activation loads the new community.
+            if( tdbgEnvProtect.DataChanged)
+                tdbgEnvProtect.UpdateData();
+            if( tdbgEnvProtect.DataChanged)
+                tdbgEnvProtect.DataChanged = false;
             this.countyCd = countyCd;
             this.districtCd = districtCd;
             this.municipalityCd = municipalityCd;
@@ -501,7 +507,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             string izbySql = @"INSERT INTO F_ENV_PROTECT (COUNTY_CD, DISTRICT_CD, MUNICIPALITY_CD, COMMUNITY_CD, PROTEC_AREA_CD, ENV_COUNT, TOTAL_AREA , PUL_AREA , FOREST_AREA, NFOREST_AREA, FOREST_AREA_P, NFOREST_AREA_P ) 
                                                     SELECT F_COMMUNITY.COUNTY_CD, F_COMMUNITY.DISTRICT_CD, F_COMMUNITY.MUNICIPALITY_CD, F_COMMUNITY.COMMUNITY_CD, F_ENV_PROTECT_DIC.PROTEC_AREA_CD , NULL, NULL, NULL, NULL, NULL, NULL, NULL    
                                                     FROM F_COMMUNITY, F_ENV_PROTECT_DIC
-                                                    WHERE NOT EXISTS (SELECT * FROM (F_ENV_PROTECT INNER JOIN F_ENV_PROTECT_DIC ON F_ENV_PROTECT.PROTEC_AREA_CD =  F_ENV_PROTECT_DIC.PROTEC_AREA_CD)
+                                                    WHERE NOT EXISTS (SELECT * FROM (F_ENV_PROTECT INNER JOIN F_ENV_PROTECT_DIC AS FEPD_IN ON F_ENV_PROTECT.PROTEC_AREA_CD =  FEPD_IN.PROTEC_AREA_CD)
                                                         WHERE F_ENV_PROTECT.COUNTY_CD = F_COMMUNITY.COUNTY_CD 
                                                         AND F_ENV_PROTECT.DISTRICT_CD = F_COMMUNITY.DISTRICT_CD
                                                         AND F_ENV_PROTECT.MUNICIPALITY_CD = F_COMMUNITY.MUNICIPALITY_CD
@@ -539,8 +545,9 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             }
 
             // This runs on every activation, not just the first, so returning to the window
-            // repeats the insert and reloads the grid from the database.
-            PopulateGrid();
+            // repeats the insert and reloads the grid from the database, unless an edit is pending.
+            if( !tdbgEnvProtect.DataChanged)
+                PopulateGrid();
 
            
 
