@@ -804,6 +804,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             this.Controls.Add(this.grpExportDirectory);
             this.Name = "FormExportSWDL";
             this.Text = "Export SWDL";
+            this.FormClosing += new FormClosingEventHandler(this.FormMainFormClosing);
             this.grpExportDirectory.ResumeLayout(false);
             this.grpExportDirectory.PerformLayout();
             this.grbZakres.ResumeLayout(false);
@@ -925,6 +926,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
                     if (docData.ShpSubareaHandle == null || docData.DbfSubareaHandle == null)
                     {
                         FormUtils.ShowError("Wystąpił błąd podczas wczytywania plików geometrii wydzieleń!");
+                        docData.Dispose();
                         SetWorkState(false);
                         return;
 
@@ -942,6 +944,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
                     if (docData.ShpTrialAreaHandle == null || docData.DbfTrialAreaHandle == null)
                     {
                         FormUtils.ShowError("Wystąpił błąd podczas wczytywania plików geometrii powierzchni próbnych!");
+                        docData.Dispose();
                         SetWorkState(false);
                         return;
                     }
@@ -958,6 +961,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
                     if (docData.ShpPnswHandle == null || docData.DbfPnswHandle == null)
                     {
                         FormUtils.ShowError("Wystąpił błąd podczas wczytywania plików geometrii PNSW!");
+                        docData.Dispose();
                         SetWorkState(false);
                         return;
                     }
