@@ -1353,6 +1353,12 @@ namespace TalvaVo.ComponentOne.Print
 						xlSheet[kv.Key, 18].Value = result;
 					}
 				}
+				// The grand total "Ogółem" also counts the two land rows above it; "R-m" stays forest only.
+				double grandTotal = dataMatrix.GetSum(rowIndex, new int[] { 1, 2, 3, 4, 22 }) + area_ForestCoverFunction + area_OtherGround;
+				if (grandTotal > 0)
+				{
+					xlSheet[rowIndex, 18].Value = grandTotal;
+				}
 			}
 			catch (System.Threading.ThreadAbortException)
 			{

@@ -144,6 +144,8 @@ INSERT INTO f_global VALUES ('2024-02-01','2024-01-01');");
             Assert.Equal("2.5", Row(s, "SO").Last());
             Assert.Equal("0.1", Row(s, "Grunty związane z gospodarką leśną:").Last());
             Assert.Equal("1", Row(s, "Inne grunty:").Last());
+            string[] total = s.Last(r => r.Contains("OGÓŁEM:"));
+            Assert.Equal(new[] { "2", "3.6" }, total.Skip(17).Take(2));   // R-m forest only, the grand total with both land rows
         }
 
         [Fact]
