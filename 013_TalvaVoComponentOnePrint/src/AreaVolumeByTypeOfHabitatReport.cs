@@ -1581,8 +1581,7 @@ namespace TalvaVo.ComponentOne.Print
                 for (int i = 0; i < 23; i++)
                 {
                     // Only matrix column 24 (index 22) adds the two extra land values; this column
-                    // is not written by the final loop, so the grand total shown comes from column
-                    // 23 through the GetSum below.
+                    // is not written by the final loop, so the grand total below adds them itself.
                     if (i == 22)
                     {//skladnik stare OGÓŁEM
                         if (headSumG[i] > 0)
@@ -1720,6 +1719,12 @@ namespace TalvaVo.ComponentOne.Print
                     {
                         xlSheet[entry.Key, 19].Value = value;
                     }
+                }
+                // The grand total also counts the two land rows above it; "R-m" stays forest only.
+                double grandTotal = summaryMatrix.GetSum(rowIndex, new int [] {2, 3, 4, 5, 23}) + value1 + value2;
+                if (grandTotal > 0)
+                {
+                    xlSheet[rowIndex, 19].Value = grandTotal;
                 }
             }
             catch (System.Threading.ThreadAbortException) 

@@ -134,6 +134,8 @@ INSERT INTO f_global VALUES ('2024-02-01','2024-01-01');");
             Assert.Equal("2", so[8]);                       // age 45: class III a
             Assert.Equal("2.5", so.Last());
             Assert.Equal("500", s[Array.IndexOf(s, so) + 1][8]);
+            string[] total = s.Last(r => r.Contains("OGÓŁEM:"));
+            Assert.Equal(new[] { "2", "3.6" }, total.Skip(18).Take(2));   // R-m forest only, the grand total with both land rows
         }
 
         [Fact]
