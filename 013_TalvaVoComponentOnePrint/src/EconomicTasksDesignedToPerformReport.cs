@@ -594,6 +594,7 @@ namespace TalvaVo.ComponentOne.Print
 					{
 						xSheet.Rows[rowIndex].PageBreak = true;
 						currentPageNo++;
+						rowHeight = 0;
 					}
 
 					rowIndex += 1;
