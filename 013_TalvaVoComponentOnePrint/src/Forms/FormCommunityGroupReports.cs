@@ -341,6 +341,11 @@ namespace TalvaVo.ComponentOne.Print.Forms
                     m_reportErrorMessage = "ABORT";
                 }
             }
+            catch (Exception exception)
+            {
+                Logger.Error("GenerateCommunityRaportThreadStart(): " + exception.GetType().ToString(), exception);
+                m_reportErrorMessage = exception.GetType().ToString() + ": " + exception.Message;
+            }
         }
 
         private void GenerateGroupReports()
@@ -583,6 +588,11 @@ namespace TalvaVo.ComponentOne.Print.Forms
                     m_reportErrorMessage = "ABORT";
                 }
             }
+            catch (Exception exception)
+            {
+                Logger.Error("GenerateMunicipalityReportThreadStart(): " + exception.GetType().ToString(), exception);
+                m_reportErrorMessage = exception.GetType().ToString() + ": " + exception.Message;
+            }
         }
 
         private void RefreshCommunityDicFilter()
@@ -674,7 +684,6 @@ namespace TalvaVo.ComponentOne.Print.Forms
                             // After a failed open, the question is not asked again while the
                             // application runs.
                             c_askForOpeningExcel = false;
-                            return;
                         }
                     }
                     else
