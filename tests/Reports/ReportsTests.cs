@@ -151,6 +151,13 @@ INSERT INTO f_global VALUES ('2024-02-01','2024-01-01');");
         }
 
         [Fact]
+        public void ListOfChangesInForestArea_WritesItsFormNotAnEmptyBook()
+        {
+            string[][] s = Run(CommunityReportMode.ListOfChangesInForestArea);
+            Assert.Equal(new[] { "Przybyło (+)", "Ubyło (-)" }, Row(s, "Przybyło (+)").Skip(5).Take(2));
+        }
+
+        [Fact]
         public void ForestLandRegister_ListsParcelsByOwnerWithStands()
         {
             string[][] s = Run(CommunityReportMode.ForestLandRegisterReport);

@@ -1371,6 +1371,11 @@ namespace TalvaVo.ComponentOne.Print.Forms
                 {
                     message = GenerateSummaryOfForestAreaOnNonForestLandArableReportSheet(book.Sheets[0], countyCd, districtCd, municipalityCd, communityCd, communityName, manager, forestArea, otherArea, forAfforestation);
                 }
+                if (communityReportMode == CommunityReportMode.ListOfChangesInForestArea)
+                {
+                    message = new ListOfChangesInForestAreaReport(manager).GenerateExcel(book.Sheets[0], new CommunityReportDataSet(),
+                        countyCd, districtCd, municipalityCd, communityCd, communityName, forestArea, otherArea, forAfforestation, false);
+                }
                 if (communityReportMode == CommunityReportMode.HODReport)
                 {
                     message = GenerateHODReportSheet(book.Sheets[0], countyCd, districtCd, municipalityCd, communityCd, communityName, manager, forestArea, otherArea, forAfforestation);
