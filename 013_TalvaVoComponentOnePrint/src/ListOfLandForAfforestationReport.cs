@@ -521,6 +521,7 @@ namespace TalvaVo.ComponentOne.Print
           if (excelPageHeight >= c_excelPageHeight)
           {
             xSheet.Rows[rowIndex].PageBreak = true;
+            excelPageHeight = 0;
             page++; //strona sie zajelta
           }
 
