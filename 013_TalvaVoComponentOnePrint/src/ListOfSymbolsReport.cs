@@ -234,7 +234,8 @@ namespace TalvaVo.ComponentOne.Print
 											"SELECT DISTINCT F_SUBAREA.AREA_TYPE_CD, F_AREA_TYPE_DIC.AREA_TYPE_NAME\r\n" +
 											"FROM ((F_AREA_TYPE_DIC\r\n" +
 											"INNER JOIN F_SUBAREA ON F_SUBAREA.AREA_TYPE_CD = F_AREA_TYPE_DIC.AREA_TYPE_CD)\r\n" +
-											"INNER JOIN F_ARODES ON F_ARODES.ARODES_INT_NUM = F_SUBAREA.ARODES_INT_NUM)";
+											"INNER JOIN F_ARODES ON F_ARODES.ARODES_INT_NUM = F_SUBAREA.ARODES_INT_NUM)\r\n" +
+											"WHERE F_ARODES.TEMP_RAPORT=1";
 										break;
 									default:
 										sql =
