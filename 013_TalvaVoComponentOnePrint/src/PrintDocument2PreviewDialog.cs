@@ -92,6 +92,8 @@ namespace TalvaVo.ComponentOne.Print
         {
             if (disposing && components != null)
                 components.Dispose();
+            if (disposing && m_printPreviewDialog != null)
+                m_printPreviewDialog.Dispose();
             base.Dispose(disposing);
         }
         #endregion
