@@ -58,7 +58,7 @@ namespace TalvaVo.ComponentOne.Print
 					formatString = formatString + "}";
 				}
 				else
-					formatString = "{0}";
+					formatString = "{0:0}";
 
 				nr = String.Format(formatString, value);
 			}
