@@ -397,6 +397,7 @@ namespace TalvaVo.ComponentOne.Print
                     {
                         xSheet.Rows[rowIndex].PageBreak = true;		//nowa strona
                         pageNumber++;
+                        printedRowHeight = printedIntRowHeight;
                     }
                     rowIndex++;
                 }
