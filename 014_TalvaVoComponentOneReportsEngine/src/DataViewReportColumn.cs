@@ -89,7 +89,8 @@ namespace TalvaVo.ComponentOne.ReportsEngine
             }
 
             public int IndexOf(string columnName)
-            {   DataViewReportColumn rc = this[columnName];
+            {   DataViewReportColumn rc;
+                m_dictionary.TryGetValue(this.ToColumnNameKey(columnName), out rc);
                 return m_list.IndexOf(rc);
             }
 
