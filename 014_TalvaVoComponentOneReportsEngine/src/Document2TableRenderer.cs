@@ -44,9 +44,9 @@ namespace TalvaVo.ComponentOne.ReportsEngine
             {
                 throw new ArgumentException("Liczba dodawanych wierszy musi być dodatnia!");
             }
-            // Rows are styled starting at the row offset, not after the rows already in the table,
-            // so calling this again restyles those same leading rows.
-            int index = m_rowOffset;
+            // Rows are appended after the rows already in the table, but never before the row
+            // offset, so calling this again leaves the existing rows as they are.
+            int index = Math.Max(m_rowOffset, m_renderTable.Rows.Count);
             // Touching the cell at the last new row makes the table grow to hold it, so the row
             // indexes read in the loop below exist. For a row offset of 2 and 3 rows, cell (4, 0)
             // is touched and rows 2 to 4 are styled.
@@ -457,10 +457,9 @@ namespace TalvaVo.ComponentOne.ReportsEngine
             rowIndex -= m_rowOffset;
             if (rowIndex >= (this.RowsCount))
             {
-                // The count passed is the logical index plus one, so rows up to that index exist.
-                // Because AddRows always starts at the row offset, the rows already present get
-                // their default style again.
-                AddRows(1 + rowIndex);
+                // The count passed is the number of rows missing up to that index, so rows up to
+                // that index exist. AddRows appends after the rows already present.
+                AddRows(1 + rowIndex - Math.Max(0, this.RowsCount));
             }
         }
 
