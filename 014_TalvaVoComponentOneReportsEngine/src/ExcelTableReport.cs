@@ -83,13 +83,13 @@ namespace TalvaVo.ComponentOne.ReportsEngine
             int columnsCount = ColumnsCount;
             for (int i = 0; i < columnsCount; i++)
             {
-                // The sheet gets more columns until it has as many as the report.
-                if (i >= m_sheet.Columns.Count)
+                // The sheet gets more columns until it reaches the report's columns past the offset.
+                while (m_columnOffset + i >= m_sheet.Columns.Count)
                 {
                     m_sheet.Columns.Add();
                 }
                 // The cast to int cuts off the fraction of the scaled width.
-                m_sheet.Columns[i].Width = (int)(GetColumnWidth(i) * SizeFactor);
+                m_sheet.Columns[m_columnOffset + i].Width = (int)(GetColumnWidth(i) * SizeFactor);
             }
         }
 
