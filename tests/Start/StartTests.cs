@@ -88,6 +88,8 @@ namespace TalvaVo.Tests.Start
                 section.InitStringArray("names", new string[0]);
                 section.InitStringArray("none", new string[0]);
                 section.InitBoolean("after", false);
+                section.InitString("note", "");
+                section.SetString("note", "a" + Environment.NewLine + "b");
                 section.SetBoolean("after", true);
                 section.SetString("raportFormat", "xlsx");
                 section.SetInt32("count", 42);
@@ -105,6 +107,7 @@ namespace TalvaVo.Tests.Start
                 // an empty array (kept as null) comes back empty, and what follows it is written too
                 Assert.Empty(back.InitStringArray("none", new string[0]));
                 Assert.True(back.GetBoolean("after"));
+                Assert.Equal("a" + Environment.NewLine + "b", back.GetString("note"));
             }
             finally
             {

@@ -138,7 +138,7 @@ namespace TalvaVo.Configuration.IO
 						DataView sectionView = new DataView(configDataSet.SectionTable);
 						DataView propertyView = new DataView(configDataSet.PropertyTable);
 
-						string line = iniFile.ReadLine();
+						string line = ReadIniLine(iniFile);
 						while (line != null)
 						{
 							line = line.TrimStart(TRIM_START_CHARACTERS);
@@ -272,7 +272,7 @@ namespace TalvaVo.Configuration.IO
 															if (replaceNewLineFromString)
 															{
 																string svalue = (string)propertyValue;
-																svalue.Replace(((char)UNDEF_CARET_RETURN_CHARACTER).ToString(), Environment.NewLine);
+																propertyValue = svalue.Replace(((char)UNDEF_CARET_RETURN_CHARACTER).ToString(), Environment.NewLine);
 															}
 														}
 
@@ -304,7 +304,7 @@ namespace TalvaVo.Configuration.IO
 
 							prevLine = line;
 
-							line = iniFile.ReadLine();
+							line = ReadIniLine(iniFile);
 						}
 					}
 					finally
@@ -345,7 +345,9 @@ namespace TalvaVo.Configuration.IO
 		{
 			lock (this)
 			{
-				ConfigurationIOUtils.CreateDirectoriesIfNeeded(Path.GetDirectoryName(filePath));
+				string directoryName = Path.GetDirectoryName(filePath);
+				if ((directoryName != null) && (directoryName.Length > 0))
+					ConfigurationIOUtils.CreateDirectoriesIfNeeded(directoryName);
 
 				using (StreamWriter outFile = new StreamWriter(filePath, false, fileEncoding))
 				{
@@ -417,6 +419,23 @@ namespace TalvaVo.Configuration.IO
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// Reads one line that ends at '\n' only, so a '\r' that Write put in place of a line break
+		/// stays in the value; a '\r' before the '\n' is dropped. Null at the end of the file.
+		/// </summary>
+		private static string ReadIniLine(StreamReader reader)
+		{
+			if (reader.Peek() < 0)
+				return null;
+			StringBuilder line = new StringBuilder();
+			int ch;
+			while (((ch = reader.Read()) >= 0) && (ch != NEW_LINE_CHARACTER))
+				line.Append((char)ch);
+			if ((line.Length > 0) && (line[line.Length - 1] == CARRET_RETURN_CHARACTER))
+				line.Length--;
+			return line.ToString();
 		}
 
 		public const char DefaultCommentsCharacter = ';';

@@ -84,7 +84,9 @@ namespace TalvaVo.Configuration.IO
 		public void Write(ConfigurationDataSet configDataSet)
 		{
 			// Missing folders must exist before WriteXml, which cannot create them.
-			ConfigurationIOUtils.CreateDirectoriesIfNeeded(Path.GetDirectoryName(filePath));
+			string directoryName = Path.GetDirectoryName(filePath);
+			if ((directoryName != null) && (directoryName.Length > 0))
+				ConfigurationIOUtils.CreateDirectoriesIfNeeded(directoryName);
 			configDataSet.WriteXml(filePath, XmlWriteMode.IgnoreSchema);
 		}
 		
