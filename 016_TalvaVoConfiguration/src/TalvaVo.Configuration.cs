@@ -159,10 +159,9 @@ namespace TalvaVo.Configuration
 		{
 			get
 			{
-				// The shared property table is the lock object, so all section objects built over
-				// the same table lock each other out. ConfigurationBase locks itself instead,
-				// which is a different object.
-				return m_propertyTable;
+				// The parent configuration's lock object is used, so all section objects and the
+				// configuration itself lock each other out.
+				return m_configuration.SyncRoot;
 			}
 		}
 		
