@@ -411,7 +411,7 @@ namespace TalvaVo.ForesTax.Data
             "AND F_AROD_LAND_USE.SHAPE_NR = F_PARCEL_LAND_USE.SHAPE_NR " +
             "AND F_PARCEL_LAND_USE.PARCEL_INT_NUM = F_PARCEL.PARCEL_INT_NUM " +
             "AND F_PARCEL.MUNICIPALITY_CD = '{0}' " +
-            "AND F_PARCEL.COMMUNITY_CD = '{1}' ",
+            (communityCd.Length > 0 ? "AND F_PARCEL.COMMUNITY_CD = '{1}' " : ""),
             municipalityCd, communityCd);
 
           // For self-group relations DISTINCT removes duplicates that the multi-table join would
