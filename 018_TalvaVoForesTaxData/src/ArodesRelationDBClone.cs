@@ -204,9 +204,12 @@ namespace TalvaVo.ForesTax.Data
 
 					tableName = F_ARODES_TABLE_NAME;
 					srcTbale = new DataTable(tableName);
-					// Every F_ARODES row in the source is copied, with no district filter. Only
-					// the dependent tables are limited by the forest-address prefix.
-					this.baseManager.Connection.Fill(SELECT_ALL_FROM_F_ARODES, srcTbale);
+					// Only the F_ARODES rows matching the forest-address prefix are copied, as
+					// for the dependent tables, with the district and range rows above them,
+					// whose tables are copied whole.
+					this.baseManager.Connection.Fill(
+						string.Format(SELECT_ALL_FROM_TABLE_TEMPLATE, F_ARODES_TABLE_NAME, F_ARODES_TABLE_NAME,
+									  "(" + this.whereArodesExpr + " OR F_ARODES.ARODES_TYP_CD IN ('N-CTWO', 'OBRĘB'))"), srcTbale);
 					fieldNmList = BuildFieldNameList(srcTbale.Columns);
 					for (int j = 0; j < srcTbale.Rows.Count; j++)
 					{

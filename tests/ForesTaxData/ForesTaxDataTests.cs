@@ -202,6 +202,7 @@ namespace TalvaVo.Tests.ForesTaxData
         public void J25_CloneForestRangeData_copies_the_range_and_reports_progress()
         {
             Import(db);
+            db.Exec("INSERT INTO F_ARODES (ARODES_INT_NUM, ADRESS_FOREST, ARODES_TYP_CD) VALUES (90, '01-23-1-02-5     -a   -00', 'WYDZIEL')");
             using (var dst = new TestDb())
             {
                 var clone = new ArodesRelationDBClone { BaseManager = db.Manager, AdressForestPrefix = "01-23-1-01" };
@@ -212,6 +213,9 @@ namespace TalvaVo.Tests.ForesTaxData
                 clone.CloneForestRangeData(dst.Manager);
 
                 Assert.Equal(2L, Convert.ToInt64(dst.Scalar("SELECT COUNT(*) FROM F_SUBAREA")));
+                // another range's stand stays behind; the district's row above the range comes along
+                Assert.Equal(0L, Convert.ToInt64(dst.Scalar("SELECT COUNT(*) FROM F_ARODES WHERE ADRESS_FOREST LIKE '01-23-1-02%'")));
+                Assert.Equal(1L, Convert.ToInt64(dst.Scalar("SELECT COUNT(*) FROM F_ARODES WHERE ARODES_TYP_CD = 'OBRĘB'")));
                 Assert.Equal("SO", dst.Scalar("SELECT SPECIES_CD FROM F_STOREY_SPECIES WHERE ARODES_INT_NUM=10"));
                 Assert.Equal("01", dst.Scalar("SELECT FR_NR FROM V_PARAMETER"));
                 Assert.Equal(100, lastPercent);
