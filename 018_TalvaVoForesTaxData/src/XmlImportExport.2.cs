@@ -99,8 +99,8 @@ namespace TalvaVo.ForesTax.Data
             colSlowniki.Add("slownikCiekow,kod#wartosc#etykieta#kodAktywny, G_WATER_DIC, WATER_CD#WATER_DESC#MAP_DESC#VALID_CODE");
             // This entry maps three child names to three columns and has no MAP_DESC column.
             colSlowniki.Add("slownikMetodPozyskania,kod#wartosc#kodAktywny, G_METHOD_DIC, METHOD_CD#METHOD_DESC#VALID_CODE");
-            colSlowniki.Add("slownikBudynkow,kod#wartosc#kodAktywny, G_BUILDING_DIC, BUILDING_CD#BUILDING_DESC#MAP_DESC#VALID_CODE");
-            colSlowniki.Add("slownikInfrastruktury,kod#wartosc#kodAktywny, G_INFRA_OBJ_DIC, INFRA_OBJ_CD#INFRA_OBJ_DESC#MAP_DESC#VALID_CODE");
+            colSlowniki.Add("slownikBudynkow,kod#wartosc#etykieta#kodAktywny, G_BUILDING_DIC, BUILDING_CD#BUILDING_DESC#MAP_DESC#VALID_CODE");
+            colSlowniki.Add("slownikInfrastruktury,kod#wartosc#etykieta#kodAktywny, G_INFRA_OBJ_DIC, INFRA_OBJ_CD#INFRA_OBJ_DESC#MAP_DESC#VALID_CODE");
             if (export)
             {
                 // The administrative-unit dictionaries are written only on export. They have no
