@@ -225,23 +225,17 @@ namespace TalvaVo.ForesTax.Data
             if (nadlesnictwo != null)
             {
 
-                if (baseManager.Connection.ContainsTable("TEMP_EXP_RANDOM_SAMPLE"))
-                    baseManager.Connection.ExecuteNonQuery("DROP TABLE TEMP_EXP_RANDOM_SAMPLE");
-                if (baseManager.Connection.ContainsTable("TEMP_EXP_SAMPLE_RECORD"))
-                    baseManager.Connection.ExecuteNonQuery("DROP TABLE TEMP_EXP_SAMPLE_RECORD");
-                if (baseManager.Connection.ContainsTable("TEMP_EXP_DEAD_WOOD"))
-                    baseManager.Connection.ExecuteNonQuery("DROP TABLE TEMP_EXP_DEAD_WOOD");
-                if (baseManager.Connection.ContainsTable("TEMP_EXP_G_RANDOM_SAMPLE"))
-                    baseManager.Connection.ExecuteNonQuery("DROP TABLE TEMP_EXP_G_RANDOM_SAMPLE");
-
-                
                 // The copies are taken before usunDaneZakres and the rebuild, which delete and
                 // recreate the stands these rows refer to. A leftover copy from a failed earlier
-                // run is dropped first, because SELECT INTO needs the target table to be absent.
-                baseManager.Connection.ExecuteNonQuery("SELECT F_RANDOM_SAMPLE.* INTO TEMP_EXP_RANDOM_SAMPLE FROM F_RANDOM_SAMPLE ");
-                baseManager.Connection.ExecuteNonQuery("SELECT F_SAMPLE_RECORD.* INTO TEMP_EXP_SAMPLE_RECORD FROM F_SAMPLE_RECORD ");
-                baseManager.Connection.ExecuteNonQuery("SELECT F_DEAD_WOOD.* INTO TEMP_EXP_DEAD_WOOD FROM F_DEAD_WOOD ");
-                baseManager.Connection.ExecuteNonQuery("SELECT G_RANDOM_SAMPLE.* INTO TEMP_EXP_G_RANDOM_SAMPLE FROM G_RANDOM_SAMPLE ");
+                // run is kept and reused, because it may hold the only copy of the rows.
+                if (!baseManager.Connection.ContainsTable("TEMP_EXP_RANDOM_SAMPLE"))
+                    baseManager.Connection.ExecuteNonQuery("SELECT F_RANDOM_SAMPLE.* INTO TEMP_EXP_RANDOM_SAMPLE FROM F_RANDOM_SAMPLE ");
+                if (!baseManager.Connection.ContainsTable("TEMP_EXP_SAMPLE_RECORD"))
+                    baseManager.Connection.ExecuteNonQuery("SELECT F_SAMPLE_RECORD.* INTO TEMP_EXP_SAMPLE_RECORD FROM F_SAMPLE_RECORD ");
+                if (!baseManager.Connection.ContainsTable("TEMP_EXP_DEAD_WOOD"))
+                    baseManager.Connection.ExecuteNonQuery("SELECT F_DEAD_WOOD.* INTO TEMP_EXP_DEAD_WOOD FROM F_DEAD_WOOD ");
+                if (!baseManager.Connection.ContainsTable("TEMP_EXP_G_RANDOM_SAMPLE"))
+                    baseManager.Connection.ExecuteNonQuery("SELECT G_RANDOM_SAMPLE.* INTO TEMP_EXP_G_RANDOM_SAMPLE FROM G_RANDOM_SAMPLE ");
 
                 // Child tables are emptied before F_RANDOM_SAMPLE, so no rows are left pointing to
                 // samples that are already deleted. Every row is deleted, not just those in the

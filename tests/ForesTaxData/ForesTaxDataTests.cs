@@ -82,6 +82,8 @@ namespace TalvaVo.Tests.ForesTaxData
         [Fact]
         public void J22_ImportXML_stand_without_address_is_refused()
         {
+            Import(db);
+            db.Exec("INSERT INTO F_RANDOM_SAMPLE(FOREST_DISTRICT_NR, SAMPLE_NR, ARODES_INT_NUM) VALUES (1, 7, 10)");
             XmlDocument doc = Exchange();
             XmlNode stand = doc.DocumentElement.SelectSingleNode("dane/opisTaksacyjny//wydzielenie");
             stand.RemoveChild(stand.SelectSingleNode("adresLesny"));
@@ -90,6 +92,9 @@ namespace TalvaVo.Tests.ForesTaxData
             var ex = Assert.Throws<Exception>(() => xie.ImportXML("", null, Section(doc, "opisTaksacyjny"), null, null,
                 null, null, null, false, false, false));
             Assert.Contains("adresLesny", ex.Message);
+            // the sample plots the refused run had taken out come back with the next import
+            Import(db);
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM F_RANDOM_SAMPLE WHERE SAMPLE_NR=7"));
         }
 
         [Fact]
