@@ -225,16 +225,17 @@ namespace TalvaVo.ForesTax.Data
                                                                 "REG_SHEET_NR1, REG_SHEET_NR2, PARCEL_VALUE, PARCEL_ADD_INFO, " +
                                                                 "PARCEL_AREA, DIST_COURT_REG_NR, municipality_cd, community_cd, district_cd, county_cd FROM TEMP_XML_F_PARCEL");
 
-            // Land uses of one parcel that share use code, soil quality and area collapse into a
-            // single row carrying the lowest SHAPE_NR. For example, shapes 2 and 5 with identical
-            // attributes give one row with SHAPE_NR 2 here. G_PARCEL_LAND_USE below still receives
-            // both shapes.
+            this.baseManager.Connection.ExecuteNonQuery("INSERT INTO G_PARCEL(PARCEL_INT_NUM, PARCEL_GEOM) " +
+                                                        "SELECT PARCEL_INT_NUM, PARCEL_GEOM FROM TEMP_XML_F_PARCEL " +
+                                                            "WHERE PARCEL_GEOM IS NOT NULL");
+
+            // Each land use of a parcel keeps its own row and SHAPE_NR, even when shapes share
+            // use code, soil quality and area, matching the rows G_PARCEL_LAND_USE receives below.
             this.baseManager.Connection.ExecuteNonQuery("INSERT INTO F_PARCEL_LAND_USE (PARCEL_INT_NUM, SHAPE_NR, AREA_USE_CD, " +
                                                                                         "SOIL_QUALITY_CD, LAND_USE_AREA ) " +
-                                                         "SELECT  PARCEL_INT_NUM, MIN(SHAPE_NR) AS SHAPE_NR, AREA_USE_CD, " +
+                                                         "SELECT  PARCEL_INT_NUM, SHAPE_NR, AREA_USE_CD, " +
                                                                   "SOIL_QUALITY_CD, LAND_USE_AREA " +
-                                                                  "FROM TEMP_XML_F_PARCEL_LAND_USE " +
-                                            "GROUP BY PARCEL_INT_NUM, AREA_USE_CD, SOIL_QUALITY_CD, LAND_USE_AREA");
+                                                                  "FROM TEMP_XML_F_PARCEL_LAND_USE");
 
             // Land uses without geometry are left out here but remain in F_PARCEL_LAND_USE.
             this.baseManager.Connection.ExecuteNonQuery("INSERT INTO G_PARCEL_LAND_USE (PARCEL_INT_NUM, SHAPE_NR, " +
@@ -266,6 +267,7 @@ namespace TalvaVo.ForesTax.Data
             this.baseManager.Connection.ExecuteNonQuery("DELETE FROM F_ENV_CONDITION WHERE ARODES_INT_NUM = " + arodesIntNum.ToString());
             this.baseManager.Connection.ExecuteNonQuery("DELETE FROM F_FOREST_OBJECTIVE WHERE ARODES_INT_NUM = " + arodesIntNum.ToString());
             this.baseManager.Connection.ExecuteNonQuery("DELETE FROM F_ENV_CONDIT_SOIL WHERE ARODES_INT_NUM = " + arodesIntNum.ToString());
+            this.baseManager.Connection.ExecuteNonQuery("DELETE FROM F_FOREIGN_SPEC WHERE ARODES_INT_NUM = " + arodesIntNum.ToString());
 
             //okresy odnowieniowe
             XmlNode nOkresyOdnowieniowe = daneOgolnePlanuUL.SelectSingleNode("okresyOdnowieniowe");

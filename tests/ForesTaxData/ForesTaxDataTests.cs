@@ -76,6 +76,7 @@ namespace TalvaVo.Tests.ForesTaxData
             Assert.Equal(2L, Count("SELECT COUNT(*) FROM F_ARODES WHERE ARODES_TYP_CD='WYDZIEL'"));
             Assert.Equal(1L, Count("SELECT COUNT(*) FROM F_STOREY_SPECIES WHERE ARODES_INT_NUM=10"));
             Assert.Equal(1L, Count("SELECT COUNT(*) FROM F_PARCEL_LAND_USE WHERE PARCEL_INT_NUM=100"));
+            Assert.Equal(1L, Count("SELECT COUNT(*) FROM G_PARCEL WHERE PARCEL_INT_NUM=100"));
             Assert.Equal(1.25, (double)db.Scalar("SELECT SUB_AREA FROM F_SUBAREA WHERE ARODES_INT_NUM=10"));
         }
 
