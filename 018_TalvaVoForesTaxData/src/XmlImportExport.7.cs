@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Xml;
 using MSXML2;
 using TalvaVo.DBManager;
@@ -257,7 +258,7 @@ namespace TalvaVo.ForesTax.Data
 			string strSql = "SELECT " + strFieldName + " FROM " + strTabName + " WHERE " + strFieldName + " = ";
 			if (isNumeric) 
 			{
-				strSql = strSql + value;
+				strSql = strSql + checkNumeric(value);
 			} 
 			else 
 			{
@@ -495,6 +496,7 @@ namespace TalvaVo.ForesTax.Data
                 {
                     if (val.ToUpper().Trim() == "TRUE") val = "1";
                     if (val.ToUpper().Trim() == "FALSE") val = "0";
+                    val = checkNumeric(val.Replace(",", "."));
                     valValues = valValues + "," + val.Replace(",", ".");
                     updateFields += val.Replace(",", ".");
                 }
@@ -546,7 +548,7 @@ namespace TalvaVo.ForesTax.Data
                 {
                     if (isKeyNumeric)
                     {
-                        baseManager.Connection.ExecuteNonQuery("UPDATE " + tabName + " SET " + updateFields.Substring(1) + " WHERE " + keyField + " = " + KeyValue.Replace(",", "."));
+                        baseManager.Connection.ExecuteNonQuery("UPDATE " + tabName + " SET " + updateFields.Substring(1) + " WHERE " + keyField + " = " + checkNumeric(KeyValue.Replace(",", ".")));
                     }
                     else
                     {
@@ -639,8 +641,16 @@ namespace TalvaVo.ForesTax.Data
             XmlNode arodesIntNumNode = xmlHeadNode.SelectSingleNode(arodesIntNumTagName);
             if (fArodesGUIDColumn && guidNode != null && guidNode.InnerText.Trim().Length > 0 && arodesIntNumNode != null)
             {
-                baseManager.Connection.ExecuteNonQuery("UPDATE F_ARODES SET GUID = '" + guidNode.InnerText.Trim().Replace("'", "''") + "' WHERE ARODES_INT_NUM = " + arodesIntNumNode.InnerText);
+                baseManager.Connection.ExecuteNonQuery("UPDATE F_ARODES SET GUID = '" + guidNode.InnerText.Trim().Replace("'", "''") + "' WHERE ARODES_INT_NUM = " + checkNumeric(arodesIntNumNode.InnerText));
             }
+		}
+
+		private static string checkNumeric(string val)
+		{
+			decimal d;
+			if (!decimal.TryParse(val.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out d))
+				throw new Exception("Niepoprawna wartość liczbowa: " + val);
+			return val.Trim();
 		}
 	}
 }
