@@ -197,6 +197,7 @@ namespace TalvaVo.Tests.TaxDescCheck
                 () => menu("miEditEdit").PerformClick(),
                 () =>
                 {
+                    addStand("   ");   // a row left without an address is passed over
                     addStand(TaxDescCheckTests.Adr(2));
                     menu("miEditUpdate").PerformClick();
                     membersAfterAdd = scalar("SELECT string_agg(ARODES_INT_NUM::text, ',' ORDER BY ARODES_INT_NUM) FROM F_SET WHERE SET_TYPE_FL = 'K'");

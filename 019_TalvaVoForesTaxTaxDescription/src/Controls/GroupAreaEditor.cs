@@ -425,7 +425,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
                 if (dataTableAdresses.Rows[i]["ADRESS_FOREST"] != DBNull.Value)
                 {
                     sAdr = (string)dataTableAdresses.Rows[i]["ADRESS_FOREST"];
-                    if ((sTableAdress = TableContainsHierarchy(sAdr, i)).Length > 0)
+                    if (sAdr.Trim().Length > 0 && (sTableAdress = TableContainsHierarchy(sAdr, i)).Length > 0)
                     {
                         msgBoxDlg.ShowInfo("Adres leśny: {0} \nzawiera się w: {1}", sAdr, sTableAdress);
                         return false;
@@ -450,7 +450,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
                     if (dataTableAdresses.Rows[i]["ADRESS_FOREST"] != DBNull.Value)
                     {
                         sTableAdress = (string)dataTableAdresses.Rows[i]["ADRESS_FOREST"];
-                        if (ContainsAdress(sTableAdress, sAdressForest))
+                        if (sTableAdress.Trim().Length > 0 && ContainsAdress(sTableAdress, sAdressForest))
                         {
                             return sTableAdress;
                         }
@@ -506,7 +506,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
         {
             for (int i = 0; i < iStopRow; i++)
             {
-                if ((int)dataTableAdresses.Rows[i]["ARODES_INT_NUM"] == iArodesIntNum) { return true; }
+                if (dataTableAdresses.Rows[i]["ARODES_INT_NUM"] != DBNull.Value && (int)dataTableAdresses.Rows[i]["ARODES_INT_NUM"] == iArodesIntNum) { return true; }
             }
             return false;
         }
