@@ -464,7 +464,9 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 					// The unboxing cast requires the first column to come back as a 32-bit
 					// integer.
 					ID = (int)(dTabSelect.Rows[i].ItemArray.GetValue(0));
-					intErrorCount += CheckArodes(ID, xConditions0, xConditions1, xConditions2, xConditions3, xConditions4, xConditions5, ea);
+					int intArodesErrors = CheckArodes(ID, xConditions0, xConditions1, xConditions2, xConditions3, xConditions4, xConditions5, ea);
+					// A failed run (-1) counts as one error, so the total never drops.
+					intErrorCount += intArodesErrors < 0 ? 1 : intArodesErrors;
 				}
 			}
 
@@ -502,7 +504,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 			{
 				// Earlier results for the stand are removed first so a rerun replaces them, and
 				// log rows go before their head row. The head starts as passed and is set to
-				// failed at the end only if errors were counted.
+				// failed at the end only if errors were counted or the run failed.
 				sqlExpr = "DELETE FROM F_ERROR_LOG WHERE ARODES_INT_NUM = " + intArodesIntNum.ToString();
 				baseManager.Connection.ExecuteNonQuery(sqlExpr);
 
@@ -898,8 +900,8 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 			catch(Exception ex)
 			{
 				MessageBox.Show(this.FindForm(), ex.Message);
-				// -1 marks a failed run. The head row is updated only for a positive count, and
-				// the caller adds the -1 to its total.
+				// -1 marks a failed run. The head row is set to failed for any nonzero count, and
+				// the caller counts the -1 as one error.
 				intErrorCount = -1;
 			}
 			finally
@@ -908,7 +910,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 					idr.Close();
 			}
 			
-			if (intErrorCount > 0)
+			if (intErrorCount != 0)
 			{	
 				sqlExpr = "UPDATE F_ERROR_HEAD SET CONTROL_RESULT = " + baseManager.ValueToSql(false) + " WHERE ARODES_INT_NUM = " + intArodesIntNum.ToString();
 				baseManager.Connection.ExecuteNonQuery(sqlExpr);
