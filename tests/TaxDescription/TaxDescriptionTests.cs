@@ -266,6 +266,33 @@ namespace TalvaVo.Tests.TaxDescription
         }
 
         [Fact]
+        public void TreeCountOfAMeasuredRowCanBeChanged()
+        {
+            db.Exec("INSERT INTO f_arod_measure_data (arodes_int_num, area_id, species_cd, area_order_nr, height, qty) VALUES (1, 0, 'SO', 1, 20, 5)");
+            var species = new DataTable("SPECIES");
+            species.Columns.Add("SPECIES_CD");
+            species.Columns.Add("BUL_SPECIES_NR");
+            species.Columns.Add("SPECIES_NAME");
+            species.Rows.Add("SO", "1", "sosna");
+            using (var form = new Form())
+            {
+                var area = new TaxDescMeasureAreaData { BaseManager = db.Manager, SpiciesTable = species, Arodes_int_num = 1, Area_order_nr = 1 };
+                form.Controls.Add(area);
+                area.LoadData();
+                var grid = Find<C1TrueDBGrid>(form, "trueGridArodMeasureAreaData");
+                List<string> messages = RunDialog(form, () =>
+                {
+                    grid.Row = 0;
+                    grid.Columns["QTY"].Text = "6";
+                    grid.UpdateData();
+                    form.Close();
+                });
+                Assert.Empty(messages);
+                Assert.Equal(6, grid.Columns["QTY"].CellValue(0));
+            }
+        }
+
+        [Fact]
         public void IncompleteOrTakenAddressIsRefusedAndNothingIsWritten()
         {
             int id = SaveNewStand();

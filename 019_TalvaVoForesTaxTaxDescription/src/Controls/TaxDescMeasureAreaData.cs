@@ -165,9 +165,10 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls {
             // decimal point, whatever the user's locale.
             foundRows = dTabArodMeasureAreaData.Select(string.Format("SPECIES_CD = '{0}' AND HEIGHT = {1} ", selectedSpecies, selecteIDx.ToString(System.Globalization.CultureInfo.InvariantCulture)));
 
-            // While the grid is adding a new row, one match for this species and height is
-            // tolerated. In any other mode a single match is refused as a duplicate.
-            if (foundRows.Length > (trueGridArodMeasureAreaData.AddNewMode == C1.Win.C1TrueDBGrid.AddNewModeEnum.NoAddNew ? 0 : 1)) {
+            // While the grid is adding a new row, any match for this species and height is
+            // refused as a duplicate. In any other mode the edited row matches itself, so one
+            // match is tolerated.
+            if (foundRows.Length > (trueGridArodMeasureAreaData.AddNewMode == C1.Win.C1TrueDBGrid.AddNewModeEnum.NoAddNew ? 1 : 0)) {
                 ShowWarningMessage("Nie można dwukrotnie wybrać tego samego gatunku z tą samą wysokością");
                 e.Cancel = true;
                 this.trueGridArodMeasureAreaData.Col = 3;
@@ -255,8 +256,8 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls {
         private void calRelaskop() {
             string spbl = this.trueGridArodMeasureAreaData.Columns["SPECIES_CD"].Text.Trim();
             if (this.speciesGroup.ContainsKey(spbl) &&
-                this.minHGat.ContainsKey(spbl) &&
-                this.maxHGat.ContainsKey(spbl)) {
+                this.minHGat.ContainsKey(this.speciesGroup[spbl]) &&
+                this.maxHGat.ContainsKey(this.speciesGroup[spbl])) {
 
                     string grp = this.speciesGroup[spbl];
                     int minH = this.minHGat[grp];
@@ -472,7 +473,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls {
                     this.btnUsun.Visible = false;
                     this.btnUsun.Text = "Wyczyść";
                 } else {
-                    this.btnUsun.Visible = true;
+                    this.btnUsun.Visible = !this._readOnly;
                     this.btnUsun.Text = "Usuń";
                 }
                 
