@@ -109,7 +109,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 				if ((areaCtl != null) && (areaCtl.Area_order_nr > ordernr))
 				{
 					areaCtl.Area_order_nr -= 1;
-					areaCtl.Location = new System.Drawing.Point(3, 10 + ((areaCtl.Area_order_nr - 1) * 245));
+					areaCtl.Location = new System.Drawing.Point(3, 10 + ((areaCtl.Area_order_nr - 1) * 175));
 					areaCtl.Name = string.Format("areaData_{0}",areaCtl.Area_order_nr);
 				}
 			}
