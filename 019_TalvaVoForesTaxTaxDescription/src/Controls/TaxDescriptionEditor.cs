@@ -624,6 +624,13 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
                         // whatever entries were collected before the error.
                         System.Windows.Forms.MessageBox.Show(ex.Message, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
+                    finally
+                    {
+                        if (gtdDataReader != null)
+                        {
+                            gtdDataReader.Dispose();
+                        }
+                    }
 
                     gtdDictView = new DataView(gtdDictTab);
                     gtdDictView.Sort = "AROD_GOAL_SPEC_CD_LIST";
