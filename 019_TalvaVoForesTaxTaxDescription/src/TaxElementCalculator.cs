@@ -41,15 +41,16 @@ namespace TalvaVo.ForesTax.TaxDescription
                     int minWiek = idRd.GetInt16(5);
                     int maxWiek = idRd.GetInt16(6);
 
-                    // Capping overwrites the parameter, so later rows see an age that is already
-                    // capped.
-                    if (age > maxWiek)
+                    // Capping is applied to a per-row copy, so later rows still see the measured
+                    // age.
+                    int curveAge = age;
+                    if (curveAge > maxWiek)
                     {
-                        age = maxWiek;
+                        curveAge = maxWiek;
                     }
                     // Gompertz curve h = A * exp(-B * exp(-C * age)) + D, with the age capped at
                     // the curve's maximum.
-                    dbHeightNow = dbParam1 * Math.Exp(-1 * dbParam2 * Math.Exp(-1 * dbParam3 * age)) + dbParam4;
+                    dbHeightNow = dbParam1 * Math.Exp(-1 * dbParam2 * Math.Exp(-1 * dbParam3 * curveAge)) + dbParam4;
 
                     // Rows come in SITE_CLASS_NR order, so curve heights step down from row to
                     // row; stop once the measured height is above the midpoint between this curve
@@ -62,7 +63,7 @@ namespace TalvaVo.ForesTax.TaxDescription
 
                     // An age below the curve's minimum, or a minimum of zero, leaves no class, so
                     // the result can be empty even after rows are read.
-                    if (age >= minWiek && minWiek > 0)
+                    if (curveAge >= minWiek && minWiek > 0)
                     {
                         sBonitaNow = sBonitaTemp;
                     }

@@ -318,6 +318,10 @@ namespace TalvaVo.Tests.TaxDescription
                     "('SO','III','H',20,3,0.03,0,10,200), ('SO','II','V',400,3,0.03,0,10,200)");
             Assert.Equal("I", TaxElementCalculator.CalculateSiteClass(db.Manager, "SO", 60, 18));
             Assert.Equal("II", TaxElementCalculator.CalculateSiteClass(db.Manager, "SO", 60, 15));
+            // a curve that ends at 100 years caps the age for itself, not for the curves after it
+            db.Exec("INSERT INTO f_actual_func_dic VALUES ('BK','I','H',30,3,0.03,0,10,100), ('BK','II','H',25,3,0.03,0,10,200), " +
+                    "('BK','III','H',20,3,0.03,0,10,200)");
+            Assert.Equal("III", TaxElementCalculator.CalculateSiteClass(db.Manager, "BK", 120, 20));
             var rows = new DataTable();
             rows.Columns.Add("VOLUME", typeof(double));
             rows.Columns.Add("AGE", typeof(int));
