@@ -227,6 +227,7 @@ namespace TalvaVo.Windows.Components
 				// Every image is removed, including ones added through AddImage, and any index
 				// handed out earlier no longer points to that image.
 				colDest.Clear();
+				arrListVar.Clear();
 				if (ilsDefaultVar != null)
 				{
 					// Size and colour are applied before the copy so the copied images take the
