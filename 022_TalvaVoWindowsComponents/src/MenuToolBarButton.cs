@@ -180,7 +180,7 @@ namespace TalvaVo.Windows.Components {
 		/// </summary>
 		public void MergeInto(System.Windows.Forms.Menu menu) {
 			// MergeMenu copies this item into the target menu instead of adding this instance.
-			menu.MergeMenu(this.MenuItem);
+			menu.MenuItems.Add(this.MenuItem.MergeMenu());
 		}
 
 		/// <summary>
