@@ -142,7 +142,7 @@ namespace TalvaVo.DBManager
             DateTime dateTime = (DateTime)dateTimeValue;
             // The "s" format gives e.g. '2020-03-05T14:07:09', a form SQL Server reads the same
             // whatever the session language.
-            return String.Format("'{0}'", ((DateTime)dateTimeValue).ToString(c_dateTimeFormat));
+            return String.Format("'{0}'", ((DateTime)dateTimeValue).ToString(c_dateTimeFormat, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         public override string DateToSql(object dateTimeValue)
@@ -153,7 +153,7 @@ namespace TalvaVo.DBManager
                 return "NULL";
             // "yyyyMMdd" gives e.g. '20200305'; this unseparated form is also read the same
             // whatever the date settings.
-            return String.Format("'{0}'", ((DateTime)dateTimeValue).ToString(c_dateFormat));
+            return String.Format("'{0}'", ((DateTime)dateTimeValue).ToString(c_dateFormat, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         [Obsolete("The method is obsolated! User the OuterJoinExpression(...) method instead.", false)]
