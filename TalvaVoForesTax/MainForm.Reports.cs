@@ -6,7 +6,7 @@ using TalvaVo.ComponentOne.Print.Forms;
 namespace TalvaVo.ForesTax
 {
     /// <summary>
-    /// Part 013: the community report commands of the main window (J12, J13). Each report mode has a
+    /// Part 013: the community report commands of the main window. Each report mode has a
     /// button named <see cref="CommunityReportButtonPrefix"/> + the mode's name.
     /// </summary>
     public partial class MainForm

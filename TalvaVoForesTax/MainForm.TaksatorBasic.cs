@@ -94,7 +94,7 @@ namespace TalvaVo.ForesTax
             }
         }
 
-        /// <summary>J14/J15: SWDE or GML import, a modal dialog in which the files are picked.</summary>
+        /// <summary>SWDE or GML import, a modal dialog in which the files are picked.</summary>
         private void ShowSwdeImport(bool gmlMode)
         {
             using (FormSWDEImport form = new FormSWDEImport(baseManager, gmlMode))
@@ -103,7 +103,7 @@ namespace TalvaVo.ForesTax
             }
         }
 
-        /// <summary>J16: SWDL export.</summary>
+        /// <summary>SWDL export.</summary>
         private void ShowExportSWDL()
         {
             using (FormExportSWDL form = new FormExportSWDL())
@@ -113,7 +113,7 @@ namespace TalvaVo.ForesTax
             }
         }
 
-        /// <summary>J17: SILP export of a community (the chosen one is preselected).</summary>
+        /// <summary>SILP export of a community (the chosen one is preselected).</summary>
         private void ShowExportSILP()
         {
             using (FormExportSILP form = new FormExportSILP())
@@ -125,7 +125,7 @@ namespace TalvaVo.ForesTax
             }
         }
 
-        /// <summary>J18: felling quotas; one window, hidden by its close button and shown again.</summary>
+        /// <summary>Felling quotas; one window, hidden by its close button and shown again.</summary>
         private void ShowCommunityEtat()
         {
             if (formCommunityEtat == null || formCommunityEtat.IsDisposed)
@@ -138,7 +138,7 @@ namespace TalvaVo.ForesTax
             formCommunityEtat.Activate();
         }
 
-        /// <summary>J19: natural values of the chosen community (asked for when none is chosen yet).</summary>
+        /// <summary>Natural values of the chosen community (asked for when none is chosen yet).</summary>
         private void ShowEnvProtect()
         {
             if (community == null && !ChooseCommunity())
@@ -154,7 +154,7 @@ namespace TalvaVo.ForesTax
             formEnvProtect.Activate();
         }
 
-        /// <summary>J20: stand-type rules and writing them to the subareas.</summary>
+        /// <summary>Stand-type rules and writing them to the subareas.</summary>
         private void ShowStandTypes()
         {
             using (FormTD form = new FormTD(baseManager))
@@ -164,7 +164,7 @@ namespace TalvaVo.ForesTax
         }
 
         /// <summary>
-        /// J01: the database dialog, DBConnectionEditor in a modal window that closes on NewBaseManagerConnected;
+        /// The database dialog, DBConnectionEditor in a modal window that closes on NewBaseManagerConnected;
         /// the new connection then becomes the program's (the editor has closed the old one).
         /// </summary>
         private void ShowDBConnectionEditor()

@@ -1,11 +1,11 @@
 -- Schema of the program's database on PostgreSQL 15 + PostGIS (loaded by db/create.sh, then db/data.sql).
--- Written from what the code reads and writes (issue 5): names unquoted (PostgreSQL folds them to lower case),
+-- Written from what the code reads and writes: names unquoted (PostgreSQL folds them to lower case),
 -- column types from the code's casts ((int)/GetInt32 -> integer, GetInt16 -> smallint, (double) -> double
 -- precision, bool -> boolean), widths from the typed DataSets of part 018 where they give one.
 -- Keys only where the code relies on them (codes looked up one by one, MAX+1 numbers, the F_PARCEL reference
 -- that FormCommunity reports when a community is deleted).
--- The XML exchange tables (G_*, TEMP_XML_*, TEMP_EXP_*, hierarchy F_INSPECTORATE.. etc.) are added by the
--- XmlImportExport issue, not here.
+-- The XML exchange tables (G_*, the hierarchy F_INSPECTORATE.. etc.) are in the "018 XML exchange" section below;
+-- its work tables (TEMP_XML_*, TEMP_EXP_*) are made by the code itself.
 
 SET client_min_messages = warning;
 

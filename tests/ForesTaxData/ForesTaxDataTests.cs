@@ -11,8 +11,8 @@ using Xunit;
 namespace TalvaVo.Tests.ForesTaxData
 {
     /// <summary>
-    /// Part 018 jobs on fresh databases made from db/: J22 XML exchange (ImportXML, ExportXML, UpdateFSet) with
-    /// Data/exchange.xml, J21 community copy between two databases, J25 forest-range clone, and the shared
+    /// Part 018 on fresh databases made from db/: the XML exchange (ImportXML, ExportXML, UpdateFSet) with
+    /// Data/exchange.xml, the community copy between two databases, the forest-range clone, and the shared
     /// dictionary data sets.
     /// </summary>
     [Collection("ForesTaxData")]
@@ -45,7 +45,7 @@ namespace TalvaVo.Tests.ForesTaxData
         long Count(string sql) => Convert.ToInt64(db.Scalar(sql));
 
         [Fact]
-        public void J22_ImportXML_lands_hierarchy_stands_parcels_and_links()
+        public void ImportXML_lands_hierarchy_stands_parcels_and_links()
         {
             var messages = new List<string>();
             Import(db, messages);
@@ -67,7 +67,7 @@ namespace TalvaVo.Tests.ForesTaxData
         }
 
         [Fact]
-        public void J22_ImportXML_again_replaces_the_range_instead_of_adding_to_it()
+        public void ImportXML_again_replaces_the_range_instead_of_adding_to_it()
         {
             Import(db);
             db.Exec("UPDATE F_SUBAREA SET SUB_AREA = 9 WHERE ARODES_INT_NUM=10");
@@ -81,7 +81,7 @@ namespace TalvaVo.Tests.ForesTaxData
         }
 
         [Fact]
-        public void J22_ImportXML_stand_without_address_is_refused()
+        public void ImportXML_stand_without_address_is_refused()
         {
             Import(db);
             db.Exec("INSERT INTO F_RANDOM_SAMPLE(FOREST_DISTRICT_NR, SAMPLE_NR, ARODES_INT_NUM) VALUES (1, 7, 10)");
@@ -99,7 +99,7 @@ namespace TalvaVo.Tests.ForesTaxData
         }
 
         [Fact]
-        public void J22_ExportXML_writes_a_zip_holding_the_same_stands_and_shapes()
+        public void ExportXML_writes_a_zip_holding_the_same_stands_and_shapes()
         {
             Import(db);
             db.Exec("INSERT INTO F_GROWTH_AREA(GROWTH_CD, GROWTH_DISTR_NAME, INT_NUM) VALUES ('1.1', 'Kraina', 7)");
@@ -138,7 +138,7 @@ namespace TalvaVo.Tests.ForesTaxData
         }
 
         [Fact]
-        public void J22_UpdateFSet_after_an_import_links_stands_to_its_areas_by_geometry()
+        public void UpdateFSet_after_an_import_links_stands_to_its_areas_by_geometry()
         {
             // The file's growth area lies over the first stand only, its hunting circuit over both, its protected area over the second.
             Import(db);
@@ -169,7 +169,7 @@ namespace TalvaVo.Tests.ForesTaxData
         }
 
         [Fact]
-        public void J21_copy_carries_a_community_into_a_second_database()
+        public void Copy_carries_a_community_into_a_second_database()
         {
             FillCommunity(db);
             using (var dst = new TestDb())
@@ -205,7 +205,7 @@ namespace TalvaVo.Tests.ForesTaxData
         }
 
         [Fact]
-        public void J25_CloneForestRangeData_copies_the_range_and_reports_progress()
+        public void CloneForestRangeData_copies_the_range_and_reports_progress()
         {
             Import(db);
             db.Exec("INSERT INTO F_ARODES (ARODES_INT_NUM, ADRESS_FOREST, ARODES_TYP_CD) VALUES (90, '01-23-1-02-5     -a   -00', 'WYDZIEL')");
@@ -230,7 +230,7 @@ namespace TalvaVo.Tests.ForesTaxData
         }
 
         [Fact]
-        public void J25_clone_needs_a_range_in_the_address_prefix()
+        public void Clone_needs_a_range_in_the_address_prefix()
         {
             var clone = new ArodesRelationDBClone();
             Assert.Throws<ArgumentException>(() => clone.AdressForestPrefix = "01-23-1");

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace TalvaVo.Tests.ForesTaxWindows
 {
-    /// <summary>J08 address book (004 VAddressPicker), the forest-address box, J26 (004's dialogs without a screen).</summary>
+    /// <summary>The address book (004 VAddressPicker), the forest-address box and 004's dialogs without a screen.</summary>
     public class ForesTaxWindowsTests : IDisposable
     {
         readonly TestDb db = new TestDb();

@@ -14,7 +14,7 @@ using Xunit;
 namespace TalvaVo.Tests.Imports
 {
     /// <summary>
-    /// Land-register imports (J14 SWDE, J15 GML, J24 old SWDE importer) of the files in Imports/Data into a fresh
+    /// Land-register imports (SWDE, GML, 021's older SWDE importer) of the files in Imports/Data into a fresh
     /// database, read back with SQL.
     /// </summary>
     [Collection("LandRegisterImports")]

@@ -18,8 +18,8 @@ using static TalvaVo.Tests.Ui;
 namespace TalvaVo.Tests.ParcelList
 {
     /// <summary>
-    /// Part 001, the parcel register: J02 editor (save, add, delete), J03 checks, J04 SWDE errors, J05 subareas of a
-    /// parcel, J06 land-use colours, J07 community dictionary; message boxes are answered with their first button.
+    /// Part 001, the parcel register: editor (save, add, delete), checks, SWDE errors, subareas of a
+    /// parcel, land-use colours, community dictionary; message boxes are answered with their first button.
     /// </summary>
     public class ParcelListTests : IDisposable
     {

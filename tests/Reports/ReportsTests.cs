@@ -64,7 +64,7 @@ INSERT INTO f_global VALUES ('2024-02-01','2024-01-01');");
 
     }
 
-    /// <summary>Parts 013 and 002: the community reports written to workbooks and read back (J12, J13, J23).</summary>
+    /// <summary>Parts 013 and 002: the community reports written to workbooks and read back.</summary>
     public class ReportsTests : IClassFixture<ReportsDb>
     {
         readonly TestDb db;

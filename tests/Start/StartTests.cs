@@ -15,7 +15,7 @@ using Xunit;
 
 namespace TalvaVo.Tests.Start
 {
-    /// <summary>J01: the start, the database layer (005), the configuration file (016), the menu (022), 007's dialog.</summary>
+    /// <summary>The start, the database layer (005), the configuration file (016), the menu (022), 007's dialog.</summary>
     public class StartTests : IDisposable
     {
         readonly TestDb db = new TestDb();

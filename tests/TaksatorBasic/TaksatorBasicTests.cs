@@ -15,8 +15,8 @@ using static TalvaVo.Tests.Ui;
 namespace TalvaVo.Tests.TaksatorBasic
 {
     /// <summary>
-    /// Part 012's screens run as the user runs them (J14/J15 imports, J17 SILP export, J18 quotas, J19 natural
-    /// values, J20 stand-type rules) on a fresh database; message boxes are answered with their first button.
+    /// Part 012's screens run as the user runs them (SWDE/GML imports, SILP export, felling quotas, natural
+    /// values, stand-type rules) on a fresh database; message boxes are answered with their first button.
     /// </summary>
     [Collection("LandRegisterImports")]
     public class TaksatorBasicTests : IDisposable

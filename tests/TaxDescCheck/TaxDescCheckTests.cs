@@ -12,7 +12,7 @@ using Xunit;
 namespace TalvaVo.Tests.TaxDescCheck
 {
     /// <summary>
-    /// J10: the stand-description checks over an address range (FormTaxDescCheck), on a community holding a clean
+    /// The stand-description checks over an address range (FormTaxDescCheck), on a community holding a clean
     /// stand and one stand per rule group with the fault made for that group.
     /// </summary>
     [Collection("TaxDescCheck")]
@@ -151,7 +151,7 @@ namespace TalvaVo.Tests.TaxDescCheck
         }
     }
 
-    /// <summary>J11: protection-area groups (FormGroupAreaList with its GroupAreaEditor) driven through the form's
+    /// <summary>Protection-area groups (FormGroupAreaList with its GroupAreaEditor) driven through the form's
     /// Edit menu as the main window shows it.</summary>
     [Collection("TaxDescCheck")]
     public class GroupAreaListTests : IDisposable

@@ -14,7 +14,7 @@ using static TalvaVo.Tests.Ui;
 namespace TalvaVo.Tests.TaxDescription
 {
     /// <summary>
-    /// J09: the stand description editor driven as its window drives it (add, fill, check, save, read back,
+    /// The stand description editor driven as its window drives it (add, fill, check, save, read back,
     /// change, delete) on a fresh database, and the rules the saving rests on.
     /// </summary>
     public class TaxDescriptionTests : IDisposable
