@@ -711,7 +711,7 @@ ALTER TABLE v_parcel_participation ADD COLUMN status_owner_cd varchar(20), ADD C
 
 -----------------------------------------------------------------------------------------------------------------
 -- 018 XML exchange: tables and columns the XML exchange of part 018 (XmlImportExport: ImportXML, ExportXML,
--- UpdateFSet) reads and writes, taken from its XML<->column maps (XmlImportExport.2.cs): T -> varchar, N -> integer
+-- UpdateFSet) reads and writes, taken from its XML<->column maps (XmlImportExport.Mappings.cs): T -> varchar, N -> integer
 -- for *_ID/_NR/_NUM/_ORDER/AGE/_CD, else double precision, L -> boolean, G -> geometry (SRID 2180). Its work tables
 -- (TEMP_*) are made by the code itself. F_AROD_SPECIALAREA and F_PROTECT_CATEGORY are the XML's names of
 -- F_AROD_SPEC_AREA and F_PROT_CATEG_DIC (views over them).
