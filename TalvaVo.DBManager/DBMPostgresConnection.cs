@@ -217,17 +217,17 @@ namespace TalvaVo.DBManager
         /// <returns>Transakcja.</returns>
         public override IDbTransaction BeginTransaction()
         {
-            NpgsqlTransaction npqsqlTransaction;
+            NpgsqlTransaction npgsqlTransaction;
             lock (this)
             {
                 // Only one transaction per connection: ExecuteNonQuery and the Fill methods attach
                 // m_transaction to every command.
                 if (m_transaction != null)
                     throw new Exception("The second transaction can not be created on this connection!");
-                npqsqlTransaction = null;
+                npgsqlTransaction = null;
                 try
                 {
-                    npqsqlTransaction = m_connection.BeginTransaction();
+                    npgsqlTransaction = m_connection.BeginTransaction();
                 }
                 catch (Exception)
                 {   // in this case (connection was opened recently), the connection is broken but we can't determine that. We must Close() and Open() connection.
@@ -237,11 +237,11 @@ namespace TalvaVo.DBManager
                     if ((m_connection.State == ConnectionState.Open) || (m_connection.State == ConnectionState.Broken))
                         m_connection.Close();
                     m_connection.Open();
-                    npqsqlTransaction = m_connection.BeginTransaction();
+                    npgsqlTransaction = m_connection.BeginTransaction();
                 }
-                if (npqsqlTransaction == null)
+                if (npgsqlTransaction == null)
                     throw new Exception("Brak połączenia z bazą danych");
-                m_transaction = new DBMPostgresTransaction(npqsqlTransaction);
+                m_transaction = new DBMPostgresTransaction(npgsqlTransaction);
 
             }
             // The handlers are attached outside the lock; when the transaction commits or rolls
@@ -305,7 +305,7 @@ namespace TalvaVo.DBManager
                 command.CommandTimeout = CommandTimeout;
                 if (m_transaction != null)
                 {
-                    command.Transaction = m_transaction.NpqsqlTransaction;
+                    command.Transaction = m_transaction.NpgsqlTransaction;
                     // Inside a transaction each statement runs between its own savepoint, so a
                     // failed statement rolls back only itself and the PostgreSQL transaction does
                     // not stay aborted. When the caller manages savepoints (ContainsTable), this
@@ -386,7 +386,7 @@ namespace TalvaVo.DBManager
                 dbCommand.CommandTimeout = CommandTimeout;
                 if (m_transaction != null)
                 {
-                    dbCommand.Transaction = m_transaction.NpqsqlTransaction;
+                    dbCommand.Transaction = m_transaction.NpgsqlTransaction;
                 }
                 try
                 {
@@ -423,7 +423,7 @@ namespace TalvaVo.DBManager
                 dbCommand.CommandTimeout = CommandTimeout;
                 if (m_transaction != null)
                 {
-                    dbCommand.Transaction = m_transaction.NpqsqlTransaction;
+                    dbCommand.Transaction = m_transaction.NpgsqlTransaction;
                 }
 
                 try
@@ -459,7 +459,7 @@ namespace TalvaVo.DBManager
 				dbCommand.CommandTimeout = CommandTimeout;
 				if (m_transaction != null)
 				{
-					dbCommand.Transaction = m_transaction.NpqsqlTransaction;
+					dbCommand.Transaction = m_transaction.NpgsqlTransaction;
 				}
 
 				return dbCommand.ExecuteReader();
@@ -479,7 +479,7 @@ namespace TalvaVo.DBManager
 				sqlDataAdapter.SelectCommand.CommandTimeout = CommandTimeout;
 				if (m_transaction != null)
 				{
-					sqlDataAdapter.SelectCommand.Transaction = m_transaction.NpqsqlTransaction;
+					sqlDataAdapter.SelectCommand.Transaction = m_transaction.NpgsqlTransaction;
 				}				
 				return sqlDataAdapter.Fill(dataSet);
 			}
@@ -499,7 +499,7 @@ namespace TalvaVo.DBManager
 				sqlDataAdapter.SelectCommand.CommandTimeout = CommandTimeout;
 				if (m_transaction != null)
 				{
-					sqlDataAdapter.SelectCommand.Transaction = m_transaction.NpqsqlTransaction;
+					sqlDataAdapter.SelectCommand.Transaction = m_transaction.NpgsqlTransaction;
 				}
 					
 				return sqlDataAdapter.Fill(dataSet,dstTable);
@@ -520,7 +520,7 @@ namespace TalvaVo.DBManager
                 sqlDataAdapter.SelectCommand.CommandTimeout = CommandTimeout;
 				if (m_transaction != null)
 				{
-					sqlDataAdapter.SelectCommand.Transaction = m_transaction.NpqsqlTransaction;
+					sqlDataAdapter.SelectCommand.Transaction = m_transaction.NpgsqlTransaction;
 				}
 				OnOperationStarted(new OperationStartedEventArgs());
 				try

@@ -35,7 +35,7 @@ namespace TalvaVo.DBManager
             get { return transaction.IsolationLevel; }
         }
 
-        internal NpgsqlTransaction NpqsqlTransaction{
+        internal NpgsqlTransaction NpgsqlTransaction{
             get { return transaction; }
         }
 

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
 using TalvaVo.DBManager;
-using TalvaVo.DBManager.SchemaOpertions.DataModel;
+using TalvaVo.DBManager.SchemaOperations.DataModel;
 
-namespace TalvaVo.DBManager.SchemaOpertions
+namespace TalvaVo.DBManager.SchemaOperations
 {
     /// <summary>
     /// Schema operations for Postgres, SQL Server and Access. The engine is found from the runtime

@@ -2,7 +2,7 @@ using System;
 using TalvaVo.Exceptions;
 using TalvaVo.Utils;
 
-namespace TalvaVo.DBManager.SchemaOpertions
+namespace TalvaVo.DBManager.SchemaOperations
 {
 	internal class DBMNoSqlSchemaMgr : DBMSchemaMgr
 	{

@@ -1,7 +1,7 @@
 using TalvaVo.DBManager;
 using System.Data.SqlClient;
 
-namespace TalvaVo.DBManager.SchemaOpertions
+namespace TalvaVo.DBManager.SchemaOperations
 {
 	/// <summary>
 	/// Inherits all behaviour from the SQL Server schema manager without overriding anything.

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace TalvaVo.DBManager.SchemaOpertions.DataModel {
+namespace TalvaVo.DBManager.SchemaOperations.DataModel {
     
     
     /// <summary>

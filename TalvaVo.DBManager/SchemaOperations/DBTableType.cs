@@ -1,6 +1,6 @@
 using System;
 
-namespace TalvaVo.DBManager.SchemaOpertions {
+namespace TalvaVo.DBManager.SchemaOperations {
 	/// <summary>
 	/// Explicit numbers are given so the values stay stable if they are stored or compared as
 	/// integers. New engines should be added without renumbering existing members.
