@@ -13,7 +13,7 @@ namespace PL.ZALREVAN.BDL.ShapeLib {
         /// <summary>
         /// Separator used to cut the extension off the given path.
         /// </summary>
-        private const string koma=".";
+        private const string kropka=".";
 
         public Encoding ReadEncoding { get { return readEncoding; } set { readEncoding = value; } }
         public Encoding WriteEncoding { get { return writeEncoding; } set { writeEncoding = value; } }
@@ -101,7 +101,7 @@ namespace PL.ZALREVAN.BDL.ShapeLib {
                 int i;
                 // The path must contain a '.'. The extension is replaced by .shp and .shx, so any
                 // extension given is ignored.
-                int lastdot = file.LastIndexOf(koma);
+                int lastdot = file.LastIndexOf(kropka);
                 if (lastdot < 0) {
                     debug += "SHPOpen -> Wymagana pełna ścieżka pliku z rozszerzeniem\n";
                     if (throwErrors)
@@ -598,7 +598,7 @@ namespace PL.ZALREVAN.BDL.ShapeLib {
                 byte[] pabyBuf;
                 int nFields, nHeadLen, nRecLen, iField;
                 string pszFullname;
-                int lastdot = file.LastIndexOf(koma);
+                int lastdot = file.LastIndexOf(kropka);
                 // A dot at position 0 is also rejected here, unlike SHPOpen.
                 if (lastdot <= 0) {
                     debug += "DBFOpen -> Wyamagana pełna ścieżka z rozszerzeniem\n";

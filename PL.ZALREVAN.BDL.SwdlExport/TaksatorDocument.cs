@@ -18,12 +18,12 @@ namespace PL.ZALREVAN.BDL.SwdlExport
 
         /// <summary>
         /// Fixed character widths of the eight forest-address parts, in order. The format string in
-        /// GetformatedAdressForestToSelectSubarea hard-codes the same widths and dash positions
+        /// GetFormattedAdressForestToSelectSubarea hard-codes the same widths and dash positions
         /// (1,2,3,4 - 2,4 - 4 - 2), so both must change together.
         /// </summary>
         private static int[] ADRESS_FOREST_PARTS_LENGTH = new int[] { 1, 2, 3, 4, 2, 4, 4, 2 };
         /// <summary>
-        /// One-based position of the part that GetformatedAdressForestToSelectSubarea always
+        /// One-based position of the part that GetFormattedAdressForestToSelectSubarea always
         /// replaces with wildcards. Index 7 means array element 6, whose width is 4, giving "%%%%".
         /// </summary>
         private static int SUBAREA_INDEX_IN_ADRESS_FOREST_PARTS = 7;
@@ -1036,7 +1036,7 @@ namespace PL.ZALREVAN.BDL.SwdlExport
             {
                 gisLib = new GisShapeLib();
                 
-                string dbfFiledName = string.Empty;
+                string dbfFieldName = string.Empty;
                 int widthField = 0;
                 int decimalField = 0;
                 int dbfArodesIntNumFNIOrder = -1;
@@ -1045,13 +1045,13 @@ namespace PL.ZALREVAN.BDL.SwdlExport
                 // Resolves both column indices in one pass and stops as soon as both are known.
                 for (int i = 0; i < dbfHandler.NFields; i++)
                 {
-                    gisLib.DBFGetFieldInfo(dbfHandler, i, ref dbfFiledName, ref widthField, ref decimalField);
+                    gisLib.DBFGetFieldInfo(dbfHandler, i, ref dbfFieldName, ref widthField, ref decimalField);
 
-                    if (dbfFiledName.ToUpper().CompareTo(dbfArodesIntNumFN.ToUpper()) == 0)
+                    if (dbfFieldName.ToUpper().CompareTo(dbfArodesIntNumFN.ToUpper()) == 0)
                     {
                         dbfArodesIntNumFNIOrder = i;
                     }
-                    else if (dbfFiledName.ToUpper().CompareTo(dbfPnswIdFN.ToUpper()) == 0)
+                    else if (dbfFieldName.ToUpper().CompareTo(dbfPnswIdFN.ToUpper()) == 0)
                     {
                         dbfPnswIdFNIOrder = i;
                     }
@@ -1407,7 +1407,7 @@ namespace PL.ZALREVAN.BDL.SwdlExport
             {
                 gisLib = new GisShapeLib();
                 
-                string dbfFiledName = string.Empty;
+                string dbfFieldName = string.Empty;
                 int widthField = 0;
                 int decimalField = 0;
                 int dbfPowFNOrder = -1;
@@ -1415,13 +1415,13 @@ namespace PL.ZALREVAN.BDL.SwdlExport
 
                 for (int i = 0; i < dbfHandler.NFields; i++)
                 {
-                    gisLib.DBFGetFieldInfo(dbfHandler, i, ref dbfFiledName, ref widthField, ref decimalField);
+                    gisLib.DBFGetFieldInfo(dbfHandler, i, ref dbfFieldName, ref widthField, ref decimalField);
 
-                    if (dbfFiledName.ToUpper().CompareTo(dbfPowFN.ToUpper()) == 0)
+                    if (dbfFieldName.ToUpper().CompareTo(dbfPowFN.ToUpper()) == 0)
                     {
                         dbfPowFNOrder = i;
                     }
-                    else if (dbfFiledName.ToUpper().CompareTo(dbfForestDistrictFN.ToUpper()) == 0)
+                    else if (dbfFieldName.ToUpper().CompareTo(dbfForestDistrictFN.ToUpper()) == 0)
                     {
                         dbfForestDistrictFNOrder = i;
                     }
@@ -1891,7 +1891,7 @@ namespace PL.ZALREVAN.BDL.SwdlExport
             try
             {
                 gisLib = new GisShapeLib();
-                string dbfFiledName = string.Empty;
+                string dbfFieldName = string.Empty;
                 int widthField = 0;
                 int decimalField = 0;
                 // Starts at column 0, so if no field name matches, the first column is the one
@@ -1900,9 +1900,9 @@ namespace PL.ZALREVAN.BDL.SwdlExport
 
                 for (int i = 0; i < dbfHandler.NFields; i++)
                 {
-                    gisLib.DBFGetFieldInfo(dbfHandler, i, ref dbfFiledName, ref widthField, ref decimalField);
+                    gisLib.DBFGetFieldInfo(dbfHandler, i, ref dbfFieldName, ref widthField, ref decimalField);
 
-                    if (dbfFiledName.ToUpper().CompareTo(dbfArodesIntNumFN.ToUpper()) == 0)
+                    if (dbfFieldName.ToUpper().CompareTo(dbfArodesIntNumFN.ToUpper()) == 0)
                     {
                         dbfArodesIntNumFNOrder = i;
                         break;
@@ -1955,7 +1955,7 @@ namespace PL.ZALREVAN.BDL.SwdlExport
                 returnValue = new GmlMultiPolygon();
                 returnValue.EPSG = epsg;
                 
-                GmlPolygonMember gmlMemeber = new GmlPolygonMember();
+                GmlPolygonMember gmlMember = new GmlPolygonMember();
                 GmlPolygon gmlPolygon = new GmlPolygon();
                 gmlPolygon.EPSG = epsg;
                 gmlPolygon.GmlExterior = null;
@@ -1979,10 +1979,10 @@ namespace PL.ZALREVAN.BDL.SwdlExport
                         // fresh member and polygon objects are prepared for the next ring.
                         gmlPolygon.GmlExterior = mObj as GmlExterior;
 
-                        gmlMemeber.GmlPolygon = gmlPolygon;
-                        returnValue.ListOfPolygonMember.Add(gmlMemeber);
+                        gmlMember.GmlPolygon = gmlPolygon;
+                        returnValue.ListOfPolygonMember.Add(gmlMember);
 
-                        gmlMemeber = new GmlPolygonMember();
+                        gmlMember = new GmlPolygonMember();
                         gmlPolygon = new GmlPolygon();
                         gmlPolygon.EPSG = epsg;
                         gmlPolygon.GmlExterior = null;
@@ -1995,8 +1995,8 @@ namespace PL.ZALREVAN.BDL.SwdlExport
                     {
                         if (!gmlPolygon.IsEmpty)
                         {
-                            gmlMemeber.GmlPolygon = gmlPolygon;
-                            returnValue.ListOfPolygonMember.Add(gmlMemeber);
+                            gmlMember.GmlPolygon = gmlPolygon;
+                            returnValue.ListOfPolygonMember.Add(gmlMember);
                         }
 
                         if (interiorColl.Count > 0)
@@ -2070,7 +2070,7 @@ namespace PL.ZALREVAN.BDL.SwdlExport
         /// "102003%%%%-01%%%%-%%%%-%%". The seventh part (index 6) is always all wildcards, so any
         /// value given there is ignored and every stand under the remaining address matches.
         /// </summary>
-        private string GetformatedAdressForestToSelectSubarea(string adressForest)
+        private string GetFormattedAdressForestToSelectSubarea(string adressForest)
         {
             string returnValue = null;
             string[] adressForestParts = null;
@@ -2244,7 +2244,7 @@ namespace PL.ZALREVAN.BDL.SwdlExport
 
             try
             {
-                adrFor = GetformatedAdressForestToSelectSubarea(adressForest);
+                adrFor = GetFormattedAdressForestToSelectSubarea(adressForest);
 
                 retList = new List<string>();
 

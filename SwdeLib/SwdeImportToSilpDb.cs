@@ -627,7 +627,7 @@ namespace SwdeLib
             }
         }
 
-        private int InsertPerson(SwdeDataTable adrTable, SwdeDataRecord osfRecord, int parcelIntNum, String dzeIdd, SwdeFractionInt udFraction, String rwl, bool bInsertPartipation)
+        private int InsertPerson(SwdeDataTable adrTable, SwdeDataRecord osfRecord, int parcelIntNum, String dzeIdd, SwdeFractionInt udFraction, String rwl, bool bInsertParticipation)
         {
             SwdeDataRelation adr = osfRecord.getRelation(getFieldName("RADR"));
 
@@ -675,20 +675,20 @@ namespace SwdeLib
                 }
             }
 
-            int selectedAddresNr = getExistingAddressNr(imie_1, imie_2, miasto, ulica, kod, kod_urzedu, numer, nip, rej_hipot);
-            if (selectedAddresNr == -1)
+            int selectedAddressNr = getExistingAddressNr(imie_1, imie_2, miasto, ulica, kod, kod_urzedu, numer, nip, rej_hipot);
+            if (selectedAddressNr == -1)
             {
-                selectedAddresNr = insertAddress(parcelIntNum, dzeIdd, imie_1, imie_2, miasto, ulica, kod, kod_urzedu, numer, nip, rej_hipot);
+                selectedAddressNr = insertAddress(parcelIntNum, dzeIdd, imie_1, imie_2, miasto, ulica, kod, kod_urzedu, numer, nip, rej_hipot);
             }
-            if (selectedAddresNr != -1)
+            if (selectedAddressNr != -1)
             {
-                if (bInsertPartipation)
+                if (bInsertParticipation)
                 {
-                    insertParcelParticipation(parcelIntNum, dzeIdd, selectedAddresNr, udFraction, rwl, -1);
+                    insertParcelParticipation(parcelIntNum, dzeIdd, selectedAddressNr, udFraction, rwl, -1);
                 }
             }
 
-            return selectedAddresNr;
+            return selectedAddressNr;
         }
 
         private void InsertIns(SwdeDataTable adrTable, SwdeDataRecord insRecord, int parcelIntNum, String dzeIdd, SwdeFractionInt udFraction, String rwl)
@@ -731,14 +731,14 @@ namespace SwdeLib
                 }
             }
 
-            int selectedAddresNr = getExistingAddressNr(imie_1.Trim().Length == 0 ? "???" : imie_1, imie_2, miasto, ulica, kod, kod_urzedu, numer, nip, rej_hipot);
-            if (selectedAddresNr == -1)
+            int selectedAddressNr = getExistingAddressNr(imie_1.Trim().Length == 0 ? "???" : imie_1, imie_2, miasto, ulica, kod, kod_urzedu, numer, nip, rej_hipot);
+            if (selectedAddressNr == -1)
             {
-                selectedAddresNr = insertAddress(parcelIntNum, dzeIdd, imie_1.Trim().Length == 0 ? "???" : imie_1, imie_2, miasto, ulica, kod, kod_urzedu, numer, nip, rej_hipot);
+                selectedAddressNr = insertAddress(parcelIntNum, dzeIdd, imie_1.Trim().Length == 0 ? "???" : imie_1, imie_2, miasto, ulica, kod, kod_urzedu, numer, nip, rej_hipot);
             }
-            if (selectedAddresNr != -1)
+            if (selectedAddressNr != -1)
             {
-                insertParcelParticipation(parcelIntNum, dzeIdd, selectedAddresNr, udFraction, rwl, -1);
+                insertParcelParticipation(parcelIntNum, dzeIdd, selectedAddressNr, udFraction, rwl, -1);
             }
         }
 

@@ -1358,7 +1358,7 @@ namespace TalvaVo.ComponentOne.Print {
                 int tableStartRowIndex = rowIndex;
                 int rowStartParcel = rowIndex;
                 int rowStartCompartAdress = rowIndex;
-                int rowStartProccessingReq = rowIndex;
+                int rowStartProcessingReq = rowIndex;
 
                 m_totalAreaTab[0] = 0;
                 m_totalAreaTab[1] = 0;
@@ -1694,20 +1694,20 @@ namespace TalvaVo.ComponentOne.Print {
 
                     #region Użytek ewidencyjny
                     if(areaUseCd != prevProcessingCue) {
-                        int noOfRows = rowIndex - rowStartProccessingReq;
+                        int noOfRows = rowIndex - rowStartProcessingReq;
                         if(pageBreak) {
                             noOfRows--;
                         }
                         if(noOfRows > 1) {
-                            xSheet.MergedCells.Add(rowStartProccessingReq, colIndexOffset3, noOfRows, 1);
+                            xSheet.MergedCells.Add(rowStartProcessingReq, colIndexOffset3, noOfRows, 1);
                         }
-                        for(int j = rowStartProccessingReq; j < rowStartProccessingReq + noOfRows; j++) {
+                        for(int j = rowStartProcessingReq; j < rowStartProcessingReq + noOfRows; j++) {
                             xSheet[j, colIndexOffset3].Style = textCenterStyleFormatted;
                         }
 
                         prevProcessingCue = areaUseCd;
                         prevCompartAdress = null;
-                        rowStartProccessingReq = rowIndex;
+                        rowStartProcessingReq = rowIndex;
 
                         xSheet[rowIndex, colIndexOffset3].Value = areaUseCd;
                         xSheet[rowIndex, colIndexOffset3].Style = textCenterStyleFormatted;
@@ -1951,11 +1951,11 @@ namespace TalvaVo.ComponentOne.Print {
                     }
                 }
 
-                int noOfRows2 = rowIndex - rowStartProccessingReq;
+                int noOfRows2 = rowIndex - rowStartProcessingReq;
                 if(noOfRows2 > 1) {
-                    xSheet.MergedCells.Add(rowStartProccessingReq, colIndexOffset3, noOfRows2, 1);
+                    xSheet.MergedCells.Add(rowStartProcessingReq, colIndexOffset3, noOfRows2, 1);
                 }
-                for(int j = rowStartProccessingReq; j < rowIndex; j++) {
+                for(int j = rowStartProcessingReq; j < rowIndex; j++) {
                     xSheet[j, colIndexOffset3].Style = textCenterStyleFormatted;
                 }
 

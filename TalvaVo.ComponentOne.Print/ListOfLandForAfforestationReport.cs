@@ -82,7 +82,7 @@ namespace TalvaVo.ComponentOne.Print
       string sql;
       // Grouping by parcel number, remarks and use code gives one row per distinct combination, so
       // one parcel can come back as several rows that the read loop below merges.
-      string gpoupText = "GROUP BY F_PARCEL.PARCEL_NR, F_PARCEL.PARCEL_ADD_INFO, F_PARCEL_LAND_USE.AREA_USE_CD";
+      string groupText = "GROUP BY F_PARCEL.PARCEL_NR, F_PARCEL.PARCEL_ADD_INFO, F_PARCEL_LAND_USE.AREA_USE_CD";
       string sqlText = @"SELECT F_PARCEL.PARCEL_NR, F_PARCEL.PARCEL_ADD_INFO, F_PARCEL_LAND_USE.AREA_USE_CD,  SUM(F_PARCEL_LAND_USE.LAND_USE_AREA) AS SUM_LAND_USE_AREA
                     FROM F_PARCEL INNER JOIN F_PARCEL_LAND_USE ON F_PARCEL.PARCEL_INT_NUM=F_PARCEL_LAND_USE.PARCEL_INT_NUM 
                     WHERE F_PARCEL_LAND_USE.AFFORESTATION = TRUE
@@ -94,12 +94,12 @@ namespace TalvaVo.ComponentOne.Print
       switch (communityCd)
       {
         case "0000": //obreb 0000
-          sql = sqlText + gpoupText;
+          sql = sqlText + groupText;
           break;
         case "9999": //obreb 9999 - dzialki przeniesione
           sql = sqlText
               + " AND F_ARODES.TEMP_RAPORT = 1"
-              + gpoupText;
+              + groupText;
           break;
         default:
           sql = sqlText
@@ -107,7 +107,7 @@ namespace TalvaVo.ComponentOne.Print
                         AND F_PARCEL.district_cd={1}
                         AND F_PARCEL.municipality_cd={2}
                         AND F_PARCEL.community_cd={3}"
-                      + gpoupText;
+                      + groupText;
           // The placeholders are filled only after the text is joined, and each code goes through
           // StringToSql before it is inserted.
           sql = string.Format(sql,

@@ -323,7 +323,7 @@ WHERE 1=1" + (forAfforestation?" AND F_PARCEL_LAND_USE.AFFORESTATION=TRUE  " : "
         private void GenerateExcel(XLSheet xSheet, StyleEngine styleEngine,  CommunityReportDataSet communityReportDataSet, 
             string countyCd, string districtCd, string municipalityCd, string communityCd, string communityName, bool forestArea, bool otherArea, bool forAfforestation, ref int rowIndex, bool doubleSidedMode)
         {
-            int rowIndexFirsRow = rowIndex;
+            int rowIndexFirstRow = rowIndex;
             int cntCount = 1;
             int cCount = xSheet.Columns.Count;
 
@@ -434,7 +434,7 @@ WHERE 1=1" + (forAfforestation?" AND F_PARCEL_LAND_USE.AFFORESTATION=TRUE  " : "
                 // brings the total to c_excelPageHeight, which is 50 rows at the default 300 (50 ×
                 // 300 = 15000). When the sheet does not start at row 0, the first page is charged
                 // c_excelTableHeaderHeight up front.
-                int currentPageHeight = rowIndexFirsRow;
+                int currentPageHeight = rowIndexFirstRow;
                 int iRowHeight = 0;
                 if (currentPageHeight > 0)
                 {

@@ -53,9 +53,9 @@ namespace TalvaVo.Configuration
         /// <summary>
         /// determinuje czy dla podanej wartości istnieje jakakolwiek wartość w DB
         /// </summary>
-        private bool HasValueInDB(string propertName)
+        private bool HasValueInDB(string propertyName)
         {
-            string sql = string.Format(@"SELECT COUNT(*) FROM v_parameter_ext WHERE id ={0}", _baseManager.StringToSql(propertName));
+            string sql = string.Format(@"SELECT COUNT(*) FROM v_parameter_ext WHERE id ={0}", _baseManager.StringToSql(propertyName));
             int count = DBMFunctions.GetInt32Value(EstablishedConnection.ExecuteScalar(sql));
             return count > 0;
         }

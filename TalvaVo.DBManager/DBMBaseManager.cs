@@ -332,7 +332,7 @@ namespace TalvaVo.DBManager
 
         #endregion
 
-        public virtual string Coalesce(string fieldName, string repleace)
+        public virtual string Coalesce(string fieldName, string replaceValue)
         {
             throw new Exception("The method Coalesce is not implemented for this DBManager concrete implementation.");
         }

@@ -303,7 +303,7 @@ namespace TalvaVo.DBManager
         /// <summary>
         /// Way to inforce IS NUL in SQL queries (coalesce = ifnull = nz). If field is null, the value of the second parameter will be send back
         /// </summary>
-        string Coalesce(string fieldName, string repleace);
+        string Coalesce(string fieldName, string replaceValue);
 
         /// <summary>
         /// Generated after some operation (IDBMConnection.Open() or other) failed.

@@ -67,10 +67,10 @@ namespace TalvaVo.DBManager
             get { return (Connection as DBMOleAccessConnection).UserId; }
         }
 
-        public override string Coalesce(string fieldName, string repleace){
+        public override string Coalesce(string fieldName, string replaceValue){
             // Builds an IIF expression with IsNull(fieldName) as the condition, fieldName as the
             // false branch, and the replacement as the true branch.
-            return String.Format(" IIF(IsNull({0}),{1},{0}) ", fieldName, repleace);
+            return String.Format(" IIF(IsNull({0}),{1},{0}) ", fieldName, replaceValue);
         }
     }
 }

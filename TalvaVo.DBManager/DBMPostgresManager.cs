@@ -341,12 +341,12 @@ namespace TalvaVo.DBManager
             return (String.Format(TRIM_TEMPLATE, fieldName));
         }
 
-        public override string Coalesce(string fieldName, string repleace)
+        public override string Coalesce(string fieldName, string replaceValue)
         {
             // The leading and trailing spaces let the fragment be concatenated without extra
-            // separators. repleace is written as SQL text, so a string literal must arrive already
+            // separators. replaceValue is written as SQL text, so a string literal must arrive already
             // quoted.
-            return String.Format(" COALESCE({0},{1}) ", fieldName, repleace);
+            return String.Format(" COALESCE({0},{1}) ", fieldName, replaceValue);
         }
     }
 }

@@ -197,8 +197,8 @@ namespace TalvaVo.DBManager
         /// Uses ISNULL, so the replacement is taken only when fieldName is NULL; spaces around it
         /// keep it from touching adjacent tokens.
         /// </summary>
-        public override string Coalesce(string fieldName, string repleace){
-            return String.Format(" ISNULL({0},{1}) ", fieldName, repleace);
+        public override string Coalesce(string fieldName, string replaceValue){
+            return String.Format(" ISNULL({0},{1}) ", fieldName, replaceValue);
         }
 
         public const string SQL_BOOLEAN_FALSE = "0";

@@ -176,7 +176,7 @@ namespace TalvaVo.ForesTax.Data
 			if (this.dViewOrderByRelationOrder.Count > 0)
 			{
 				DataRowView viewRow;
-				DataTable srcTbale;
+				DataTable srcTable;
 				string tableName;
 				string fieldNmList;
 				string fieldValList;
@@ -203,17 +203,17 @@ namespace TalvaVo.ForesTax.Data
 					dstConnection.ExecuteNonQuery(cmdText);
 
 					tableName = F_ARODES_TABLE_NAME;
-					srcTbale = new DataTable(tableName);
+					srcTable = new DataTable(tableName);
 					// Only the F_ARODES rows matching the forest-address prefix are copied, as
 					// for the dependent tables, with the district and range rows above them,
 					// whose tables are copied whole.
 					this.baseManager.Connection.Fill(
 						string.Format(SELECT_ALL_FROM_TABLE_TEMPLATE, F_ARODES_TABLE_NAME, F_ARODES_TABLE_NAME,
-									  "(" + this.whereArodesExpr + " OR F_ARODES.ARODES_TYP_CD IN ('N-CTWO', 'OBRĘB'))"), srcTbale);
-					fieldNmList = BuildFieldNameList(srcTbale.Columns);
-					for (int j = 0; j < srcTbale.Rows.Count; j++)
+									  "(" + this.whereArodesExpr + " OR F_ARODES.ARODES_TYP_CD IN ('N-CTWO', 'OBRĘB'))"), srcTable);
+					fieldNmList = BuildFieldNameList(srcTable.Columns);
+					for (int j = 0; j < srcTable.Rows.Count; j++)
 					{
-						fieldValList = this.BuildInsertFieldValueList(srcTbale.Rows[j]);
+						fieldValList = this.BuildInsertFieldValueList(srcTable.Rows[j]);
 						cmdText = string.Format(INSERT_INTO_F_ARODES_TEMPLATE, fieldNmList, fieldValList);
 						try
 						{
@@ -240,15 +240,15 @@ namespace TalvaVo.ForesTax.Data
 						e.ProgressInfo = string.Format("Kopiowanie całej tabeli '{0}'", tableName);
 						this.OnCloneProgress(e);
 
-						srcTbale =
+						srcTable =
 							this.CreateAndFillTable(tableName,
 							DBNull.Value, DBNull.Value, false);
-						fieldNmList = BuildFieldNameList(srcTbale.Columns);
+						fieldNmList = BuildFieldNameList(srcTable.Columns);
 						cmdText = string.Format(DELETE_ALL_FROM_TABLE_TEMPLATE, tableName);
 						dstConnection.ExecuteNonQuery(cmdText);
-						for (int i = 0; i < srcTbale.Rows.Count; i++)
+						for (int i = 0; i < srcTable.Rows.Count; i++)
 						{
-							fieldValList = this.BuildInsertFieldValueList(srcTbale.Rows[i]);
+							fieldValList = this.BuildInsertFieldValueList(srcTable.Rows[i]);
 
 							cmdText = string.Format(INSERT_INTO_TABLE_TEMPLATE, tableName, fieldNmList, fieldValList);
 							try
@@ -293,12 +293,12 @@ namespace TalvaVo.ForesTax.Data
 						// Columns 1, 2 and 4 of the view row are PARENT_TABLE_NAME,
 						// JOIN_EXPRESSION and IS_SELF_GROUP. A value of 1 selects the grouped
 						// query.
-						srcTbale = this.CreateAndFillTable(tableName,
+						srcTable = this.CreateAndFillTable(tableName,
 							viewRow[1], viewRow[2], (int)viewRow[4] == 1);
-						fieldNmList = BuildFieldNameList(srcTbale.Columns);
-						for (int i = 0; i < srcTbale.Rows.Count; i++)
+						fieldNmList = BuildFieldNameList(srcTable.Columns);
+						for (int i = 0; i < srcTable.Rows.Count; i++)
 						{
-							fieldValList = this.BuildInsertFieldValueList(srcTbale.Rows[i]);
+							fieldValList = this.BuildInsertFieldValueList(srcTable.Rows[i]);
 							
 							cmdText = string.Format(INSERT_INTO_TABLE_TEMPLATE, tableName, fieldNmList, fieldValList);
 							try

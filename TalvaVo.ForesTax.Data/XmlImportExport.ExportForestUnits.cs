@@ -101,7 +101,7 @@ namespace TalvaVo.ForesTax.Data
 				addXMLElementValue(xmlObreb, "id", "0");
 
 				addXMLElement(xmlObreb, "identyfikatorObrebu", dtForestDist.Rows[i], "ARODES_INT_NUM", "N");
-				addXMLElementValue(xmlObreb, "adresLesny", covertAdresForestToNumbers(adresN));
+				addXMLElementValue(xmlObreb, "adresLesny", convertAdresForestToNumbers(adresN));
 				exportLesnictwa(xmlObreb, adresN.Substring(0, 6));
 
 				//Numer obrebu --------
@@ -127,7 +127,7 @@ namespace TalvaVo.ForesTax.Data
 				addXMLElementValue(xmlLesnictwo, "id", "0");
 
 				addXMLElement(xmlLesnictwo, "nazwa", dtForestRange.Rows[i], "FOREST_RANGE_NAME", "T");
-				addXMLElementValue(xmlLesnictwo, "adresLesny", covertAdresForestToNumbers(adresN9));
+				addXMLElementValue(xmlLesnictwo, "adresLesny", convertAdresForestToNumbers(adresN9));
 
 				addXMLElement(xmlLesnictwo, "identyfikatorLesnictwa", dtForestRange.Rows[i], "ARODES_INT_NUM", "N");
 				// The first 10 address characters select this range's compartments.
@@ -158,7 +158,7 @@ namespace TalvaVo.ForesTax.Data
 				// Subareas are written before the compartment's own address and number, so element
 				// order within oddzial follows that.
 				exportWydzielenia(xmlOddzial, adresN17.Substring(0, 17));
-				addXMLElementValue(xmlOddzial, "adresLesny", covertAdresForestToNumbers(adresN17));
+				addXMLElementValue(xmlOddzial, "adresLesny", convertAdresForestToNumbers(adresN17));
 
 				addXMLElement(xmlOddzial, "identyfikatorOddzialu", dtCompartment.Rows[i], "ARODES_INT_NUM", "N");
 				addXMLElement(xmlOddzial, "numerOddzialu", dtCompartment.Rows[i], "COMPARTMENT_CD", "T");  
@@ -194,7 +194,7 @@ namespace TalvaVo.ForesTax.Data
 
 				string adresN20 = dtSubAreas.Rows[i]["ADRESS_FOREST"].ToString();
 
-				string innerAdresN = covertAdresForestToNumbers(adresN20);
+				string innerAdresN = convertAdresForestToNumbers(adresN20);
 
 				addXMLElementValue(xmlWydzielenie, "adresLesny", innerAdresN);
 

@@ -70,7 +70,7 @@ namespace TalvaVo.ForesTax.Data
         /// The input must be at least 23 characters long, or Substring throws. Characters 10 to 12,
         /// 17 and 22 are skipped as separators.
         /// </summary>
-        private string covertAdresForestToNumbers(string adresForest)
+        private string convertAdresForestToNumbers(string adresForest)
         {
             // An address that starts with a digit is already in numbers (as the XML import stores it).
             if (adresForest.Length > 0 && char.IsDigit(adresForest[0])) return adresForest;

@@ -276,14 +276,14 @@ namespace TalvaVo.ForesTax.Data
     /// untouched.
     /// </summary>
     private void readAndInsertTable(XmlNode xmlHeadElement, 
-      String xmlMulitNodeName, 
+      String xmlMultiNodeName, 
       String xmlSingleNodeName,
       String tabName, 
       List<string>colTabStructure)
     {
       Int32 i;
 
-      XmlNode node1 = xmlHeadElement.SelectSingleNode(xmlMulitNodeName);
+      XmlNode node1 = xmlHeadElement.SelectSingleNode(xmlMultiNodeName);
       if (node1 != null)
       {
         baseManager.Connection.ExecuteNonQuery("DELETE FROM " + tabName);
@@ -773,7 +773,7 @@ namespace TalvaVo.ForesTax.Data
               for (Int32 i = 0; i < colHasla.Count; i++)
               {
                 XmlNode node = colHasla[i];
-                readXMLTable("F_ACTUAL_FUNCTION", node, colFActualFuntion);
+                readXMLTable("F_ACTUAL_FUNCTION", node, colFActualFunction);
               }
             }
           }

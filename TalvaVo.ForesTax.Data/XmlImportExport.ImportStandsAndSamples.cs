@@ -348,7 +348,7 @@ namespace TalvaVo.ForesTax.Data
                 XmlNodeList usunl = usunn.SelectNodes("geometriaPNSW");
                 for (Int32 i = 0; i < usunl.Count; i++)
                 {
-                    readXMLTable("G_SPECIAL_AREA", usunl[i], colGSpecielArea, "ARODES_INT_NUM", nARODES_INT_NUM.ToString());
+                    readXMLTable("G_SPECIAL_AREA", usunl[i], colGSpecialArea, "ARODES_INT_NUM", nARODES_INT_NUM.ToString());
                 }
             }
             // The subarea geometry is read from the subcompartment node itself, not from a child

@@ -121,7 +121,7 @@ namespace TalvaVo.ForesTax.Data
             if (export)
             {
                 // The height and volume function coefficients are exported only. On import the
-                // same fields are read through colFActualFuntion instead. The child names and
+                // same fields are read through colFActualFunction instead. The child names and
                 // columns here match that list in the same order.
                 colSlowniki.Add("slownikWspolczynnikowFunkcjiGomp, kodBonitacji#kodGatunku#wiekMinimalny#wiekMaksymalny#wspA#wspB#wspC#wspD#flagaHVS, F_ACTUAL_FUNCTION, SITE_CLASS_CD#SPECIES_CD#MIN_SPECIES_AGE#MAX_SPECIES_AGE#A_FACTOR#B_FACTOR#C_FACTOR#D_FACTOR#HEIGHT_VOLUME_FL");                    
             }
@@ -459,11 +459,11 @@ namespace TalvaVo.ForesTax.Data
             colSpeciesSparea.Add("pozycjaGatunku,SP_RANK_ORDER,N");
             colSpeciesSparea.Add("gatunekDrzewa,SPECIES_CD,T");
             colSpeciesSparea.Add("wiekGatunku,SP_AGE,N");
-            colGSpecielArea.Clear();
+            colGSpecialArea.Clear();
             // Special-area and phenomenon geometries reuse the order columns (AROD_SPAREA_ORDER,
             // PHEN_RANK_ORDER) as their link to the descriptive rows.
-            colGSpecielArea.Add("numerPNSW, AROD_SPAREA_ORDER,N");
-            colGSpecielArea.Add("geometria, SPECIAL_AREA_GEOM,G");
+            colGSpecialArea.Add("numerPNSW, AROD_SPAREA_ORDER,N");
+            colGSpecialArea.Add("geometria, SPECIAL_AREA_GEOM,G");
             colGPhenomPnt.Clear();
             colGPhenomPnt.Add("numerOsobliwosciPrzyrodniczej,PHEN_RANK_ORDER,N");
             colGPhenomPnt.Add("geometria, PHENOM_PNT_GEOM, G");
@@ -764,16 +764,16 @@ namespace TalvaVo.ForesTax.Data
             colGTourRoad.Add("geometria, TOUR_ROUTE_GEOM, G");
             
             #region Collection file Actual function
-            colFActualFuntion.Clear();
-            colFActualFuntion.Add("kodBonitacji, SITE_CLASS_CD, T");
-            colFActualFuntion.Add("kodGatunku, SPECIES_CD, T");
-            colFActualFuntion.Add("wiekMinimalny, MIN_SPECIES_AGE, N");
-            colFActualFuntion.Add("wiekMaksymalny, MAX_SPECIES_AGE, N");
-            colFActualFuntion.Add("wspA, A_FACTOR, N");
-            colFActualFuntion.Add("wspB, B_FACTOR, N");
-            colFActualFuntion.Add("wspC, C_FACTOR, N");
-            colFActualFuntion.Add("wspD, D_FACTOR, N");
-            colFActualFuntion.Add("flagaHVS, HEIGHT_VOLUME_FL, T");
+            colFActualFunction.Clear();
+            colFActualFunction.Add("kodBonitacji, SITE_CLASS_CD, T");
+            colFActualFunction.Add("kodGatunku, SPECIES_CD, T");
+            colFActualFunction.Add("wiekMinimalny, MIN_SPECIES_AGE, N");
+            colFActualFunction.Add("wiekMaksymalny, MAX_SPECIES_AGE, N");
+            colFActualFunction.Add("wspA, A_FACTOR, N");
+            colFActualFunction.Add("wspB, B_FACTOR, N");
+            colFActualFunction.Add("wspC, C_FACTOR, N");
+            colFActualFunction.Add("wspD, D_FACTOR, N");
+            colFActualFunction.Add("flagaHVS, HEIGHT_VOLUME_FL, T");
             #endregion
             #region Collection file F_RANDOM_SAMPLE
             colFRandomSample.Clear();

@@ -47,7 +47,7 @@ namespace TalvaVo.ForesTax.Data
         List<string> colArodSpecPec = new List<string>();
         List<string> colArodSpecialArea = new List<string>();
         List<string> colSpeciesSparea = new List<string>();
-        List<string> colGSpecielArea = new List<string>();
+        List<string> colGSpecialArea = new List<string>();
         List<string> colGPhenomPnt = new List<string>();
         List<string> colGPhenomPoly = new List<string>();
         List<string> colGSubarea = new List<string>();
@@ -102,7 +102,7 @@ namespace TalvaVo.ForesTax.Data
         List<string> colPunktyExport = new List<string>();
         List<string> colSiedzibaLesnictwa = new List<string>();
         List<string> colSiedzibaNadlesnictwa = new List<string>();
-        List<string> colFActualFuntion = new List<string>();
+        List<string> colFActualFunction = new List<string>();
         List<string> colGCRoadLab = new List<string>();
         List<string> colGCWaterLab = new List<string>();
         List<string> colGCInfraLineLab = new List<string>();

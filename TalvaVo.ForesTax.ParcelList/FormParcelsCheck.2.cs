@@ -838,10 +838,10 @@ namespace TalvaVo.ForesTax.ParcelList
 
 		private void AddCboItemHandlers()
 		{
-			cboCommunity.SelectionChangeCommitted += new System.EventHandler(this.cboItem_SelectionChangeComitted);
-			cboCounty.SelectionChangeCommitted += new System.EventHandler(this.cboItem_SelectionChangeComitted);
-			cboDistrict.SelectionChangeCommitted += new System.EventHandler(this.cboItem_SelectionChangeComitted);
-			cboMunicipality.SelectionChangeCommitted += new System.EventHandler(this.cboItem_SelectionChangeComitted);
+			cboCommunity.SelectionChangeCommitted += new System.EventHandler(this.cboItem_SelectionChangeCommitted);
+			cboCounty.SelectionChangeCommitted += new System.EventHandler(this.cboItem_SelectionChangeCommitted);
+			cboDistrict.SelectionChangeCommitted += new System.EventHandler(this.cboItem_SelectionChangeCommitted);
+			cboMunicipality.SelectionChangeCommitted += new System.EventHandler(this.cboItem_SelectionChangeCommitted);
 		}
 
 		private void BuildQueryFilterExpression()
@@ -974,16 +974,16 @@ namespace TalvaVo.ForesTax.ParcelList
 
 		private void RemoveCboItemHandlers()
 		{
-			cboCommunity.SelectionChangeCommitted -= new System.EventHandler(this.cboItem_SelectionChangeComitted);
-			cboCounty.SelectionChangeCommitted -= new System.EventHandler(this.cboItem_SelectionChangeComitted);
-			cboDistrict.SelectionChangeCommitted -= new System.EventHandler(this.cboItem_SelectionChangeComitted);
-			cboMunicipality.SelectionChangeCommitted -= new System.EventHandler(this.cboItem_SelectionChangeComitted);
+			cboCommunity.SelectionChangeCommitted -= new System.EventHandler(this.cboItem_SelectionChangeCommitted);
+			cboCounty.SelectionChangeCommitted -= new System.EventHandler(this.cboItem_SelectionChangeCommitted);
+			cboDistrict.SelectionChangeCommitted -= new System.EventHandler(this.cboItem_SelectionChangeCommitted);
+			cboMunicipality.SelectionChangeCommitted -= new System.EventHandler(this.cboItem_SelectionChangeCommitted);
 		}
 
 		/// <summary>
 		/// A community choice has no dependent list, so it needs no action.
 		/// </summary>
-		private void cboItem_SelectionChangeComitted(object sender, System.EventArgs e)
+		private void cboItem_SelectionChangeCommitted(object sender, System.EventArgs e)
 		{
 			ComboBox cbSource = (ComboBox) sender;
 

@@ -847,10 +847,10 @@ namespace TalvaVo.ForesTax.ParcelList
 
         private void AddCboItemHandlers()
         {
-            cboCommunity.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeComitted);
-            cboCounty.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeComitted);
-            cboDistrict.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeComitted);
-            cboMunicipality.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeComitted);
+            cboCommunity.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeCommitted);
+            cboCounty.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeCommitted);
+            cboDistrict.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeCommitted);
+            cboMunicipality.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeCommitted);
         }
 
         private void BuildQueryFilterExpression()
@@ -966,13 +966,13 @@ namespace TalvaVo.ForesTax.ParcelList
 
         private void RemoveCboItemHandlers()
         {
-            cboCommunity.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeComitted);
-            cboCounty.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeComitted);
-            cboDistrict.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeComitted);
-            cboMunicipality.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeComitted);
+            cboCommunity.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeCommitted);
+            cboCounty.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeCommitted);
+            cboDistrict.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeCommitted);
+            cboMunicipality.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeCommitted);
         }
 
-        private void cboItem_SelectionChangeComitted(object sender, System.EventArgs e)
+        private void cboItem_SelectionChangeCommitted(object sender, System.EventArgs e)
         {
             ComboBox cbo = (ComboBox) sender;
 

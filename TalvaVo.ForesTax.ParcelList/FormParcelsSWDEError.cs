@@ -835,10 +835,10 @@ namespace TalvaVo.ForesTax.ParcelList
 		#region FILTER
 		private void AddCboItemHandlers()
 		{
-			cboCommunity.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeComitted);
-			cboCounty.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeComitted);
-			cboDistrict.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeComitted);
-			cboMunicipality.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeComitted);
+			cboCommunity.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeCommitted);
+			cboCounty.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeCommitted);
+			cboDistrict.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeCommitted);
+			cboMunicipality.SelectionChangeCommitted += new EventHandler(cboItem_SelectionChangeCommitted);
 		}
 
 		#region FillCBOs
@@ -977,16 +977,16 @@ namespace TalvaVo.ForesTax.ParcelList
 
 		private void RemoveCboItemHandlers()
 		{
-			cboCommunity.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeComitted);
-			cboCounty.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeComitted);
-			cboDistrict.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeComitted);
-			cboMunicipality.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeComitted);
+			cboCommunity.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeCommitted);
+			cboCounty.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeCommitted);
+			cboDistrict.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeCommitted);
+			cboMunicipality.SelectionChangeCommitted -= new EventHandler(cboItem_SelectionChangeCommitted);
 		}
 
 		/// <summary>
 		/// A community change needs no cascade, since no level lies below it.
 		/// </summary>
-		private void cboItem_SelectionChangeComitted(object sender, EventArgs e)
+		private void cboItem_SelectionChangeCommitted(object sender, EventArgs e)
 		{
 			ComboBox cboSender = (ComboBox)sender;
 			if (sender == cboCounty)

@@ -43,7 +43,7 @@ namespace TalvaVo.SWDE
         /// StringDictionary lower-cases its keys, so this cache and the ones below treat keys that
         /// differ only in letter case as the same.
         /// </summary>
-        private StringDictionary _vAddresDic;
+        private StringDictionary _vAddressDic;
         private StringDictionary _fCommunity;
         private StringDictionary _areausecd;
         /// <summary>
@@ -73,7 +73,7 @@ namespace TalvaVo.SWDE
         {
             _sDataSet = new DataSet("DANE");
             _xdoc = new XmlDocument();
-            _vAddresDic = new StringDictionary();
+            _vAddressDic = new StringDictionary();
             _fCommunity = new StringDictionary();
             _areausecd = new StringDictionary();
             _notifyStatus = new StringDictionary();
@@ -135,7 +135,7 @@ namespace TalvaVo.SWDE
             if (!disposing) return;
             _sDataSet = null;
             _xdoc = null;
-            _vAddresDic = null;
+            _vAddressDic = null;
             _fCommunity = null;
             _notifyStatus = null;
             _parcelLandUse = null;
@@ -459,14 +459,14 @@ namespace TalvaVo.SWDE
 
             // This is also the number returned: every G5JDR row counts, including ones skipped
             // because no G5O_OBR record matched.
-            var maxiProgres = _sDataSet.Tables["G5JDR"].Rows.Count;
+            var maxiProgress = _sDataSet.Tables["G5JDR"].Rows.Count;
 
             var sbTmp = new StringBuilder();
             foreach (DataRow dr in _sDataSet.Tables["G5JDR"].Rows)
             {
                 iProgress++;
                 // iProgress is raised before the call, so the last unit reports 100.
-                state = RaiseShowProgress(iProgress, maxiProgres, SProcesDb, state);
+                state = RaiseShowProgress(iProgress, maxiProgress, SProcesDb, state);
                 if (Cancel) return 0;
                 var rodzaj = _sDataSet.Tables["G5O_OBR"].Select("ID = '" + dr["G5ROBR"] + "'", "ID ASC", DataViewRowState.CurrentRows);
                 if (rodzaj.Length == 0)
@@ -967,14 +967,14 @@ namespace TalvaVo.SWDE
             sbTmp.Append(nip);
             if (_insertAddInfo)
                 sbTmp.Append(addinfo);
-            if (_vAddresDic.ContainsKey(sbTmp.ToString())) 
+            if (_vAddressDic.ContainsKey(sbTmp.ToString())) 
                 //zwracamy numer adresu
-                addr = Convert.ToInt32(_vAddresDic[sbTmp.ToString()]);
+                addr = Convert.ToInt32(_vAddressDic[sbTmp.ToString()]);
             else //wstaw adres do bazy i pamieci
             {
                 if (_pIdbmBaseManager.Connection.State == ConnectionState.Closed) _pIdbmBaseManager.Connection.Open();
                 _pIdbmBaseManager.Connection.ExecuteNonQuery(strInsert);
-                _vAddresDic.Add(sbTmp.ToString(), intAddrNr.ToString());
+                _vAddressDic.Add(sbTmp.ToString(), intAddrNr.ToString());
             }
             return addr;
         }

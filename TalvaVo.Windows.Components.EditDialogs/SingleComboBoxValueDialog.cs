@@ -28,7 +28,7 @@ namespace TalvaVo.Windows.Components.EditDialogs {
 
         private IContainer components;
         private object comboBoxDataSource;
-        private string comboBoxDisplayMemeber;
+        private string comboBoxDisplayMember;
         private ComboBoxStyle comboBoxDropDownStyle;
         private int comboBoxDropDownWidth;
         private ComboBoxEditType comboBoxEditType;
@@ -73,7 +73,7 @@ namespace TalvaVo.Windows.Components.EditDialogs {
                 // ValueMember must be set after ComboBoxDataSource, never before.
                 if (comboBoxDataSource != value) {
                     comboBoxDataSource = value;
-                    comboBoxDisplayMemeber = string.Empty;
+                    comboBoxDisplayMember = string.Empty;
                     comboBoxValueMember = string.Empty;
                 }
             }
@@ -83,13 +83,13 @@ namespace TalvaVo.Windows.Components.EditDialogs {
         [Browsable(false)]
         public string ComboBoxDisplayMemeber {
             get {
-                return comboBoxDisplayMemeber;
+                return comboBoxDisplayMember;
             }
             set {
                 if (value == null)
                     throw new ArgumentNullException("ComboBoxDisplayMemeber");
-                if (comboBoxDisplayMemeber != value)
-                    comboBoxDisplayMemeber = value;
+                if (comboBoxDisplayMember != value)
+                    comboBoxDisplayMember = value;
             }
         }
 
@@ -359,7 +359,7 @@ namespace TalvaVo.Windows.Components.EditDialogs {
         /// </summary>
         public void Reset() {
             comboBoxDataSource = null;
-            comboBoxDisplayMemeber = string.Empty;
+            comboBoxDisplayMember = string.Empty;
             comboBoxDropDownStyle = DefaultComboBoxDropDownStyle;
             comboBoxDropDownWidth = DefaultComboBoxDropDownWidth;
             comboBoxEditType = ComboBoxEditType.Text;
@@ -396,7 +396,7 @@ namespace TalvaVo.Windows.Components.EditDialogs {
         public DialogResult ShowDialog(IWin32Window owner, Point startPosition) {
             using (Win32.FormSingleComboBoxValueDialog dlg = new Win32.FormSingleComboBoxValueDialog()) {
                 dlg.ComboBox1DataSource = comboBoxDataSource;
-                dlg.ComboBox1DisplayMember = comboBoxDisplayMemeber;
+                dlg.ComboBox1DisplayMember = comboBoxDisplayMember;
                 dlg.ComboBox1DropDownStyle = comboBoxDropDownStyle;
                 // Zero (the default) leaves the drop-down width to the combo box itself; only
                 // positive widths are passed on.

@@ -224,7 +224,7 @@ namespace TalvaVo.Windows.Components {
 		}
 		#endregion
 
-		#region EventHadlers
+		#region EventHandlers
 		/// <summary>
 		/// EventHandler mnuTlbBtnVar_Click
 		/// </summary>

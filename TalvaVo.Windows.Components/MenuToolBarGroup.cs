@@ -204,7 +204,7 @@ namespace TalvaVo.Windows.Components {
 		}
 		#endregion
 
-		#region EventHadlers
+		#region EventHandlers
 		/// <summary>
 		/// EventHandler menuToolBarBtn_Click
 		/// </summary>

@@ -111,7 +111,7 @@ namespace TalvaVo.ComponentOne.Print.Forms
         /// These static fields outlive the form, so the next instance of the dialog reopens with
         /// the last choices.
         /// </summary>
-        private static string c_reportMuniciaplityFolder = String.Empty;
+        private static string c_reportMunicipalityFolder = String.Empty;
         private IContainer components;
         private System.Windows.Forms.GroupBox filterGroupBox;
         private System.Windows.Forms.Label communityLabel;
@@ -169,9 +169,9 @@ namespace TalvaVo.ComponentOne.Print.Forms
 
             m_reportGenerationThread = null;
             m_reportErrorMessage = String.Empty;
-            if (c_reportMuniciaplityFolder.Length > 0)
+            if (c_reportMunicipalityFolder.Length > 0)
             {
-                municipalityFolderBrowserDialog.SelectedPath = c_reportMuniciaplityFolder;
+                municipalityFolderBrowserDialog.SelectedPath = c_reportMunicipalityFolder;
             }
 
             // The table is still empty at this point, so the button starts disabled until
@@ -395,7 +395,7 @@ namespace TalvaVo.ComponentOne.Print.Forms
                                 {
                                     return;
                                 }
-                                c_reportMuniciaplityFolder = municipalityFolderBrowserDialog.SelectedPath;
+                                c_reportMunicipalityFolder = municipalityFolderBrowserDialog.SelectedPath;
                                 communityTotalProgressBar.Maximum = m_communityFilteredView.Count;
                                 communityTotalProgressBar.Value = 0;
                                 m_reportGenerationThread = new Thread(new ParameterizedThreadStart(GenerateMunicipalityReportThreadStart));
@@ -504,14 +504,14 @@ namespace TalvaVo.ComponentOne.Print.Forms
                 m_reportProgressValue++;
                 if ((message.Length == 0) && GenerateForestLandRegisterReport)
                 {
-                    ForestLandRegisterReport rerport1 = new ForestLandRegisterReport(m_baseManager);
+                    ForestLandRegisterReport report1 = new ForestLandRegisterReport(m_baseManager);
                     // The land register adds two sheets: the register and its lookup table.
-                    rerport1.GenerateExcel(book.Sheets[i], dataSet, countyCd, districtCd, municipalityCd, communityCd, communityName, forestArea, otherArea, forAfforestation, false, false, false);
+                    report1.GenerateExcel(book.Sheets[i], dataSet, countyCd, districtCd, municipalityCd, communityCd, communityName, forestArea, otherArea, forAfforestation, false, false, false);
                     book.Sheets.Add();
                     i++;
                     if (message.Length == 0)
                     {
-                        message = rerport1.GenerateForestLandRegisterLookUpTable(book.Sheets[i], countyCd, districtCd, municipalityCd, communityCd, communityName, forestArea, otherArea, forAfforestation, orderByParticipants);
+                        message = report1.GenerateForestLandRegisterLookUpTable(book.Sheets[i], countyCd, districtCd, municipalityCd, communityCd, communityName, forestArea, otherArea, forAfforestation, orderByParticipants);
                         book.Sheets.Add();
                         i++;
                     }
@@ -519,9 +519,9 @@ namespace TalvaVo.ComponentOne.Print.Forms
                 m_reportProgressValue++;
                 if ((message.Length == 0) && GenerateExtractFromLandRegisterReport)
                 {
-                    ForestLandRegisterReport rerport2 = new ForestLandRegisterReport(m_baseManager);
+                    ForestLandRegisterReport report2 = new ForestLandRegisterReport(m_baseManager);
                     // The same report class in extract mode (true), with the double-sided option.
-                    rerport2.GenerateExcel(book.Sheets[i], dataSet, countyCd, districtCd, municipalityCd, communityCd, communityName, forestArea, otherArea, forAfforestation, true, extractFromLandRegDoubleSided, false);
+                    report2.GenerateExcel(book.Sheets[i], dataSet, countyCd, districtCd, municipalityCd, communityCd, communityName, forestArea, otherArea, forAfforestation, true, extractFromLandRegDoubleSided, false);
                     book.Sheets.Add();
                     i++;
                 }

@@ -959,10 +959,10 @@ namespace TalvaVo.ComponentOne.Print.Forms
                     }
                     
                 }
-                catch (Exception excepion)
+                catch (Exception exception)
                 {
                     // This catch covers both a failed save and a rethrown start failure.
-                    TalvaVo.Logging.Logger.Error("GenerateAllReports(...)", excepion);
+                    TalvaVo.Logging.Logger.Error("GenerateAllReports(...)", exception);
                     this.msgBoxDlg.ShowWarning("Nie udało się zapisać pliku raportu! Proszę sprawdzić czy plik nie jest otwarty.");
                 }
             }

@@ -12,7 +12,7 @@ namespace TalvaVo.Configuration.Data
 	{
 		public const string DATA_SET_NAME = "CONFIGURATION_DATA_SET";
 		public const string PROPERTY_TABLE_NAME = "PROPERTY";
-		public const string SECTION_TABLE_NANE = "SECTION";
+		public const string SECTION_TABLE_NAME = "SECTION";
 
 		/// <summary>
 		/// The table and column names set up here are the keys that IniConfigurationIO reads and

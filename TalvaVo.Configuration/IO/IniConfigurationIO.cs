@@ -156,10 +156,10 @@ namespace TalvaVo.Configuration.IO
 									// The last ']' on the line ends the name, so "[a]b]" gives the
 									// section "a]b". A line with no ']' after the first character
 									// is ignored.
-									int closeBacketIndex = line.LastIndexOf(SECTION_CLOSE_BRACKET_CHARACTER);
-									if (closeBacketIndex > 0)
+									int closeBracketIndex = line.LastIndexOf(SECTION_CLOSE_BRACKET_CHARACTER);
+									if (closeBracketIndex > 0)
 									{
-										sectionName = line.Substring(1, closeBacketIndex - 1);
+										sectionName = line.Substring(1, closeBracketIndex - 1);
 
 										object info = DBNull.Value;
 										// A preceding comment counts as a description only when it
@@ -369,7 +369,7 @@ namespace TalvaVo.Configuration.IO
 							outFile.WriteLine(COMMENTS_TEMPLATE, commentsCharacter, sectionRowView["INFO"]);
 						outFile.WriteLine(SECTION_TEMPLATE, sectionName);
 
-						propertyView.RowFilter = String.Format("[{0}]='{1}'", ConfigurationDataSet.SECTION_TABLE_NANE,
+						propertyView.RowFilter = String.Format("[{0}]='{1}'", ConfigurationDataSet.SECTION_TABLE_NAME,
 							sectionName.Replace("'", "''"));
 
 						for (int propertyRowIndex = 0; propertyRowIndex < propertyView.Count; ++propertyRowIndex)

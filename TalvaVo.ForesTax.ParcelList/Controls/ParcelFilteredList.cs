@@ -1110,26 +1110,26 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 		private void RemoveCboItemHandlers()
 		{
 			this.cboCommunity.SelectionChangeCommitted -=
-				new System.EventHandler(this.cboItem_SelectionChangeComitted);
+				new System.EventHandler(this.cboItem_SelectionChangeCommitted);
 			this.cboCounty.SelectionChangeCommitted -=
-				new System.EventHandler(this.cboItem_SelectionChangeComitted);
+				new System.EventHandler(this.cboItem_SelectionChangeCommitted);
 			this.cboDistrict.SelectionChangeCommitted -=
-				new System.EventHandler(this.cboItem_SelectionChangeComitted);
+				new System.EventHandler(this.cboItem_SelectionChangeCommitted);
 			this.cboMunicipality.SelectionChangeCommitted -=
-				new System.EventHandler(this.cboItem_SelectionChangeComitted);
+				new System.EventHandler(this.cboItem_SelectionChangeCommitted);
 
 		}
 
 		private void AddCboItemHandlers()
 		{
 			cboCommunity.SelectionChangeCommitted +=
-			    new System.EventHandler(this.cboItem_SelectionChangeComitted);
+			    new System.EventHandler(this.cboItem_SelectionChangeCommitted);
 			cboCounty.SelectionChangeCommitted +=
-			    new System.EventHandler(this.cboItem_SelectionChangeComitted);
+			    new System.EventHandler(this.cboItem_SelectionChangeCommitted);
 			cboDistrict.SelectionChangeCommitted +=
-			    new System.EventHandler(this.cboItem_SelectionChangeComitted);
+			    new System.EventHandler(this.cboItem_SelectionChangeCommitted);
 			cboMunicipality.SelectionChangeCommitted +=
-			    new System.EventHandler(this.cboItem_SelectionChangeComitted);
+			    new System.EventHandler(this.cboItem_SelectionChangeCommitted);
 		}
 
 		private void RowChangeHandler(System.EventArgs ea)
@@ -1208,11 +1208,11 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 			if (this.selParcelIntNum != parcelIntNum)
 			{
 				this.selParcelIntNum = parcelIntNum;
-				this.OnSelctedParcelIntNumChanged(EventArgs.Empty);
+				this.OnSelectedParcelIntNumChanged(EventArgs.Empty);
 			}
 		}
 
-		private void cboItem_SelectionChangeComitted(object sender, System.EventArgs e)
+		private void cboItem_SelectionChangeCommitted(object sender, System.EventArgs e)
 		{
 			ComboBox cboItem = (ComboBox)sender;
 			// Only the three upper levels narrow the lists below them. A community choice has no
@@ -1288,7 +1288,7 @@ namespace TalvaVo.ForesTax.ParcelList.Controls
 		}
 
 		public event System.EventHandler SelectedParcelIntNumChanged;
-		protected virtual void OnSelctedParcelIntNumChanged(EventArgs ea)
+		protected virtual void OnSelectedParcelIntNumChanged(EventArgs ea)
 		{
 			if (this.SelectedParcelIntNumChanged != null)
 				this.SelectedParcelIntNumChanged(this, ea);

@@ -113,11 +113,11 @@ using System;
 			string sqlText;
 			string sCounty		 	= tdbgCommunity.Columns["county_cd"].Text;
 			string sDistrict	 	= tdbgCommunity.Columns["district_cd"].Text;
-			string sMuncipality 	= tdbgCommunity.Columns["municipality_cd"].Text;
+			string sMunicipality 	= tdbgCommunity.Columns["municipality_cd"].Text;
 			string sCommunityCd		= tdbgCommunity.Columns["community_cd"].Text;
 			string sCommunityName 	= tdbgCommunity.Columns["community_name"].Text;
 			// The check is on raw length, so a value of only spaces counts as filled.
-			if(sCounty.Length == 0 || sDistrict.Length == 0 || sMuncipality.Length == 0 || sCommunityCd.Length == 0 || sCommunityName.Length == 0)
+			if(sCounty.Length == 0 || sDistrict.Length == 0 || sMunicipality.Length == 0 || sCommunityCd.Length == 0 || sCommunityName.Length == 0)
 			{
 				MessageBox.Show("Wprowadź wartości we wszystkich kolumnach",
 					"Błąd", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -131,19 +131,19 @@ using System;
 				DataRowCollection rows = dTabCommunity.Rows;
 				// The duplicate check runs against the rows loaded into the grid, not the
 				// database. Other conflicts reach the catch below.
-				if(!IsUnique(rows, 0, 1, 2, 3, sCounty, sDistrict, sMuncipality, sCommunityCd))
+				if(!IsUnique(rows, 0, 1, 2, 3, sCounty, sDistrict, sMunicipality, sCommunityCd))
 				{
 					MessageBox.Show("Wprowadzono obręb już istniejący w bazie",
 						"Błąd", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 						e.Cancel = true;
 					return;
 				}
-				sqlText = string.Format(INSERT_F_COMMUNITY_TEMPLATE, QuoteSql(sCounty), QuoteSql(sDistrict), QuoteSql(sMuncipality),
+				sqlText = string.Format(INSERT_F_COMMUNITY_TEMPLATE, QuoteSql(sCounty), QuoteSql(sDistrict), QuoteSql(sMunicipality),
 					QuoteSql(sCommunityCd), QuoteSql(sCommunityName));
 			}
 			else
 			{
-				sqlText = string.Format(UPDATE_F_COMMUNITY_TEMPLATE, QuoteSql(sCounty), QuoteSql(sDistrict), QuoteSql(sMuncipality),
+				sqlText = string.Format(UPDATE_F_COMMUNITY_TEMPLATE, QuoteSql(sCounty), QuoteSql(sDistrict), QuoteSql(sMunicipality),
 					QuoteSql(sCommunityCd), QuoteSql(sCommunityName));
 			}
 			try
@@ -167,9 +167,9 @@ using System;
 				string sqlText;
 				string sCounty		 	= tdbgCommunity.Columns["county_cd"].Text;
 				string sDistrict	 	= tdbgCommunity.Columns["district_cd"].Text;
-				string sMuncipality 	= tdbgCommunity.Columns["municipality_cd"].Text;
+				string sMunicipality 	= tdbgCommunity.Columns["municipality_cd"].Text;
 				string sCommunityCd		= tdbgCommunity.Columns["community_cd"].Text;
-				sqlText = string.Format(DELETE_F_COMMUNITY_TEMPLATE, QuoteSql(sCounty), QuoteSql(sDistrict), QuoteSql(sMuncipality), QuoteSql(sCommunityCd));
+				sqlText = string.Format(DELETE_F_COMMUNITY_TEMPLATE, QuoteSql(sCounty), QuoteSql(sDistrict), QuoteSql(sMunicipality), QuoteSql(sCommunityCd));
 				try
 				{
 					baseManager.Connection.ExecuteNonQuery(sqlText);
@@ -320,7 +320,7 @@ using System;
 		/// reading their fields throws. An empty collection returns true.
 		/// </summary>
 		private bool IsUnique(DataRowCollection rows, int column1, int column2, int column3, int column4, 
-			string sCounty, string sDistrict, string sMuncipality, string sCommunityCd)
+			string sCounty, string sDistrict, string sMunicipality, string sCommunityCd)
 		{
 			for(int i = 0; i < rows.Count; i++)
 			{
@@ -328,9 +328,9 @@ using System;
 				{
 					string tCounty		 	= rows[i][column1].ToString();
 					string tDistrict	 	= rows[i][column2].ToString();
-					string tMuncipality 	= rows[i][column3].ToString();
+					string tMunicipality 	= rows[i][column3].ToString();
 					string tCommunityCd		= rows[i][column4].ToString();
-					if(tCounty == sCounty && tDistrict == sDistrict && tMuncipality == sMuncipality && tCommunityCd == sCommunityCd)
+					if(tCounty == sCounty && tDistrict == sDistrict && tMunicipality == sMunicipality && tCommunityCd == sCommunityCd)
 					{
 						return false;
 					}
@@ -350,7 +350,7 @@ using System;
 				{
 					string tCounty		 	= rows[i][column1].ToString();
 					string tDistrict	 	= rows[i][column2].ToString();
-					string tMuncipality 	= rows[i][column3].ToString();
+					string tMunicipality 	= rows[i][column3].ToString();
 					string tCommunityCd		= rows[i][column4].ToString();
 					for(int j = i + 1; j < rows.Count; j++)
 					{
@@ -358,9 +358,9 @@ using System;
 						{
 							string nCounty		 	= rows[j][column1].ToString();
 							string nDistrict	 	= rows[j][column2].ToString();
-							string nMuncipality 	= rows[j][column3].ToString();
+							string nMunicipality 	= rows[j][column3].ToString();
 							string nCommunityCd		= rows[j][column4].ToString();
-							if(tCounty == nCounty && tDistrict == nDistrict && tMuncipality == nMuncipality && tCommunityCd == nCommunityCd)
+							if(tCounty == nCounty && tDistrict == nDistrict && tMunicipality == nMunicipality && tCommunityCd == nCommunityCd)
 							{
 								return false;
 							}

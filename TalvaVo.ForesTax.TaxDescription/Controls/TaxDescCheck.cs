@@ -40,10 +40,10 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 		
 		public bool ShowAdressForest 
 		{
-			get { return m_showAderssForest; }
+			get { return m_showAdressForest; }
 			set 
 			{
-				m_showAderssForest = value;
+				m_showAdressForest = value;
 				OnShowAdressForest(value);
 			}
 		}
@@ -57,7 +57,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 		}
 	
 		private System.Data.DataTable dTabErrorList = new DataTable();
-		private bool m_showAderssForest = true;
+		private bool m_showAdressForest = true;
 		#region zmienne prywatne
 		private IDBMBaseManager baseManager;
 		private C1.Win.C1TrueDBGrid.C1TrueDBGrid trueDBGridError;
@@ -453,7 +453,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 			if (intRowsNumber > 0)
 			{
 				// The maximum is one step per rule per stand plus the 13 fixed steps that
-				// CheckArodes raises after its rule loop. Adding or removing a fixed InProgess
+				// CheckArodes raises after its rule loop. Adding or removing a fixed InProgress
 				// call there means changing the 13. Example: 10 stands and 33 rules with terrain
 				// off give 10 * (33 + 13) = 460.
 				ProgressChangeEventArgs ea = new ProgressChangeEventArgs(intRowsNumber * (xConditions0.Count + 13));
@@ -564,7 +564,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 					if (npostal != x)
 						WriteError(arodesErrors, intArodesIntNum, (string)xConditions0[i], ref intErrorCount);
 
-					InProgess(ea);
+					InProgress(ea);
 				}
 
 				adr = "";
@@ -593,7 +593,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 
 				if (eof) WriteError(arodesErrors, intArodesIntNum, "ADR14", ref intErrorCount);
 
-				InProgess(ea);
+				InProgress(ea);
 
 				//Sprawdzanie czy podterenu umiejscowionego na gruntach leśnych, zalesionych, przeznaczonych do lesnego uzytku publicznego, znajduje sie w obiekcie co najmniej jeden element przewidziany do szczególnej ochrony lasu
 				sqlExpr = "SELECT F_AROD_GOAL.GOAL_TYPE_FL " + 
@@ -625,12 +625,12 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 
 				if (eof) WriteError(arodesErrors, intArodesIntNum, "WDZ40", ref intErrorCount);
 
-				InProgess(ea);
+				InProgress(ea);
 
 				if (CheckFirstNext("F_AROD_STAND_PEC", "PEC_RANK_ORDER", intArodesIntNum))
 					WriteError(arodesErrors, intArodesIntNum, "CED11", ref intErrorCount);
 
-				InProgess(ea);
+				InProgress(ea);
 
 				// Each storey other than 9 and 10 must have part numbers summing to exactly 10,
 				// counting only parts numbered up to 10. Any storey returned by the HAVING clause
@@ -646,7 +646,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 
 				if (eof) WriteError(arodesErrors, intArodesIntNum, "GAT15", ref intErrorCount);
 
-				InProgess(ea);
+				InProgress(ea);
 
 				sqlExpr = "SELECT F_AROD_STOREY.ARODES_INT_NUM, F_STOREY_DIC.STOREY_NR, F_STOREY_SPECIES.SPECIES_RANK_ORDER " + 
 						  " FROM F_STOREY_DIC INNER JOIN (F_AROD_STOREY INNER JOIN F_STOREY_SPECIES ON (F_AROD_STOREY.ARODES_INT_NUM = F_STOREY_SPECIES.ARODES_INT_NUM) AND (F_AROD_STOREY.STOREY_CD = F_STOREY_SPECIES.STOREY_CD)) ON F_STOREY_DIC.STOREY_CD = F_AROD_STOREY.STOREY_CD" + 
@@ -682,7 +682,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 
 				if (eof) WriteError(arodesErrors, intArodesIntNum, "GAT16", ref intErrorCount);
 
-				InProgess(ea);
+				InProgress(ea);
 
 				sqlExpr = "SELECT STOREY_CD, PART_CD, SPECIES_RANK_ORDER FROM F_STOREY_SPECIES " + 
 						  " WHERE F_STOREY_SPECIES.ARODES_INT_NUM=" + intArodesIntNum.ToString() + " AND SPECIES_RANK_ORDER IS NOT NULL " + 
@@ -732,17 +732,17 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 
 				if (eof) WriteError(arodesErrors, intArodesIntNum, "GAT98", ref intErrorCount);
 
-				InProgess(ea);
+				InProgress(ea);
 
 				if (CheckFirstNext("F_AROD_CATEGORY", "PROT_RANK_ORDER", intArodesIntNum))
 					WriteError(arodesErrors, intArodesIntNum, "KAO11", ref intErrorCount);
 
-				InProgess(ea);
+				InProgress(ea);
 
 				if (CheckFirstNext("F_AROD_PHENOMENA", "PHEN_RANK_ORDER", intArodesIntNum))
 					WriteError(arodesErrors, intArodesIntNum, "OSB11", ref intErrorCount);
 
-				InProgess(ea);
+				InProgress(ea);
 
 				sqlExpr = "SELECT F_SUBAREA.ARODES_INT_NUM, F_SUBAREA.SUB_AREA, Sum(F_AROD_PHENOMENA.PHEN_AREA) " + 
 						  " FROM F_SUBAREA INNER JOIN F_AROD_PHENOMENA ON F_SUBAREA.ARODES_INT_NUM = F_AROD_PHENOMENA.ARODES_INT_NUM " + 
@@ -757,7 +757,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 				idr.Close();
 				if (eof)
 					WriteError(arodesErrors, intArodesIntNum, "OSB12", ref intErrorCount);
-				InProgess(ea);
+				InProgress(ea);
 
 				// Storeys 1, 11 and 12 without a mixture code may hold at most one species with a
 				// numeric part code.
@@ -772,12 +772,12 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 				if (eof)
 					WriteError(arodesErrors, intArodesIntNum, "WAR13", ref intErrorCount);
 
-				InProgess(ea);
+				InProgress(ea);
 
 				if (CheckFirstNext("F_AROD_STOREY", "STOREY_RANK_ORDER", intArodesIntNum))
 					WriteError(arodesErrors, intArodesIntNum, "WAR21", ref intErrorCount);
 
-				InProgess(ea);
+				InProgress(ea);
 
 				sqlExpr = "SELECT F_AROD_STOREY.ARODES_INT_NUM, F_STOREY_DIC.STOREY_NR, F_AROD_STOREY.STOREY_RANK_ORDER " + 
 						  " FROM F_STOREY_DIC INNER JOIN F_AROD_STOREY ON F_STOREY_DIC.STOREY_CD = F_AROD_STOREY.STOREY_CD " + 
@@ -824,7 +824,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 				if (eof) 
 					WriteError(arodesErrors, intArodesIntNum, "WAR22", ref intErrorCount);
 
-				InProgess(ea);
+				InProgress(ea);
 
 				sqlExpr = "SELECT F_AROD_STOREY.ARODES_INT_NUM, F_STOREY_SPECIES.ARODES_INT_NUM" + 
 						  " FROM F_AROD_STOREY LEFT JOIN F_STOREY_SPECIES ON (F_AROD_STOREY.ARODES_INT_NUM = F_STOREY_SPECIES.ARODES_INT_NUM) AND (F_AROD_STOREY.STOREY_CD = F_STOREY_SPECIES.STOREY_CD) " +
@@ -895,7 +895,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 				if (tooSmall)
 					WriteError(arodesErrors, intArodesIntNum, "PRZ14", ref intErrorCount);
 
-				InProgess(ea);
+				InProgress(ea);
 			}
 			catch(Exception ex)
 			{
@@ -934,7 +934,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 			}
 		}
 
-		private void InProgess(ProgressChangeEventArgs ea)
+		private void InProgress(ProgressChangeEventArgs ea)
 		{
 			// The value stops at the maximum, but the event is still raised on every step.
 			if (ea.ProgressValue < ea.ProgressMaximum) ea.ProgressValue++;

@@ -69,25 +69,25 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls {
         /// is the value written to the cell.
         /// </summary>
         private void loadDictionary() { 
-            string numberColumn, foreigntKey, expression;
+            string numberColumn, foreignKey, expression;
             numberColumn = "BUL_SPECIES_NR";
-            foreigntKey = "SPECIES_CD";
+            foreignKey = "SPECIES_CD";
             expression = "SPECIES_NAME";
 
-            m_SpeciesDictView.Table = this.SpiciesTable;
+            m_SpeciesDictView.Table = this.SpeciesTable;
 
 
-            m_SpeciesDictView.Sort = foreigntKey;
+            m_SpeciesDictView.Sort = foreignKey;
 
             this.speciesDictTrueDBDropdown.SetDataBinding(this.m_SpeciesDictView, string.Empty, true);
 
-            this.speciesDictTrueDBDropdown.Columns[0].DataField = foreigntKey;
+            this.speciesDictTrueDBDropdown.Columns[0].DataField = foreignKey;
             this.speciesDictTrueDBDropdown.Columns[1].DataField = numberColumn;
             this.speciesDictTrueDBDropdown.Columns[2].DataField = expression;
 
-            this.speciesDictTrueDBDropdown.DataField = foreigntKey;
+            this.speciesDictTrueDBDropdown.DataField = foreignKey;
             // The column names differ, so column 1 is always visible.
-            this.speciesDictTrueDBDropdown.DisplayColumns[1].Visible = !(numberColumn == foreigntKey);
+            this.speciesDictTrueDBDropdown.DisplayColumns[1].Visible = !(numberColumn == foreignKey);
 
             // The dropdown is attached to the column shown third in the first split. IndexOf
             // returns -1 when that column is missing, and then nothing is attached.
@@ -144,7 +144,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls {
             }
             string selectedSpecies = dataColumns["SPECIES_CD"].Value.ToString();
             System.Data.DataRow[] foundRows;
-            foundRows = SpiciesTable.Select(string.Format("SPECIES_CD='{0}'",selectedSpecies.Trim()));
+            foundRows = SpeciesTable.Select(string.Format("SPECIES_CD='{0}'",selectedSpecies.Trim()));
             if (foundRows.Length == 0) {
                 ShowWarningMessage("Nieprawidłowy kod gatunku");
                 e.Cancel = true;
@@ -160,10 +160,10 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls {
                 this.trueGridArodMeasureAreaData.Select();
                 return;
             }
-            double selecteIDx = Convert.ToDouble(dataColumns["HEIGHT"].Value);
+            double selectedHeight = Convert.ToDouble(dataColumns["HEIGHT"].Value);
             // The height is formatted with InvariantCulture so the filter always uses '.' as the
             // decimal point, whatever the user's locale.
-            foundRows = dTabArodMeasureAreaData.Select(string.Format("SPECIES_CD = '{0}' AND HEIGHT = {1} ", selectedSpecies, selecteIDx.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+            foundRows = dTabArodMeasureAreaData.Select(string.Format("SPECIES_CD = '{0}' AND HEIGHT = {1} ", selectedSpecies, selectedHeight.ToString(System.Globalization.CultureInfo.InvariantCulture)));
 
             // While the grid is adding a new row, any match for this species and height is
             // refused as a duplicate. In any other mode the edited row matches itself, so one
@@ -443,10 +443,10 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls {
                 setReadOnly(value);
             }
         }
-        public DataTable SpiciesTable {
-            get {return _spiciesTable; }
+        public DataTable SpeciesTable {
+            get {return _speciesTable; }
             set {
-                _spiciesTable = value;
+                _speciesTable = value;
                 if (value != null) {
                     loadDictionary();
                 }
@@ -503,7 +503,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls {
         private double calcV;
         private TalvaVo.DBManager.IDBMBaseManager baseManager;
         private bool _readOnly = false;
-        private System.Data.DataTable _spiciesTable;
+        private System.Data.DataTable _speciesTable;
 
         private bool _isNew = true;
         public bool IsNew {

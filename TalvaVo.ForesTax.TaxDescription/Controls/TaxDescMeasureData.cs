@@ -16,7 +16,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 		private IDBMBaseManager baseManager;
 		private int _arodes_int_num;
 		private int _maxOrderNr;
-		private DataTable _spiciesTable;
+		private DataTable _speciesTable;
 		private bool _readOnly;
 		
 		public IDBMBaseManager BaseManager
@@ -40,10 +40,10 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 							}
 						}
 						
-						if (_spiciesTable == null)
+						if (_speciesTable == null)
 						{
-							_spiciesTable = new System.Data.DataTable("SPECIES");
-            				baseManager.Connection.Fill(@"SELECT SPECIES_CD, SPECIES_NAME, BUL_SPECIES_NR FROM F_TREE_SPECIES WHERE BUL_SPECIES_NR IS NOT NULL AND SHRUBTREE_FL = 'D' ",_spiciesTable);
+							_speciesTable = new System.Data.DataTable("SPECIES");
+            				baseManager.Connection.Fill(@"SELECT SPECIES_CD, SPECIES_NAME, BUL_SPECIES_NR FROM F_TREE_SPECIES WHERE BUL_SPECIES_NR IS NOT NULL AND SHRUBTREE_FL = 'D' ",_speciesTable);
 						}
 					}
 				}
@@ -161,7 +161,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 			areaCtl.Name = string.Format("areaData_{0}",MaxOrderNr);
 			areaCtl.Size = new System.Drawing.Size (410, 165);
 			areaCtl.TabIndex = (MaxOrderNr-1);
-			areaCtl.SpiciesTable = _spiciesTable;
+			areaCtl.SpeciesTable = _speciesTable;
 			areaCtl.ReadOnly = ReadOnly;
 			areaCtl.BaseManager = baseManager;
 

@@ -544,12 +544,12 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
                         // Both values are already SQL literals here. Note that the template takes
                         // the decision number and the new code before the stand number.
                         object newDecisionNo = baseManager.ValueToSql(dataRows[row][0]);
-                        object newDescision = baseManager.ValueToSql(dataRows[row][6]);
+                        object newDecision = baseManager.ValueToSql(dataRows[row][6]);
                         
                         query = string.Format(
                                     TaxDescriptionSqls.INSERT_INTO_AROD_LAND_USE_TEMPLATE,
                                     newDecisionNo,// LAND_USE_DECISION_NUM 
-                                    newDescision, //NEW_LAND_USE_CD
+                                    newDecision, //NEW_LAND_USE_CD
                                     arodesIntNum, // ARODES_INT_NUM
                                     baseManager.ValueToSql(dataRows[row][5])
                                     );

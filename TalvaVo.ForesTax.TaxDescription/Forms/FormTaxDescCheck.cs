@@ -288,7 +288,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Forms
 		/// Returns an empty string when every address part is empty, meaning no filter. Otherwise
 		/// it returns a LIKE condition with a leading space and with quotes doubled in each part.
 		/// </summary>
-		private string buidWhereExpression()
+		private string buildWhereExpression()
 		{
 			bool filtrEnabled = false;
 			string result = "";
@@ -329,7 +329,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Forms
 			}
 			else
 			{
-				taxDescCheck.RefreshErrorList(buidWhereExpression());
+				taxDescCheck.RefreshErrorList(buildWhereExpression());
 			}
 			Cursor = Cursors.Default;
 		}
@@ -347,8 +347,8 @@ namespace TalvaVo.ForesTax.TaxDescription.Forms
 			}
 			else
 			{
-				errCount = taxDescCheck.CheckTaxDesc(buidWhereExpression());
-				taxDescCheck.RefreshErrorList(buidWhereExpression());
+				errCount = taxDescCheck.CheckTaxDesc(buildWhereExpression());
+				taxDescCheck.RefreshErrorList(buildWhereExpression());
 			}
 			return (errCount == 0);
 		}
@@ -357,7 +357,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Forms
 		{
 			// Always uses the address filter. This button sits in pnlTop, which only the address
 			// constructor shows.
-			taxDescCheck.CheckTaxDesc(buidWhereExpression());
+			taxDescCheck.CheckTaxDesc(buildWhereExpression());
 			RefreshList();
 		}
 

@@ -130,7 +130,7 @@ namespace TalvaVo.ForesTax.Windows.Controls
 
         #endregion
 
-        #region Mehods
+        #region Methods
         /// <summary>
 		/// Clean up any resources being used.
 		/// </summary>

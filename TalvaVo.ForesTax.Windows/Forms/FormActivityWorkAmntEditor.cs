@@ -32,7 +32,7 @@ namespace TalvaVo.ForesTax.Windows.Forms
 		private double expFactorPerc;
 		private double hoursPerUnit;
 		private bool wasActAmntChanged;
-		private bool wasExpFactorPercChaged;
+		private bool wasExpFactorPercChanged;
 		private double workAmnt;
 
 		public FormActivityWorkAmntEditor()
@@ -46,7 +46,7 @@ namespace TalvaVo.ForesTax.Windows.Forms
 			workAmnt = 1.0;
 
 			wasActAmntChanged = false;
-			wasExpFactorPercChaged = false;
+			wasExpFactorPercChanged = false;
 
 			// All values start at 1.0, so 1 × 1 × 1 equals the shown hours and the box starts
 			// white.
@@ -103,7 +103,7 @@ namespace TalvaVo.ForesTax.Windows.Forms
 
 				expFactorPerc = value;
 				// Reset after the control assignment for the same reason as in ActAmnt.
-				wasExpFactorPercChaged = false;
+				wasExpFactorPercChanged = false;
 			}
 		}
 		public bool WasActAmntChanged
@@ -117,7 +117,7 @@ namespace TalvaVo.ForesTax.Windows.Forms
 		{
 			get
 			{
-				return wasExpFactorPercChaged;
+				return wasExpFactorPercChanged;
 			}
 		}
 		public double WorkAmnt
@@ -453,7 +453,7 @@ namespace TalvaVo.ForesTax.Windows.Forms
 
 			// Yes closes with the flags kept. No closes with them cleared, so the caller sees no
 			// change. Any other answer leaves the dialog open.
-			if(wasActAmntChanged || wasExpFactorPercChaged)
+			if(wasActAmntChanged || wasExpFactorPercChanged)
 			{
 				string msgText = "Zostały zmienione wartości liczby jednostek lub współczynnika.";
 				msgText += Environment.NewLine;
@@ -466,7 +466,7 @@ namespace TalvaVo.ForesTax.Windows.Forms
 						break;
 					case DialogResult.No:
 						wasActAmntChanged = false;
-						wasExpFactorPercChaged = false;
+						wasExpFactorPercChanged = false;
 						DialogResult = DialogResult.OK;
 						break;
 					default:
@@ -489,7 +489,7 @@ namespace TalvaVo.ForesTax.Windows.Forms
 		private void numUDExpFactorPerc_ValueChanged(object sender, EventArgs e)
 		{
 			expFactorPerc = (double)numUDExpFactorPerc.Value;
-			wasExpFactorPercChaged = true;
+			wasExpFactorPercChanged = true;
 
 			CalculateWorkAmnt();
 		}

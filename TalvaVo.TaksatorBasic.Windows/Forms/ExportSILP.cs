@@ -53,7 +53,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
         /// <summary>
         /// Always returns true; failures surface as exceptions thrown by file or database calls.
         /// </summary>
-        public bool ExportTables(string exportDirectory, string configFile, string county, string district, string municipality, string comuunity)
+        public bool ExportTables(string exportDirectory, string configFile, string county, string district, string municipality, string community)
         {
             string dataLine;
             string tableName;
@@ -84,7 +84,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
                         if (m_exportData.Count > 0)
                         {
                             //wykonaj eksport danych
-                            ExportTable(exportDirectory, exportFile, tableName, county, district, municipality, comuunity);
+                            ExportTable(exportDirectory, exportFile, tableName, county, district, municipality, community);
                         }
 
                         exportFile = GetFileName(dataLine);
@@ -105,7 +105,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             // The last section has no following header to trigger it, so it is exported here.
             if (m_exportData.Count > 0)
                 //wykonaj eksport danych
-                ExportTable(exportDirectory, exportFile, tableName, county, district, municipality, comuunity);
+                ExportTable(exportDirectory, exportFile, tableName, county, district, municipality, community);
 
             sr.Close();
 
@@ -118,7 +118,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
         /// The collected mappings are consumed and cleared at the end, so each section starts with
         /// an empty list. Both files are overwritten if they exist.
         /// </summary>
-        private void ExportTable(string exportDirectory, string exportFile, string tableName, string county, string district, string municipality, string comuunity)
+        private void ExportTable(string exportDirectory, string exportFile, string tableName, string county, string district, string municipality, string community)
         {
             string headerFile;
             string dataFile;
@@ -196,7 +196,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
                         " AND MID(ADRESS_FOREST,4,2) =  '" + SqlText(district) + "'" +
                         " AND MID(ADRESS_FOREST,7,1) =  '" + SqlText(municipality.Substring(0, 1)) + "'" +
                         " AND MID(ADRESS_FOREST,9,2) =  '" + SqlText(municipality.Substring(1, 2)) + "'" +
-                        " AND MID(ADRESS_FOREST,12,4) =  '" + SqlText(comuunity) + "' )";
+                        " AND MID(ADRESS_FOREST,12,4) =  '" + SqlText(community) + "' )";
             }
             else if (selectData.ToUpper().Contains("PARCEL_INT_NUM"))
             {
@@ -207,7 +207,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
                         " WHERE COUNTY_CD =  '" + SqlText(county) + "'" +
                         " AND DISTRICT_CD =  '" + SqlText(district) + "'" +
                         " AND MUNICIPALITY_CD =  '" + SqlText(municipality) + "'" +
-                        " AND COMMUNITY_CD =  '" + SqlText(comuunity) + "' )";
+                        " AND COMMUNITY_CD =  '" + SqlText(community) + "' )";
             }
 
             rd = m_baseManager.Connection.ExecuteReader(selectData);

@@ -55,7 +55,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             string county;
             string district;
             string municipality;
-            string comuunity;
+            string community;
 
             string filter;
 
@@ -74,7 +74,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             county = filter.Substring(0, 2);
             district = filter.Substring(3, 2);
             municipality = filter.Substring(6, 3);
-            comuunity = filter.Substring(10, 4);
+            community = filter.Substring(10, 4);
 
             string exportDirectory;
             string exportConfigFile;
@@ -100,7 +100,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
                         {
                             // Only a true result closes the dialog; an exception keeps it open
                             // with the message, so the user can retry.
-                            if (exportSilp.ExportTables(exportDirectory, exportConfigFile, county, district, municipality, comuunity) == true)
+                            if (exportSilp.ExportTables(exportDirectory, exportConfigFile, county, district, municipality, community) == true)
                                 this.DialogResult = DialogResult.OK;
                             else
                                 MessageBox.Show("Błąd podczas eksportu tabel!", "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -101,7 +101,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
 
             // Shown before the try block so the catch can restore the controls if the parser
             // constructor or BeginInvoke throws.
-            showProgres();
+            showProgress();
 
             try
             {
@@ -119,7 +119,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                hideProgres();
+                hideProgress();
             }
         }
 
@@ -146,7 +146,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             if (!Directory.Exists(logFileDir))
                 Directory.CreateDirectory(logFileDir);
             
-            showProgres();
+            showProgress();
             
             try
             {
@@ -160,7 +160,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                hideProgres();
+                hideProgress();
             }
         }
 
@@ -171,12 +171,12 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             if (errMsg.Length > 0)
             {
                 MessageBox.Show("Import danych zakończony błędem!\n\n"+errMsg, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                hideProgres();
+                hideProgress();
             }
             else
             {
                 MessageBox.Show("Import danych zakończony.\n Liczba działek: " + parcelCount.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                hideProgres();
+                hideProgress();
                 this.Close();
             }
             // Checked after both outcomes, so this warning can appear even after the form has
@@ -262,7 +262,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             this.DialogResult = DialogResult.Cancel;
         }
 
-        private void showProgres()
+        private void showProgress()
         {
             this.Cursor = Cursors.WaitCursor;
             progressBar1.Visible = true;
@@ -283,7 +283,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
             this.Refresh();
         }
 
-        private void hideProgres()
+        private void hideProgress()
         {
             progressBar1.Visible = false;
             progressLabel.Visible = false;

@@ -276,7 +276,7 @@ namespace TalvaVo.Tests.TaxDescription
             species.Rows.Add("SO", "1", "sosna");
             using (var form = new Form())
             {
-                var area = new TaxDescMeasureAreaData { BaseManager = db.Manager, SpiciesTable = species, Arodes_int_num = 1, Area_order_nr = 1 };
+                var area = new TaxDescMeasureAreaData { BaseManager = db.Manager, SpeciesTable = species, Arodes_int_num = 1, Area_order_nr = 1 };
                 form.Controls.Add(area);
                 area.LoadData();
                 var grid = Find<C1TrueDBGrid>(form, "trueGridArodMeasureAreaData");
