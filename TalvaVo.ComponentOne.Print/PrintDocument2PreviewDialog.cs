@@ -32,7 +32,7 @@ namespace TalvaVo.ComponentOne.Print
         }
         #endregion
 
-        #region Public Propertie C1PrintPreviewDialog.Document
+        #region Public Property C1PrintPreviewDialog.Document
         [DefaultValue(null)]
         public C1PrintDocument Document
         {
@@ -43,7 +43,7 @@ namespace TalvaVo.ComponentOne.Print
         }
         #endregion
 
-        #region Public Propertie C1PrintPreviewDialog.Text
+        #region Public Property C1PrintPreviewDialog.Text
         /// <summary>
         /// This must match the title set in InitializeComponent, or the designer serializes it
         /// needlessly.
@@ -62,7 +62,7 @@ namespace TalvaVo.ComponentOne.Print
         }
         #endregion
 
-        #region Public Propertie C1PrintPreviewControl.NavigationPanelVisible
+        #region Public Property C1PrintPreviewControl.NavigationPanelVisible
         /// <summary>
         /// Kept equal to the value InitializeComponent sets on the preview control.
         /// </summary>
