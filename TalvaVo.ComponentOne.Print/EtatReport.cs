@@ -126,7 +126,7 @@ namespace TalvaVo.ComponentOne.Print
                 // Merges one row across all six columns, so the unit "m3 brutto" applies to every
                 // column. The styles on the other five cells still draw the borders of the merged
                 // area.
-                xlSheet.MergedCells.Add(i + 1, 0, 1, 6);
+                xlSheet.MergedCells.Add(i + 1, 0, 1, COLUMN_COUNT);
              
                 xlSheet[i + 1, 0].Style = xlsColHeaderStyle;
 
@@ -148,7 +148,7 @@ namespace TalvaVo.ComponentOne.Print
                 xlsLinesRowStyle.BorderTop = XLLineStyleEnum.Thick;
              
 
-                xlSheet.Rows[i + 2].Height = 300;
+                xlSheet.Rows[i + 2].Height = c_excelRowHeight;
                 // This row holds the column numbers 1 to 6. The last header text refers to these
                 // numbers, so reordering the columns means updating that text too.
                 for (int j = 0; j < COLUMN_COUNT; j++)

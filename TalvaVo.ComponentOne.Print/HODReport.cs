@@ -201,7 +201,7 @@ namespace TalvaVo.ComponentOne.Print
 
             // Must equal c_excelRowHeight so data rows and the header number row have the same
             // height.
-            xlSheet.DefaultRowHeight = 300;
+            xlSheet.DefaultRowHeight = c_excelRowHeight;
 
             try
             {
@@ -228,7 +228,7 @@ namespace TalvaVo.ComponentOne.Print
 
                 // The title covers 2 rows and 4 columns, matching COLUMN_COUNT. The style goes on
                 // every cell of the first row so the merged borders and fill stay uniform.
-                xlSheet.MergedCells.Add(rowIndex, 0, 2, 4);
+                xlSheet.MergedCells.Add(rowIndex, 0, 2, COLUMN_COUNT);
                 xlSheet[rowIndex, 0].Value = title;
                 for (int column = 0; column < COLUMN_COUNT; column++)
                 {
@@ -242,7 +242,7 @@ namespace TalvaVo.ComponentOne.Print
                 xlSheet.Rows.Add();
                 xlSheet.Rows.Add();
 
-                xlSheet.MergedCells.Add(rowIndex, 0, 2, 4);
+                xlSheet.MergedCells.Add(rowIndex, 0, 2, COLUMN_COUNT);
                 xlSheet[rowIndex, 0].Value = getSubTitleText(countyCd, districtCd, municipalityCd, communityCd, communityName);
                 for (int column = 0; column < COLUMN_COUNT; column++)
                 {

@@ -238,7 +238,7 @@ namespace TalvaVo.ComponentOne.Print
         xlSheet.Rows.Add();
 
         // The title spans 2 rows by 5 columns, so rowIndex moves by 2 afterwards.
-        xlSheet.MergedCells.Add(rowIndex, 0, 2, 5);//2-rows, 5-columns
+        xlSheet.MergedCells.Add(rowIndex, 0, 2, COLUMN_COUNT);//2-rows, 5-columns
         xlSheet[rowIndex, 0].Value = code;
         for (int c = 0, cMax = COLUMN_COUNT; c < cMax; c++)
         {
@@ -250,7 +250,7 @@ namespace TalvaVo.ComponentOne.Print
         xlSheet.Rows.Add();
         xlSheet.Rows.Add();
 
-        xlSheet.MergedCells.Add(rowIndex, 0, 2, 5);
+        xlSheet.MergedCells.Add(rowIndex, 0, 2, COLUMN_COUNT);
         xlSheet[rowIndex, 0].Value = getSubTitleText(countyCd, districtCd, municipalityCd, communityCd, communityName);
         for (int c = 0, cMax = COLUMN_COUNT; c < cMax; c++)
         {

@@ -118,7 +118,7 @@ namespace TalvaVo.ComponentOne.Print
             int volumeIndex = assVolumeView.Table.Columns.IndexOf("volume");
             int storeyIndex = assVolumeView.Table.Columns.IndexOf("storey_cd");
 
-            subArea = PolishNumericFunctions.Round(subArea, 4);
+            subArea = PolishNumericFunctions.Round(subArea, c_areaDecimalPlaces);
             int valVol;
             string storeyCd;
 

@@ -63,7 +63,7 @@ namespace TalvaVo.ComponentOne.Print
 		/// Widths of the 21 report columns in the order of the table header; they are multiplied by
 		/// 50 before being assigned to the sheet columns.
 		/// </summary>
-		private static readonly double[] COLUMN_WIDTHS = new double[21]
+		private static readonly double[] COLUMN_WIDTHS = new double[COLUMN_COUNT]
 		{
 			14.0,
 			14.0,
@@ -247,9 +247,9 @@ namespace TalvaVo.ComponentOne.Print
 		public string GenerateExcel(XLSheet xSheet, CommunityReportDataSet communityReportDataSet, string countyCd, string districtCd, string municipalityCd, string communityCd, string communityName)
 		{
 			int index = 0;
-			int columnCount = 21;
+			int columnCount = COLUMN_COUNT;
 			StyleEngine styleEngine = new StyleEngine(xSheet.Book);
-			xSheet.DefaultRowHeight = 300;
+			xSheet.DefaultRowHeight = c_excelRowHeight;
 			xSheet.Name = "OT";
 			xSheet.PrintSettings.PaperKind = PaperKind.A4;
 			xSheet.PrintSettings.Landscape = true;
@@ -263,7 +263,7 @@ namespace TalvaVo.ComponentOne.Print
 				for (index = 0; index < columnCount; index++)
 				{
 					// Example: the description column is 50 × 50 = 2500 sheet width units.
-					xSheet.Columns[index].Width = (int)(COLUMN_WIDTHS[index] * 50.0);
+					xSheet.Columns[index].Width = (int)(COLUMN_WIDTHS[index] * EXCEL_WIDTH_FACTOR);
 				}
 				XLStyle titleStyle = styleEngine.getStyle(XLLineStyleEnum.None, XLLineStyleEnum.None, XLLineStyleEnum.None, XLLineStyleEnum.None, 16f, bold: true, italic: false, XLAlignHorzEnum.Center, XLAlignVertEnum.Center, Color.White, Color.Black, "@", wordWrap: false);
 				XLStyle subTitleStyle = styleEngine.getStyle(XLLineStyleEnum.None, XLLineStyleEnum.None, XLLineStyleEnum.None, XLLineStyleEnum.None, 8f, bold: false, italic: false, XLAlignHorzEnum.Left, XLAlignVertEnum.Center, Color.White, Color.Black, "@", wordWrap: false);
@@ -1036,7 +1036,7 @@ namespace TalvaVo.ComponentOne.Print
 		/// </summary>
 		private void rowTotal(XLSheet xSheet, int rowIndex, string totalText, double totalPow, int totalV, int intTotalCueB, int intTotalCueN)
 		{
-			for (int i = 0; i < 21; i++)
+			for (int i = 0; i < COLUMN_COUNT; i++)
 			{
 				xSheet[rowIndex, i].Style = textStyleTotal;
 			}
@@ -1064,7 +1064,7 @@ namespace TalvaVo.ComponentOne.Print
 			XLStyle smallHeaderStyle = styleEngine.getStyle(XLLineStyleEnum.Thin, XLLineStyleEnum.Thin, XLLineStyleEnum.Thin, XLLineStyleEnum.Thin, 7f, bold: true, italic: false, XLAlignHorzEnum.Center, XLAlignVertEnum.Center, m_headerBackColor, Color.Black, "@", wordWrap: true);
 			XLStyle rotatedHeaderStyle = (XLStyle)smallHeaderStyle.Clone();
 			rotatedHeaderStyle.Rotation = 90;
-			int columnCount = 21;
+			int columnCount = COLUMN_COUNT;
 			rowIndex = startRowIndex;
 			xSheet.MergedCells.Add(rowIndex, 0, 4, 1);
 			xSheet[rowIndex, 0].Value = "Oddz. Poddz.";
@@ -1209,7 +1209,7 @@ namespace TalvaVo.ComponentOne.Print
 			numberRowStyle.Font = new Font(numberRowStyle.Font, FontStyle.Regular);
 			numberRowStyle.BorderBottom = XLLineStyleEnum.Medium;
 			numberRowStyle.BorderTop = XLLineStyleEnum.Medium;
-			xSheet.Rows[rowIndex + 4].Height = 300;
+			xSheet.Rows[rowIndex + 4].Height = c_excelRowHeight;
 			for (int i = 0; i < columnCount; i++)
 			{
 				xSheet[rowIndex + 4, i].Value = i + 1;

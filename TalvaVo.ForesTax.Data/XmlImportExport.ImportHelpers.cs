@@ -198,7 +198,7 @@ namespace TalvaVo.ForesTax.Data
 				{
 					if (isKeyNumeric)
 					{
-						keyList.Add(reader.GetValue(0).ToString().ToString()); 
+						keyList.Add(reader.GetValue(0).ToString()); 
 					}
 					else
 					{

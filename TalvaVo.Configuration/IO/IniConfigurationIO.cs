@@ -272,7 +272,7 @@ namespace TalvaVo.Configuration.IO
 															if (replaceNewLineFromString)
 															{
 																string svalue = (string)propertyValue;
-																propertyValue = svalue.Replace(((char)UNDEF_CARET_RETURN_CHARACTER).ToString(), Environment.NewLine);
+																propertyValue = svalue.Replace(UNDEF_CARET_RETURN_CHARACTER.ToString(), Environment.NewLine);
 															}
 														}
 
@@ -369,7 +369,7 @@ namespace TalvaVo.Configuration.IO
 							outFile.WriteLine(COMMENTS_TEMPLATE, commentsCharacter, sectionRowView["INFO"]);
 						outFile.WriteLine(SECTION_TEMPLATE, sectionName);
 
-						propertyView.RowFilter = String.Format("[{0}]='{1}'", ConfigurationDataSet.SECTION_TABLE_NAME,
+						propertyView.RowFilter = String.Format("[{0}]='{1}'", ConfigurationSection.SECTION_NAME_COLUMN_NAME,
 							sectionName.Replace("'", "''"));
 
 						for (int propertyRowIndex = 0; propertyRowIndex < propertyView.Count; ++propertyRowIndex)
@@ -408,9 +408,9 @@ namespace TalvaVo.Configuration.IO
 									// Multi-line strings are written on one line: existing '\r' is
 									// removed and each '\n' becomes '\r'. For example, "a\r\nb" is
 									// written as "a\rb".
-									svalue = svalue.Replace(((char) UNDEF_CARET_RETURN_CHARACTER).ToString(),
+									svalue = svalue.Replace(UNDEF_CARET_RETURN_CHARACTER.ToString(),
 										String.Empty);
-									svalue = svalue.Replace((char) NEW_LINE_CHARACTER, (char) UNDEF_CARET_RETURN_CHARACTER);
+									svalue = svalue.Replace(NEW_LINE_CHARACTER, UNDEF_CARET_RETURN_CHARACTER);
 								}
 
 								outFile.WriteLine(PROPERTY_STRING_TEMPLATE, name, svalue);

@@ -664,7 +664,7 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
                         object o = e.Column.DataColumn.Value;
                         if (o != DBNull.Value)
                         {
-                            trueGridArodCue.Columns[6].Value = (int)100;
+                            trueGridArodCue.Columns[6].Value = 100;
 
                             trueGridArodCue.Columns[2].Text = this.txtSubArea.Text;
                         }

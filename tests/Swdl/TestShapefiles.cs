@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using PL.ZALREVAN.BDL.ShapeLib;
 
 namespace TalvaVo.Tests.Swdl
 {
@@ -32,12 +33,12 @@ namespace TalvaVo.Tests.Swdl
             {
                 var b = new BinaryWriter(new MemoryStream());
                 int points = 0; foreach (var r in rings) points += r.Length / 2;
-                b.Write(5); WriteBox(b, rings); b.Write(rings.Length); b.Write(points);
+                b.Write((int)ShapeTypes.Polygon); WriteBox(b, rings); b.Write(rings.Length); b.Write(points);
                 int start = 0; foreach (var r in rings) { b.Write(start); start += r.Length / 2; }
                 foreach (var r in rings) foreach (double v in r) b.Write(v);
                 records.Add(((MemoryStream)b.BaseStream).ToArray());
             }
-            return WriteShp(name, 5, records);
+            return WriteShp(name, (int)ShapeTypes.Polygon, records);
         }
 
         /// <summary>Point shapefile: x,y per record.</summary>
@@ -47,10 +48,10 @@ namespace TalvaVo.Tests.Swdl
             foreach (double[] p in points)
             {
                 var b = new BinaryWriter(new MemoryStream());
-                b.Write(1); b.Write(p[0]); b.Write(p[1]);
+                b.Write((int)ShapeTypes.Point); b.Write(p[0]); b.Write(p[1]);
                 records.Add(((MemoryStream)b.BaseStream).ToArray());
             }
-            return WriteShp(name, 1, records);
+            return WriteShp(name, (int)ShapeTypes.Point, records);
         }
 
         /// <summary>DBF with fields "NAME:C:20" or "NAME:N:10"; one row of texts per record.</summary>
