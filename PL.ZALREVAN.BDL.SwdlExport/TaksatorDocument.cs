@@ -58,7 +58,7 @@ namespace PL.ZALREVAN.BDL.SwdlExport
         {
             SwdlDocument swdlDocument = null;
             DBMAccessManager dbManager = null;
-            string[] aproducesIntNums = null;
+            string[] subareaArodesIntNums = null;
 
             try
             {
@@ -86,15 +86,15 @@ namespace PL.ZALREVAN.BDL.SwdlExport
 
                 // Resolves the user-entered address into stand numbers before any per-stand work.
                 // An address that matches nothing stops the export without writing a file.
-                aproducesIntNums = GetSubareaArodesIntNumByAdressForest(dbManager, documentData.AdressForest);
-                if (aproducesIntNums.Length == 0)
+                subareaArodesIntNums = GetSubareaArodesIntNumByAdressForest(dbManager, documentData.AdressForest);
+                if (subareaArodesIntNums.Length == 0)
                 {
                     throw new Exception("Brak adresów spełniających kryteria podane w polu 'Adres leśny'!");
                 }
                 
-                if (aproducesIntNums.Length > 0)
+                if (subareaArodesIntNums.Length > 0)
                 {
-                    SetSubareaData(dbManager, forestDataSet, aproducesIntNums, documentData);
+                    SetSubareaData(dbManager, forestDataSet, subareaArodesIntNums, documentData);
                 }
                 
                 swdlDocument.ForestDataSet = forestDataSet;
@@ -105,10 +105,10 @@ namespace PL.ZALREVAN.BDL.SwdlExport
             }
             finally
             {
-                if (aproducesIntNums != null)
+                if (subareaArodesIntNums != null)
                 {
-                    Array.Clear(aproducesIntNums, 0, aproducesIntNums.Length);
-                    aproducesIntNums = null;
+                    Array.Clear(subareaArodesIntNums, 0, subareaArodesIntNums.Length);
+                    subareaArodesIntNums = null;
                 }
 
                 if (swdlDocument != null)

@@ -390,8 +390,7 @@ namespace TalvaVo.DBManager
                 }
                 try
                 {
-                    IDataReader ret = dbCommand.ExecuteReader();
-                    return ret;
+                    return dbCommand.ExecuteReader();
                 }
                 catch (NpgsqlException)
                 {
@@ -428,8 +427,7 @@ namespace TalvaVo.DBManager
 
                 try
                 {
-                    object ret = dbCommand.ExecuteScalar();
-                    return ret;
+                    return dbCommand.ExecuteScalar();
                 }
                 catch (NpgsqlException ex)
                 {

@@ -579,8 +579,7 @@ namespace TalvaVo.SWDE
                     strSygnatura.Append(" ");
                 }
             }
-            var result = strSygnatura.ToString().Trim();
-            return result;
+            return strSygnatura.ToString().Trim();
         }
 
         /// <summary>

@@ -43,8 +43,7 @@ namespace TalvaVo.TaksatorBasic.Windows.Forms
 				try
 				{
 					// PostgreSQL returns COUNT(*) as a 64-bit number, so it is converted, not unboxed.
-					int val = Convert.ToInt32(valObj);
-					return val;
+					return Convert.ToInt32(valObj);
 				}
 				catch
 				{ }
