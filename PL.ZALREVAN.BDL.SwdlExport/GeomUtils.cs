@@ -216,16 +216,15 @@ namespace PL.ZALREVAN.BDL.SwdlExport
             }
             
             int hi = 0;            
-            // Despite its name, this holds the vertex with the greatest Y. Ties keep the earliest
-            // such vertex.
-            GmlPos rightMin = listOfPoints[0];
+            // The vertex with the greatest Y. Ties keep the earliest such vertex.
+            GmlPos topPoint = listOfPoints[0];
 
             for (int i = 1; i < listOfPoints.Count; i++)
             {
                 GmlPos pi = listOfPoints[i];
-                if (pi.Y > rightMin.Y)
+                if (pi.Y > topPoint.Y)
                 {
-                    rightMin = pi;
+                    topPoint = pi;
                     hi = i;
                 }
             }
@@ -251,8 +250,8 @@ namespace PL.ZALREVAN.BDL.SwdlExport
             GmlPos C = new GmlPos();
             A.X = before.X;
             A.Y = before.Y;
-            B.X = rightMin.X;
-            B.Y = rightMin.Y;
+            B.X = topPoint.X;
+            B.Y = topPoint.Y;
             C.X = after.X;
             C.Y = after.Y;
             

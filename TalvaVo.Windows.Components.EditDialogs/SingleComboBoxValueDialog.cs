@@ -3,7 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Win32 = TalvaVo.Windows.Components.EditDialogs.Forms;
+using DialogForms = TalvaVo.Windows.Components.EditDialogs.Forms;
 
 namespace TalvaVo.Windows.Components.EditDialogs {
 
@@ -394,7 +394,7 @@ namespace TalvaVo.Windows.Components.EditDialogs {
         /// on the screen when the owner is null.
         /// </summary>
         public DialogResult ShowDialog(IWin32Window owner, Point startPosition) {
-            using (Win32.FormSingleComboBoxValueDialog dlg = new Win32.FormSingleComboBoxValueDialog()) {
+            using (DialogForms.FormSingleComboBoxValueDialog dlg = new DialogForms.FormSingleComboBoxValueDialog()) {
                 dlg.ComboBox1DataSource = comboBoxDataSource;
                 dlg.ComboBox1DisplayMember = comboBoxDisplayMember;
                 dlg.ComboBox1DropDownStyle = comboBoxDropDownStyle;

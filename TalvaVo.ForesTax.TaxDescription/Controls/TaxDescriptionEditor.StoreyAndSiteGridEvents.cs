@@ -34,11 +34,11 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 					}
 					catch{}					
 					if(speciesCd.Length > 0 && ageN > 0 && heightN > 0)
-					{	string CuresCd=TaxElementCalculator.CalculateSiteClass(
+					{	string calculatedSiteClassCd=TaxElementCalculator.CalculateSiteClass(
 							baseManager,
 							speciesCd,ageN,heightN);
-						if(CuresCd.Length>0)
-						   this.trueGridArodStoreySpecies.Columns[9].Text=CuresCd;
+						if(calculatedSiteClassCd.Length>0)
+						   this.trueGridArodStoreySpecies.Columns[9].Text=calculatedSiteClassCd;
 						else
 							this.trueGridArodStoreySpecies.Columns[	9].Value=System.DBNull.Value;
 					}

@@ -456,8 +456,8 @@ namespace TalvaVo.ForesTax.Windows.Forms
                 string sourcePathFile = list[0];
                 list.RemoveAt(0);
 
-                DBMOleAccessManager destArodDBManage = new DBMOleAccessManager(sourcePathFile);
-                destArodDBManage.Connection.Open();
+                DBMOleAccessManager sourceArodDBManager = new DBMOleAccessManager(sourcePathFile);
+                sourceArodDBManager.Connection.Open();
                 try
                 { 
                     //utwórz egzemplarz klasy wymiany danych
@@ -474,14 +474,14 @@ namespace TalvaVo.ForesTax.Windows.Forms
                     {
                         emptyDBFileConnection.Close();
                     }
-                    // Here the file opened above is the source, despite the variable's name, and
-                    // the main database is the target given to the constructor.
-                    m_arodParcRelCopy.ImportDBData(destArodDBManage, list);
+                    // Here the file opened above is the source, and the main database is the
+                    // target given to the constructor.
+                    m_arodParcRelCopy.ImportDBData(sourceArodDBManager, list);
                 }
                 finally
                 {
                     //zamknij połączenie do bazy docelowej
-                    destArodDBManage.Connection.Close();
+                    sourceArodDBManager.Connection.Close();
                 }
             }
             catch (ThreadAbortException abortEx)
