@@ -8,10 +8,14 @@ namespace TalvaVo.Configuration.IO
 	{
 		/// <summary>
 		/// Returns true only when the directory was missing and has just been created, and false
-		/// when it already existed.
+		/// when it already existed. An empty path (a bare file name's folder) is the current
+		/// folder, so nothing is created.
 		/// </summary>
 		public static bool CreateDirectoriesIfNeeded(string fullDirectoryPath)
 		{
+			if (string.IsNullOrEmpty(fullDirectoryPath))
+				return false;
+
 			if (!Directory.Exists(fullDirectoryPath))
 			{
 				Directory.CreateDirectory(fullDirectoryPath);

@@ -345,9 +345,7 @@ namespace TalvaVo.Configuration.IO
 		{
 			lock (this)
 			{
-				string directoryName = Path.GetDirectoryName(filePath);
-				if ((directoryName != null) && (directoryName.Length > 0))
-					ConfigurationIOUtils.CreateDirectoriesIfNeeded(directoryName);
+				ConfigurationIOUtils.CreateDirectoriesIfNeeded(Path.GetDirectoryName(filePath));
 
 				using (StreamWriter outFile = new StreamWriter(filePath, false, fileEncoding))
 				{

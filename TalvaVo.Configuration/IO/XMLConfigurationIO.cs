@@ -84,9 +84,7 @@ namespace TalvaVo.Configuration.IO
 		public void Write(ConfigurationDataSet configDataSet)
 		{
 			// Missing folders must exist before WriteXml, which cannot create them.
-			string directoryName = Path.GetDirectoryName(filePath);
-			if ((directoryName != null) && (directoryName.Length > 0))
-				ConfigurationIOUtils.CreateDirectoriesIfNeeded(directoryName);
+			ConfigurationIOUtils.CreateDirectoriesIfNeeded(Path.GetDirectoryName(filePath));
 			configDataSet.WriteXml(filePath, XmlWriteMode.IgnoreSchema);
 		}
 		
