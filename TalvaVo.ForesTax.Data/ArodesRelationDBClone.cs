@@ -25,10 +25,6 @@ namespace TalvaVo.ForesTax.Data
 			"INSERT INTO {0} ({1})" + Environment.NewLine +
 			"VALUES ({2})" + Environment.NewLine;
 
-		private static readonly string SELECT_ALL_FROM_F_ARODES =
-			"SELECT *" + Environment.NewLine +
-			"FROM F_ARODES" + Environment.NewLine;
-
 		private static readonly string SELECT_ALL_FROM_V_ARODES_TABLE_RELATION =
 			"SELECT *" + Environment.NewLine +
 			"FROM V_ARODES_TABLE_RELATION" + Environment.NewLine +
