@@ -7,31 +7,31 @@ namespace TalvaVo.ComponentOne.Print
     public sealed class CommunityReportModeUtility
     {
         /// <summary>
-        /// Counts one report per recognised flag, so the result is 0 to 5; None gives 0 and any
-        /// other bits in mode are ignored.
+        /// Counts the reports among the five that mode names. The enum numbers its members in
+        /// order rather than by bits, so a mode names one report and the result is 0 or 1.
         /// </summary>
         public static int CalculateReportsCount(CommunityReportMode mode)
         {
             int num = 0;
-            // Each test checks only its own bit, so the order of the checks does not affect the
+            // Each test compares the whole value, so the order of the checks does not affect the
             // count.
-            if ((mode & CommunityReportMode.TaxDescriptionReport) != CommunityReportMode.None)
+            if (mode == CommunityReportMode.TaxDescriptionReport)
             {
                 num++;
             }
-            if ((mode & CommunityReportMode.AreaVolumeGroupBySpeciesReport) != CommunityReportMode.None)
+            if (mode == CommunityReportMode.AreaVolumeGroupBySpeciesReport)
             {
                 num++;
             }
-            if ((mode & CommunityReportMode.AreaVolumeGroupByForestFuncReport) != CommunityReportMode.None)
+            if (mode == CommunityReportMode.AreaVolumeGroupByForestFuncReport)
             {
                 num++;
             }
-            if ((mode & CommunityReportMode.ForestLandRegisterReport) != CommunityReportMode.None)
+            if (mode == CommunityReportMode.ForestLandRegisterReport)
             {
                 num++;
             }
-            if ((mode & CommunityReportMode.ExtractFromForestLandRegister) != CommunityReportMode.None)
+            if (mode == CommunityReportMode.ExtractFromForestLandRegister)
             {
                 num++;
             }

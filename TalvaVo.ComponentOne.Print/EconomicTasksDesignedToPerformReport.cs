@@ -132,7 +132,7 @@ namespace TalvaVo.ComponentOne.Print
 			{
 				int rowIndex = 0;
 				GenerateExcel(xSheet, styleEngine, communityReportDataSet,
-							  countyCd, districtCd, municipalityCd, communityCd, communityName, forestArea, otherArea, forAfforestation, ref rowIndex, false);
+							  countyCd, districtCd, municipalityCd, communityCd, communityName, forestArea, otherArea, forAfforestation, ref rowIndex, doubleSidedMode);
 			}
 			catch (System.Threading.ThreadAbortException)
 			{

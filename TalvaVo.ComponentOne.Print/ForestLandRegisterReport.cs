@@ -2488,15 +2488,16 @@ namespace TalvaVo.ComponentOne.Print {
         private String GetWspolwlasnosc(String countyCd, String districtCd, String municipalityCd, String communityCd, int addrNr, String lanRegisterNr) {
             // Lists the other owners within the same register unit and register number, one per
             // line, in the form "name, postcode place, street". GROUP BY removes people who appear
-            // on several parcels. An empty string means the owner has no co-owners.
+            // on several parcels. An empty string means the owner has no co-owners. The codes
+            // "0000" and "9999" take the register number alone, as the extract's parcel list does.
             String retVal = String.Empty;
             String participantSql = string.Format(@"SELECT NAME_1, NAME_2, POST_CD, PLACE, STREET 
                                    FROM ((V_ADDRESS VA INNER JOIN V_PARCEL_PARTICIPATION VPP ON VA.ADDR_NR = VPP.ADDR_NR)
                                         INNER JOIN F_PARCEL FP ON FP.PARCEL_INT_NUM = VPP.PARCEL_INT_NUM )
-                                   WHERE FP.county_cd='{0}'
+                                   WHERE ('{3}' IN ('0000', '9999') OR FP.county_cd='{0}'
                                         AND FP.district_cd='{1}'
                                         AND FP.municipality_cd='{2}'
-                                        AND FP.community_cd='{3}'
+                                        AND FP.community_cd='{3}')
                                         AND VPP.addr_nr <> {4}
                                         AND FP.land_register_nr='{5}'
                                    GROUP BY NAME_1, NAME_2, POST_CD, PLACE, STREET", escapeSqlText(countyCd), escapeSqlText(districtCd), escapeSqlText(municipalityCd), escapeSqlText(communityCd), addrNr, escapeSqlText(lanRegisterNr));

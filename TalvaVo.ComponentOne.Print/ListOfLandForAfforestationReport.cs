@@ -98,7 +98,9 @@ namespace TalvaVo.ComponentOne.Print
           break;
         case "9999": //obreb 9999 - dzialki przeniesione
           sql = sqlText
-              + " AND F_ARODES.TEMP_RAPORT = 1"
+              + " AND EXISTS (SELECT * FROM F_AROD_LAND_USE INNER JOIN F_ARODES ON F_AROD_LAND_USE.ARODES_INT_NUM = F_ARODES.ARODES_INT_NUM"
+              + " WHERE F_AROD_LAND_USE.PARCEL_INT_NUM = F_PARCEL_LAND_USE.PARCEL_INT_NUM AND F_AROD_LAND_USE.SHAPE_NR = F_PARCEL_LAND_USE.SHAPE_NR"
+              + " AND F_ARODES.TEMP_RAPORT = 1) "
               + groupText;
           break;
         default:

@@ -269,7 +269,7 @@ WHERE 1=1" + (forAfforestation?" AND F_PARCEL_LAND_USE.AFFORESTATION=TRUE  " : "
 
                 // Starts at row 0, so column widths are set and no header height is charged on the
                 // first page.
-                GenerateExcel(xSheet, styleEngine, communityReportDataSet, countyCd, districtCd, municipalityCd, communityCd, communityName, forestArea, otherArea, forAfforestation, ref pageBreaks, false);
+                GenerateExcel(xSheet, styleEngine, communityReportDataSet, countyCd, districtCd, municipalityCd, communityCd, communityName, forestArea, otherArea, forAfforestation, ref pageBreaks, doubleSidedMode);
 
             }
             catch (ThreadAbortException)

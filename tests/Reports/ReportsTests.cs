@@ -174,6 +174,13 @@ INSERT INTO f_global VALUES ('2024-02-01','2024-01-01');");
             Assert.Equal(2, s.Count(r => r.Length > 0 && r[0].StartsWith("Imię i nazwisko właściela: Kowalski Jan")));
             Assert.Equal(new[] { "2", "", "30" }, Row(s, "101").Skip(9).Take(3));
             Assert.Equal("0.3", Row(s, "102")[9]);
+            // the marked-stands scope names the co-owner of the same register number
+            db.Exec("INSERT INTO v_address (addr_nr, name_1, name_2) VALUES (2,'Nowak','Anna'); INSERT INTO v_parcel_participation VALUES (3,2,1,2,NULL,NULL)");
+            try
+            {
+                Assert.Contains(Run(CommunityReportMode.ExtractFromForestLandRegister, "9999"), r => r.Length > 0 && r[0] == "Dane współwłaściciela: Nowak Anna");
+            }
+            finally { db.Exec("DELETE FROM v_parcel_participation WHERE addr_nr = 2; DELETE FROM v_address WHERE addr_nr = 2"); }
         }
 
         [Fact]
@@ -218,6 +225,11 @@ INSERT INTO f_global VALUES ('2024-02-01','2024-01-01');");
         public void LandForAfforestation_ListsArableParcel()
         {
             Assert.Equal("1", Row(Run(CommunityReportMode.ListOfLandForAfforestation), "102")[2]);
+            // the "9999" scope takes the land uses of the marked stands
+            Assert.DoesNotContain(Run(CommunityReportMode.ListOfLandForAfforestation, "9999"), r => r.Contains("102"));
+            db.Exec("UPDATE f_arodes SET temp_raport = 1 WHERE arodes_int_num = 12");
+            try { Assert.Equal("1", Row(Run(CommunityReportMode.ListOfLandForAfforestation, "9999"), "102")[2]); }
+            finally { db.Exec("UPDATE f_arodes SET temp_raport = 0 WHERE arodes_int_num = 12"); }
         }
 
         [Fact]
@@ -304,6 +316,13 @@ INSERT INTO f_global VALUES ('2024-02-01','2024-01-01');");
                 Assert.Equal("ŚW", Row(Read(Path.Combine(dir, "Zestawienie_011-0002-Drugie.xls"))[0], "DRZEW")[4]);
             }
             finally { Directory.Delete(dir, true); }
+        }
+
+        [Fact]
+        public void ReportsCount_IsTheOneReportTheModeNames()
+        {
+            Assert.Equal(1, CommunityReportModeUtility.CalculateReportsCount(CommunityReportMode.ForestLandRegisterReport));
+            Assert.Equal(0, CommunityReportModeUtility.CalculateReportsCount(CommunityReportMode.ParcelList));
         }
 
         [Fact]
