@@ -399,7 +399,7 @@ namespace SwdeLib
                 }
                 if (dzeRecord[0] == null)
                 {
-                    LogError(-1, "", String.Format("Problem z relacją {1} względem tabeli {2}", rdze, kluTable));
+                    LogError(-1, "", String.Format("Problem z relacją {0} względem tabeli {1}", rdze, kluTable));
                     continue;
                 }
 
@@ -727,7 +727,14 @@ namespace SwdeLib
                     miasto = adrRecord.getAttributeValue(getFieldName("MSC"));
                     ulica = prepareStreetFinal(adrRecord.getAttributeValue(getFieldName("ULC")), adrRecord.getAttributeValue(getFieldName("NRA")), adrRecord.getAttributeValue(getFieldName("NRL")));
                     kod = adrRecord.getAttributeValue(getFieldName("KOD"));
-                    kod_urzedu = adrRecord.getAttributeValue(getFieldName("PCZ"));
+                    try
+                    {
+                        kod_urzedu = adrRecord.getAttributeValue(getFieldName("PCZ"));
+                    }
+                    catch (KeyNotFoundException)
+                    {
+                        kod_urzedu = "";
+                    }
                 }
             }
 
@@ -791,6 +798,7 @@ namespace SwdeLib
             {
                 String msg = e.Message;
                 LogError(parcelIntNum, dzeIdd, String.Format("Błąd ({0}) przy wstawianiu rekordu do v_address: parcel_int_num {1}", e.Message, parcelIntNum));
+                return -1;
             }
 
             return getMaxAddressNr();
@@ -942,7 +950,11 @@ namespace SwdeLib
                             else
                             {
                                 SwdeDataRecord jdrRecord = jdrTable.findRecord(rwl, 0);
-                                if (dictionary.ContainsKey(jdrRecord))
+                                if (jdrRecord == null)
+                                {
+                                    LogWarn(-1, "", String.Format("Problem z RWŁS w G5UDZ ({0})", udzRecord));
+                                }
+                                else if (dictionary.ContainsKey(jdrRecord))
                                 {
                                     dictionary[jdrRecord].Add(udzRecord);
                                 }
@@ -981,7 +993,11 @@ namespace SwdeLib
                             else
                             {
                                 SwdeDataRecord jdrRecord = jdrTable.findRecord(rwd, 0);
-                                if (dictionary.ContainsKey(jdrRecord))
+                                if (jdrRecord == null)
+                                {
+                                    LogWarn(-1, "", String.Format("Problem z RWŁD w G5UDW ({0})", udwRecord));
+                                }
+                                else if (dictionary.ContainsKey(jdrRecord))
                                 {
                                     dictionary[jdrRecord].Add(udwRecord);
                                 }

@@ -121,6 +121,33 @@ namespace TalvaVo.Tests.Imports
         }
 
         [Fact]
+        public void SwdeRecordsPointingNowhereOrNotFittingAreLoggedAndTheRestImported()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                // The address has no post office, the group's register number is longer than its column, and a
+                // share and a land use point at records the file does not hold.
+                string text = File.ReadAllText(Data("test.swd"), Encoding.GetEncoding("ISO-8859-2"))
+                    .Replace("D,G5PCZ,ZN,Żabno;\n", "").Replace("D,G5RGN,ZN,;", "D,G5RGN,ZN," + new string('1', 60) + ";")
+                    .Replace("SX;\nSWDEX", "RD,0,G5UDZ,UDZ4,19,A;\nD,G5UD,UL,1/1;\nWG,G5RPOD,G5OSF,OSF3;\nWG,G5RWŁS,G5JDR,JDR9;\nX;\n" +
+                        "RD,0,G5KLU,KLU3,20,A;\nD,G5OFU,ZN,Ls;\nD,G5OZU,ZN,;\nD,G5OZK,ZN,;\nD,G5PEW,NO,100;\nWG,G5RDZE,G5DZE,DZE9;\nX;\nSX;\nSWDEX");
+                File.WriteAllText(file, text, Encoding.GetEncoding("ISO-8859-2"));
+                new SwdeImportToSilpManager(db.Manager, new[] { file }).Import();
+
+                Assert.Equal(new[] { "12/3|Kowalska|Kowalski|1|2|WL", "12/3|Kowalski||1|2|WL", "12/3|Nadleśnictwo Żabno||1|1|WD", "45|Nowak||1|1|WD" },
+                    Rows(Shares));
+                List<string> log = Rows("SELECT object_type, dze_idd, description FROM fx_swde_log");
+                Assert.Contains(log, r => r.StartsWith("WARN||Problem z RWŁS w G5UDZ"));
+                Assert.Contains(log, r => r.StartsWith("ERROR||Problem z relacją"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void SwdeFileWithoutSharesStillGivesItsParcels()
         {
             string file = Path.GetTempFileName();
