@@ -460,7 +460,7 @@ namespace TalvaVo.ForesTax.Data
                     {
                         if (powKontrolne)
                         {
-                            readXMLTable("F_TEST_SAMPLE", ulist[i], colFTestSampleRec,
+                            readXMLTable("F_TEST_SAMPLE_REC", ulist[i], colFTestSampleRec,
                             "FOREST_DISTRICT_NR, SAMPLE_NR, TEST_SAMPLE_REC_NR",
                             Int32.Parse(nrObreb.InnerText).ToString() + "," + Int32.Parse(nrPowierzchni.InnerText).ToString() + "," + iNr.ToString());
                         }
@@ -470,8 +470,8 @@ namespace TalvaVo.ForesTax.Data
                             "FOREST_DISTRICT_NR, SAMPLE_NR, SAMPLE_RECORD_NR",
                             Int32.Parse(nrObreb.InnerText).ToString() + "," + Int32.Parse(nrPowierzchni.InnerText).ToString() + "," + iNr.ToString());
                         }
+                        iNr++;
                     }
-                    iNr++;
                 }
             }
             //drzewaMartwe

@@ -64,6 +64,14 @@ namespace TalvaVo.Tests.ForesTaxData
             Assert.Equal("02-01-011-0001", db.Scalar("SELECT GOV_ADDRESS FROM F_ARODES WHERE ARODES_INT_NUM=10"));
             Assert.Equal("Ia bonitacja", db.Scalar("SELECT SITE_CLASS_NAME FROM F_SITE_CLASS_DIC WHERE SITE_CLASS_CD='IA'"));
             Assert.Contains("Import działek ewidencyjnych: 1 z 1", messages);
+
+            // a sample plot's live trees are numbered one after another
+            var plots = new XmlDocument();
+            plots.LoadXml("<p><powierzchnieProbne><powierzchniaProbna><numerObrebu>1</numerObrebu><numerPowierzchni>7</numerPowierzchni>" +
+                "<adresLesny>01-23-1-01-12    -a   -00</adresLesny><drzewaZywe><drzewoZywe><gatunekDrzewa>SO</gatunekDrzewa></drzewoZywe>" +
+                "<drzewoZywe><gatunekDrzewa>BRZ</gatunekDrzewa></drzewoZywe></drzewaZywe></powierzchniaProbna></powierzchnieProbne></p>");
+            new XmlImportExport(db.Manager).ImportXML("", null, null, plots.DocumentElement, null, null, null, null, false, false, false);
+            Assert.Equal(new[] { "1|SO", "2|BRZ" }, db.Rows("SELECT sample_record_nr, species_cd FROM f_sample_record ORDER BY 1"));
         }
 
         [Fact]
