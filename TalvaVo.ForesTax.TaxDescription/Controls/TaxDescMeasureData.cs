@@ -24,26 +24,27 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 			set 
 			{ 
 				// Acts only on a change. The species table is filled once per instance and reaches
-				// plots only through addNew.
+				// the plots already there here, and later plots through addNew.
 				if (this.baseManager != value)
 				{
 					this.baseManager = value;
 					
 					if (this.baseManager != null)
 					{
+						if (_speciesTable == null)
+						{
+							_speciesTable = new System.Data.DataTable("SPECIES");
+            				baseManager.Connection.Fill(@"SELECT SPECIES_CD, SPECIES_NAME, BUL_SPECIES_NR FROM F_TREE_SPECIES WHERE BUL_SPECIES_NR IS NOT NULL AND SHRUBTREE_FL = 'D' ",_speciesTable);
+						}
+						
 						foreach (System.Windows.Forms.Control ctl in this.panel1.Controls)
 						{
 							TaxDescMeasureAreaData areaCtl = ctl as TaxDescMeasureAreaData;
 							if (areaCtl != null)
 							{
+								areaCtl.SpeciesTable = _speciesTable;
 								areaCtl.BaseManager = baseManager;
 							}
-						}
-						
-						if (_speciesTable == null)
-						{
-							_speciesTable = new System.Data.DataTable("SPECIES");
-            				baseManager.Connection.Fill(@"SELECT SPECIES_CD, SPECIES_NAME, BUL_SPECIES_NR FROM F_TREE_SPECIES WHERE BUL_SPECIES_NR IS NOT NULL AND SHRUBTREE_FL = 'D' ",_speciesTable);
 						}
 					}
 				}

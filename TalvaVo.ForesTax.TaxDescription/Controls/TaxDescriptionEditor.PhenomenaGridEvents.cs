@@ -356,12 +356,12 @@ namespace TalvaVo.ForesTax.TaxDescription.Controls
 					string phCD = ((string)objVal).Trim();
 					if(phCD.Equals(PHENOMENA_CD_PLANT_DIC))
 					{
-						ea.Value = trueGridArodPhenomena.Columns[2].CellText(ea.Row);
+						ea.Value = trueGridArodPhenomena.Columns[3].CellText(ea.Row);
 						return;
 					}
 					else if(phCD.Equals(PHENOMENA_CD_TREE_SPECIES))
 					{
-						ea.Value = trueGridArodPhenomena.Columns[3].CellText(ea.Row);
+						ea.Value = trueGridArodPhenomena.Columns[2].CellText(ea.Row);
 					}
 				}
 			}

@@ -117,6 +117,8 @@ namespace TalvaVo.Tests.TaxDescription
             Assert.StartsWith("K010110001-05", (string)db.Scalar("SELECT adress_forest FROM f_arodes WHERE arodes_int_num = " + id));
             Assert.Equal(2L, Count("f_arod_storey", id));
             Assert.Equal(3L, Count("f_storey_species", id));
+            db.Exec("INSERT INTO f_arod_phenomena (arodes_int_num, phen_rank_order, phenomena_cd, species_cd, plant_cd) VALUES (" + id +
+                ", 1, 'DRZEWO', 'DB', NULL), (" + id + ", 2, 'PŁAT ROŚ', NULL, 'KONW')");
             Run(editor =>
             {
                 editor.ArodesIntNum = id;
@@ -141,6 +143,9 @@ namespace TalvaVo.Tests.TaxDescription
                 C1TrueDBGrid landUse = Find<C1TrueDBGrid>(editor, "trueGridArodLandUse");
                 Assert.Equal("101", landUse.Columns[1].CellText(0));
                 Assert.Equal(2.5, landUse.Columns[5].CellValue(0));
+                // a phenomenon shows the species or plant code of its kind
+                C1TrueDBGrid phenomena = Find<C1TrueDBGrid>(editor, "trueGridArodPhenomena");
+                Assert.Equal(new[] { "DB", "KONW" }, Enumerable.Range(0, 2).Select(r => phenomena.Columns[4].CellText(r)).ToArray());
             });
         }
 
@@ -269,16 +274,12 @@ namespace TalvaVo.Tests.TaxDescription
         public void TreeCountOfAMeasuredRowCanBeChanged()
         {
             db.Exec("INSERT INTO f_arod_measure_data (arodes_int_num, area_id, species_cd, area_order_nr, height, qty) VALUES (1, 0, 'SO', 1, 20, 5)");
-            var species = new DataTable("SPECIES");
-            species.Columns.Add("SPECIES_CD");
-            species.Columns.Add("BUL_SPECIES_NR");
-            species.Columns.Add("SPECIES_NAME");
-            species.Rows.Add("SO", "1", "sosna");
             using (var form = new Form())
             {
-                var area = new TaxDescMeasureAreaData { BaseManager = db.Manager, SpeciesTable = species, Arodes_int_num = 1, Area_order_nr = 1 };
-                form.Controls.Add(area);
-                area.LoadData();
+                // the plots as the stand editor holds them: the first one, made before the connection is set, takes the row
+                var plots = new TaxDescMeasureData { BaseManager = db.Manager, Arodes_int_num = 1 };
+                form.Controls.Add(plots);
+                plots.LoadData();
                 var grid = Find<C1TrueDBGrid>(form, "trueGridArodMeasureAreaData");
                 List<string> messages = RunDialog(form, () =>
                 {
