@@ -107,12 +107,12 @@ namespace TalvaVo.DBManager
 			catch (InvalidOperationException e)
 			{
 				// Only an InvalidOperationException whose message names the ACE provider is turned
-				// into ProviderNotFoundException; any other InvalidOperationException is caught
-				// and dropped, so Open returns without an error.
+				// into ProviderNotFoundException; any other InvalidOperationException is thrown on.
 				if (e.Message.Contains(DB_ACCESS_CONNECTION_TEMPLATE_PROVIDER))
 				{
 					throw new DBMConnection.ProviderNotFoundException(e.Message);
 				}
+				throw;
 			}
 			catch (Exception)
 			{
