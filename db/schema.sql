@@ -1010,12 +1010,6 @@ CREATE TABLE IF NOT EXISTS f_test_sample (
   forest_district_nr integer,
   test_sample_size double precision,
   slope_pre_cent double precision,
-  species_cd varchar(50),
-  test_breast_height double precision,
-  test_tree_height double precision,
-  test_tree_age integer,
-  storey_nr integer,
-  test_sample_rec_nr integer,
   test_sampl_size_in double precision,
   test_slope_per double precision
 );
