@@ -99,73 +99,56 @@ namespace TalvaVo.Tests.Imports
             }
         }
 
-        [Fact]
-        public void SwdeShareWithABadFractionIsLoggedAndSkipped()
+        /// <summary>Imports test.swd, changed by edit, through the SWDE importer.</summary>
+        void ImportSwde(Func<string, string> edit)
         {
             string file = Path.GetTempFileName();
             try
             {
-                string text = File.ReadAllText(Data("test.swd"), Encoding.GetEncoding("ISO-8859-2"));
-                File.WriteAllText(file, text.Replace("RD,0,G5UDZ,UDZ1,15,A;\nD,G5UD,UL,1/2;", "RD,0,G5UDZ,UDZ1,15,A;\nD,G5UD,UL,1/x;"),
-                    Encoding.GetEncoding("ISO-8859-2"));
+                File.WriteAllText(file, edit(File.ReadAllText(Data("test.swd"), Encoding.GetEncoding("ISO-8859-2"))), Encoding.GetEncoding("ISO-8859-2"));
                 new SwdeImportToSilpManager(db.Manager, new[] { file }).Import();
-
-                Assert.Equal(4, Rows(Shares).Count);
-                Assert.Contains(Rows("SELECT object_type, dze_idd, description FROM fx_swde_log"),
-                    r => r.StartsWith("ERROR|141201_1.0001.12/3|Błąd formatu ułamka"));
             }
             finally
             {
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void SwdeShareWithABadFractionIsLoggedAndSkipped()
+        {
+            ImportSwde(text => text.Replace("RD,0,G5UDZ,UDZ1,15,A;\nD,G5UD,UL,1/2;", "RD,0,G5UDZ,UDZ1,15,A;\nD,G5UD,UL,1/x;"));
+
+            Assert.Equal(4, Rows(Shares).Count);
+            Assert.Contains(Rows("SELECT object_type, dze_idd, description FROM fx_swde_log"),
+                r => r.StartsWith("ERROR|141201_1.0001.12/3|Błąd formatu ułamka"));
         }
 
         [Fact]
         public void SwdeRecordsPointingNowhereOrNotFittingAreLoggedAndTheRestImported()
         {
-            string file = Path.GetTempFileName();
-            try
-            {
-                // The address has no post office, the group's register number is longer than its column, and a
-                // share and a land use point at records the file does not hold.
-                string text = File.ReadAllText(Data("test.swd"), Encoding.GetEncoding("ISO-8859-2"))
-                    .Replace("D,G5PCZ,ZN,Żabno;\n", "").Replace("D,G5RGN,ZN,;", "D,G5RGN,ZN," + new string('1', 60) + ";")
-                    .Replace("SX;\nSWDEX", "RD,0,G5UDZ,UDZ4,19,A;\nD,G5UD,UL,1/1;\nWG,G5RPOD,G5OSF,OSF3;\nWG,G5RWŁS,G5JDR,JDR9;\nX;\n" +
-                        "RD,0,G5KLU,KLU3,20,A;\nD,G5OFU,ZN,Ls;\nD,G5OZU,ZN,;\nD,G5OZK,ZN,;\nD,G5PEW,NO,100;\nWG,G5RDZE,G5DZE,DZE9;\nX;\nSX;\nSWDEX");
-                File.WriteAllText(file, text, Encoding.GetEncoding("ISO-8859-2"));
-                new SwdeImportToSilpManager(db.Manager, new[] { file }).Import();
+            // The address has no post office, the group's register number is longer than its column, and a
+            // share and a land use point at records the file does not hold.
+            ImportSwde(text => text
+                .Replace("D,G5PCZ,ZN,Żabno;\n", "").Replace("D,G5RGN,ZN,;", "D,G5RGN,ZN," + new string('1', 60) + ";")
+                .Replace("SX;\nSWDEX", "RD,0,G5UDZ,UDZ4,19,A;\nD,G5UD,UL,1/1;\nWG,G5RPOD,G5OSF,OSF3;\nWG,G5RWŁS,G5JDR,JDR9;\nX;\n" +
+                    "RD,0,G5KLU,KLU3,20,A;\nD,G5OFU,ZN,Ls;\nD,G5OZU,ZN,;\nD,G5OZK,ZN,;\nD,G5PEW,NO,100;\nWG,G5RDZE,G5DZE,DZE9;\nX;\nSX;\nSWDEX"));
 
-                Assert.Equal(new[] { "12/3|Kowalska|Kowalski|1|2|WL", "12/3|Kowalski||1|2|WL", "12/3|Nadleśnictwo Żabno||1|1|WD", "45|Nowak||1|1|WD" },
-                    Rows(Shares));
-                List<string> log = Rows("SELECT object_type, dze_idd, description FROM fx_swde_log");
-                Assert.Contains(log, r => r.StartsWith("WARN||Problem z RWŁS w G5UDZ"));
-                Assert.Contains(log, r => r.StartsWith("ERROR||Problem z relacją"));
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            Assert.Equal(new[] { "12/3|Kowalska|Kowalski|1|2|WL", "12/3|Kowalski||1|2|WL", "12/3|Nadleśnictwo Żabno||1|1|WD", "45|Nowak||1|1|WD" },
+                Rows(Shares));
+            List<string> log = Rows("SELECT object_type, dze_idd, description FROM fx_swde_log");
+            Assert.Contains(log, r => r.StartsWith("WARN||Problem z RWŁS w G5UDZ"));
+            Assert.Contains(log, r => r.StartsWith("ERROR||Problem z relacją"));
         }
 
         [Fact]
         public void SwdeFileWithoutSharesStillGivesItsParcels()
         {
-            string file = Path.GetTempFileName();
-            try
-            {
-                string text = File.ReadAllText(Data("test.swd"), Encoding.GetEncoding("ISO-8859-2"));
-                int from = text.IndexOf("RD,0,G5UDZ,UDZ1"), to = text.IndexOf("SX;\nSWDEX");
-                File.WriteAllText(file, text.Remove(from, to - from), Encoding.GetEncoding("ISO-8859-2"));
-                new SwdeImportToSilpManager(db.Manager, new[] { file }).Import();
+            ImportSwde(text => text.Remove(text.IndexOf("RD,0,G5UDZ,UDZ1"), text.IndexOf("SX;\nSWDEX") - text.IndexOf("RD,0,G5UDZ,UDZ1")));
 
-                Assert.Equal(2, Rows("SELECT * FROM f_parcel").Count);
-                Assert.Equal(2, Rows("SELECT * FROM f_parcel_land_use").Count);
-                Assert.Empty(Rows(Shares));
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            Assert.Equal(2, Rows("SELECT * FROM f_parcel").Count);
+            Assert.Equal(2, Rows("SELECT * FROM f_parcel_land_use").Count);
+            Assert.Empty(Rows(Shares));
         }
 
         [Fact]
